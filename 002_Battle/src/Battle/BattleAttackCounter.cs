@@ -1,0 +1,20 @@
+using UnityEngine;
+namespace Battle
+{
+    /// <summary>
+    /// Attack counter popup that destroys itself when its tween finishes.
+    /// </summary>
+    public class BattleAttackCounter : MonoBehaviour
+    {
+        private void Start()
+        {
+            var tween = GetComponent<UITweener> ();
+            EventDelegate.Set (tween.onFinished, new EventDelegate.Callback (onFinishDragonMove));
+        }
+
+        private void onFinishDragonMove()
+        {
+            Destroy (this.gameObject);
+        }
+    }
+}
