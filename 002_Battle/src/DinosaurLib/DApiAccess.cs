@@ -1014,5 +1014,163 @@ namespace DinosaurLib
 		}
 
 		#endregion
+			#region Access
+
+		private const string URL_CHECK_TRY_ARENA_LEAGUE = "{0}checkTryArenaLeague?uid={1}&orbCnt={2}&feverMode={3}&battleMembers={4}";
+		private const string URL_GET_BATTLE_AREA_CONDITION = "{0}getBattleAreaCondition?areaId={1}";
+		private const string URL_GET_RANKING_INFO = "{0}getGuildRankingInfo?guildId={1}";
+		private const string URL_GET_GUILD_KICK_RESQUEST = "{0}guildKick?playerId={1}&leaderId={2}&guildId={3}";
+		private const string URL_GET_GUILD_PROMOTION_RESQUEST = "{0}guildPromotion?playerId={1}&leaderId={2}&guildId={3}&option={4}";
+		private const string URL_GET_GUILD_LEAVE_RESQUEST = "{0}guildLeave?playerId={1}&guildId={2}";
+		private const string URL_GET_GUILD_JOIN_RESQUEST = "{0}guildJoin?playerId={1}&guildId={2}";
+		private const string URL_GET_GUILD_JOIN_APPROVAL = "{0}guildJoinApproval?guildId={1}&approvalUid={2}&requestUid={3}&kind={4}";
+		private const string URL_POST_USER_INFO_DETAIL = "{0}getGuildUserInfoDetail?uid={1}&guildId={2}&playerId={3}";
+		private const string URL_POST_EDIT_GUILD = "{0}editGuild?guildId={1}";
+		private const string URL_POST_SEARCH_GUILD = "{0}searchGuild?uid={1}";
+		private const string URL_POST_SEARCH_FEATURED_GUILDS = "{0}searchFeaturedGuilds?uid={1}";
+		private const string URL_GET_GUILD_INFO_FOR_ID = "{0}getGuildInfo?guildId={1}";
+		private const string URL_GET_MASTER_ALL_DATA = "{0}getAllMasterData?lang={1}&os={2}&pass={3}";
+		private const string URL_GET_MASTER_DINOSAUR = "{0}getMasterDinosaur";
+		private const string URL_GET_MASTER_MAP_OBJECT = "{0}getMasterMapObject?type={1}";
+		private const string URL_GET_STARTER_BUNDLE_DETAILS = "{0}getStarterBundleDetails?starterBundleId={1}";
+		private const string URL_SET_ORB_RECOVERY = "{0}setOrbRecovery?uid={1}&count={2}&recovery={3}";
+		private const string URL_POST_UNITY_ERROR_LOG = "{0}setUnityErrorLog?logType={1}";
+
+		private GameObject sendTarget;
+		private string sendMethod;
+
+		/// <summary>
+		/// The result of every call goes to this object's method by SendMessage, so the receiver
+		/// may be private.
+		/// </summary>
+		public void SetSendMsg(GameObject target, string method)
+		{
+			sendTarget = target;
+			sendMethod = method;
+		}
+
+		private void SendMsg(DApiAccessResult result)
+		{
+			if (sendTarget != null)
+			{
+				sendTarget.SendMessage(sendMethod, result, SendMessageOptions.DontRequireReceiver);
+			}
+		}
+
+		/// <summary>
+		/// GET without a form, POST with one. The last value yielded is the response text, or an
+		/// empty string when the request failed.
+		/// </summary>
+		private IEnumerator UnityHttpRequestDownload(string url, WWWForm form = null)
+		{
+			UnityEngine.Networking.UnityWebRequest request = form == null ? UnityEngine.Networking.UnityWebRequest.Get(url) : UnityEngine.Networking.UnityWebRequest.Post(url, form);
+			yield return request.SendWebRequest();
+			string text = string.Empty;
+			if (request.isNetworkError || request.isHttpError)
+			{
+				DebugPlayMode.Log("request error:" + request.error);
+			}
+			else
+			{
+				text = request.downloadHandler.text;
+			}
+			request.Dispose();
+			yield return text;
+		}
+
+		private string setDinosaurApiData(string data)
+		{
+			return string.IsNullOrEmpty(data) ? null : data;
+		}
+
+		private string setDinosaurApiData(WWW www)
+		{
+			if (!string.IsNullOrEmpty(www.error))
+			{
+				DebugPlayMode.Log("request error:" + www.error);
+				return null;
+			}
+			return setDinosaurApiData(WWW.UnEscapeURL(www.text));
+		}
+
+		public static MasterDinosaur getMasterDinosaurFromId(int id, MasterDinosaur[] masters)
+		{
+			foreach (MasterDinosaur master in masters)
+			{
+				if (master.id == id)
+				{
+					return master;
+				}
+			}
+			return null;
+		}
+
+		public IEnumerator SetOrbRecovery(int uid, int count, int recovery)
+		{
+			string url = string.Format(URL_SET_ORB_RECOVERY, "https://prod.dinosaur-api.example/dinosaurPuzzleApi/HttpRequestsPlayerdata/", uid, count, recovery);
+			return Request(url, null, null);
+		}
+
+		public IEnumerator GetStarterBundleDetailsById(int starterBundleId)
+		{
+			string url = string.Format(URL_GET_STARTER_BUNDLE_DETAILS, "https://prod.dinosaur-api.example/dinosaurPuzzleApi/HttpRequestsMasterdata/", starterBundleId);
+			return Request(url, null, datas => LitJson.JsonMapper.ToObject(datas.ToString()));
+		}
+
+		public IEnumerator GetGuildInfoForId(long guildId)
+		{
+			string url = string.Format(URL_GET_GUILD_INFO_FOR_ID, "https://prod.dinosaur-api.example/dinosaurPuzzleApi/HttpRequestsGuild/", guildId);
+			return Request(url, null, datas => LitJson.JsonMapper.ToObject<GuildBaseInfo>(datas.ToString()));
+		}
+
+		public IEnumerator SetUnityErrorLog(int logType, string json)
+		{
+			string url = string.Format(URL_POST_UNITY_ERROR_LOG, "https://prod.dinosaur-api.example/dinosaurPuzzleApi/HttpRequestsPlayerdata/", logType);
+			WWWForm form = new WWWForm();
+			form.AddField("errorLog", WWW.EscapeURL(json));
+			return Request(url, form, null);
+		}
+
+		/// <summary>
+		/// The three tries of the calls above; on code 1 the reply's "datas" goes through parse
+		/// into apiObjData, and any failure reports ERROR.
+		/// </summary>
+		private IEnumerator Request(string url, WWWForm form, System.Func<JSONObject, object> parse)
+		{
+			DebugPlayMode.Log("url :" + url);
+			DApiAccessResult msg = new DApiAccessResult();
+			msg.code = DApiAccessResult.EnumResult.ERROR;
+			msg.msg = "DinosaurAPI down";
+			for (int i = 0; i < 3; i++)
+			{
+				IEnumerator ie1 = UnityHttpRequestDownload(url, form);
+				yield return StartCoroutine(ie1);
+				string dinosaurApiData = WWW.UnEscapeURL((string)ie1.Current);
+				try
+				{
+					if (dinosaurApiData.Length > 0)
+					{
+						JSONObject object1 = new JSONObject(dinosaurApiData);
+						int code = (int)object1.GetField("code").n;
+						if (code == 1)
+						{
+							msg.apiObjData = parse == null ? null : parse(object1.GetField("datas"));
+							msg.code = DApiAccessResult.EnumResult.RECEV_OK;
+							msg.msg = null;
+							break;
+						}
+						msg.msg = "DinosaurAPI error code:" + code;
+					}
+				}
+				catch (System.Exception ex)
+				{
+					msg.msg = "not json data:" + ex;
+				}
+				yield return new WaitForSeconds(5f);
+			}
+			SendMsg(msg);
+		}
+
+		#endregion
 	}
 }

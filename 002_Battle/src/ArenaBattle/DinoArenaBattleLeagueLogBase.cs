@@ -1,0 +1,6 @@
+namespace ArenaBattle
+{
+	public class DinoArenaBattleLeagueLogBase
+	{
+	}
+}

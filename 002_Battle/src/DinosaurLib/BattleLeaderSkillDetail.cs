@@ -1,0 +1,8 @@
+namespace DinosaurLib
+{
+	public class BattleLeaderSkillDetail
+	{
+		public int kind { get; set; }
+		public float cValue { get; set; }
+	}
+}

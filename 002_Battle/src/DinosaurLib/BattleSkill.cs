@@ -1,0 +1,7 @@
+namespace DinosaurLib
+{
+	public class BattleSkill
+	{
+		public int id { get; set; }
+	}
+}

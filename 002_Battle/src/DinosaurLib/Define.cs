@@ -1,0 +1,10 @@
+namespace DinosaurLib
+{
+	public static class Define
+	{
+		public enum MasterMapObjectType
+		{
+			HABITAT = 1,
+		}
+	}
+}

@@ -1,0 +1,8 @@
+namespace DinosaurLib
+{
+	public enum EnumGuildPromotionOption
+	{
+		PROMOTE,
+		DEMOTE,
+	}
+}

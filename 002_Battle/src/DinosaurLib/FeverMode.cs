@@ -1,0 +1,11 @@
+namespace DinosaurLib
+{
+	public static class FeverMode
+	{
+		public enum Mode
+		{
+			Off,
+			On,
+		}
+	}
+}

@@ -1,0 +1,12 @@
+namespace DinosaurLib
+{
+	public class GuildBaseInfo
+	{
+		public long id { get; set; }
+		public string name { get; set; }
+		public int coatArms { get; set; }
+		public int titleMark { get; set; }
+		public int memberCount { get; set; }
+		public int guildTotalTrophy { get; set; }
+	}
+}

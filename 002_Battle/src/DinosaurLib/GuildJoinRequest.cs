@@ -1,0 +1,7 @@
+namespace DinosaurLib
+{
+	public class GuildJoinRequest
+	{
+		public int datas { get; set; }
+	}
+}

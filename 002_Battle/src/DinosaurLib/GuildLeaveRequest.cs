@@ -1,0 +1,7 @@
+namespace DinosaurLib
+{
+	public class GuildLeaveRequest
+	{
+		public int datas { get; set; }
+	}
+}

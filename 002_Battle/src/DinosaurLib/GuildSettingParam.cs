@@ -1,0 +1,11 @@
+namespace DinosaurLib
+{
+	public static class GuildSettingParam
+	{
+		public enum JoinRequestReturnKind
+		{
+			APPROVAL,
+			REJECT,
+		}
+	}
+}

@@ -1,0 +1,6 @@
+namespace DinosaurLib
+{
+	public class MasterAnnouncement
+	{
+	}
+}

@@ -1,0 +1,7 @@
+namespace DinosaurLib
+{
+	public class MasterDecoration : MasterMapObject
+	{
+		public string prefabPath { get; set; }
+	}
+}

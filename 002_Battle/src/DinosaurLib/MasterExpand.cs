@@ -1,0 +1,7 @@
+namespace DinosaurLib
+{
+	public class MasterExpand
+	{
+		public ExpandCondition[] expandConditions { get; set; }
+	}
+}

@@ -1,0 +1,7 @@
+namespace DinosaurLib
+{
+	public class MasterExpandSpecial
+	{
+		public ExpandCondition[] expandConditions { get; set; }
+	}
+}

@@ -1,0 +1,7 @@
+namespace DinosaurLib
+{
+	public class MasterHabitat : MasterMapObject
+	{
+		public int upgradeId { get; set; }
+	}
+}

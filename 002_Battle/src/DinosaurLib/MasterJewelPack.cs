@@ -1,0 +1,7 @@
+namespace DinosaurLib
+{
+	public class MasterJewelPack
+	{
+		public int grade { get; set; }
+	}
+}

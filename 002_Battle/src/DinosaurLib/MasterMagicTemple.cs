@@ -1,0 +1,7 @@
+namespace DinosaurLib
+{
+	public class MasterMagicTemple : MasterMapObject
+	{
+		public int upgrade { get; set; }
+	}
+}

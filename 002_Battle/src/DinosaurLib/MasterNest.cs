@@ -1,0 +1,8 @@
+namespace DinosaurLib
+{
+	public class MasterNest : MasterMapObject
+	{
+		public int jewelsToBuy { get; set; }
+		public int upgrade { get; set; }
+	}
+}

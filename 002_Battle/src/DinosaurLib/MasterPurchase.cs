@@ -1,0 +1,7 @@
+namespace DinosaurLib
+{
+	public class MasterPurchase
+	{
+		public MasterPurchaseItem[] items { get; set; }
+	}
+}

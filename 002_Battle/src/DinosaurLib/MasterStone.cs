@@ -1,0 +1,7 @@
+namespace DinosaurLib
+{
+	public class MasterStone
+	{
+		public MasterStoneItem[] items { get; set; }
+	}
+}

@@ -1,0 +1,8 @@
+namespace DinosaurLib
+{
+	public class MasterStoneItem
+	{
+		public int id { get; set; }
+		public string name { get; set; }
+	}
+}

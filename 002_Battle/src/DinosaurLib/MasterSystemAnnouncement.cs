@@ -1,0 +1,9 @@
+namespace DinosaurLib
+{
+	public class MasterSystemAnnouncement
+	{
+		public string title { get; set; }
+		public string announce { get; set; }
+		public bool enable { get; set; }
+	}
+}

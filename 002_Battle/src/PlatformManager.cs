@@ -1,0 +1,7 @@
+public static class PlatformManager
+{
+	public static string GetLocalLanguageCode()
+	{
+		return "en";
+	}
+}

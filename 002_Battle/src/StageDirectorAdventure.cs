@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class StageDirectorAdventure : MonoBehaviour
+{
+	public static bool HasHardMode = false;
+}

@@ -1,0 +1,4 @@
+public static class TicketUtil
+{
+	public static int[] AlanMansionBuildingFinishItems = new int[0];
+}

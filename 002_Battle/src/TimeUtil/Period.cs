@@ -1,0 +1,18 @@
+namespace TimeUtil
+{
+	public enum Period
+	{
+		First,
+		Second,
+		Third,
+		Fourth,
+		Fifth,
+		Sixth,
+		Seventh,
+		Eighth,
+		Ninth,
+		Tenth,
+		Eleventh,
+		Twelfth,
+	}
+}

@@ -1,0 +1,7 @@
+// Stand-in for UniRx: the game only imports the namespace.
+namespace UniRx
+{
+	static class UniRxStandIn
+	{
+	}
+}

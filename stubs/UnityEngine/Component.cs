@@ -1,0 +1,132 @@
+// Stand-in for Unity's engine core (UnityEngine): Component, Behaviour and MonoBehaviour (lifecycle, coroutines, Invoke).
+using System.Collections;
+using StandIn;
+
+namespace UnityEngine
+{
+	public class Component : Object
+	{
+		internal GameObject go;
+
+		public GameObject gameObject => go;
+
+		public Transform transform => go?.transform;
+
+		public override string name
+		{
+			get { return go?.name; }
+			set { go.name = value; }
+		}
+
+		public string tag
+		{
+			get { return go.tag; }
+			set { go.tag = value; }
+		}
+
+		public T GetComponent<T>()
+		{
+			return go.GetComponent<T>();
+		}
+
+		public Component GetComponent(System.Type type)
+		{
+			return go.GetComponent(type);
+		}
+
+		public T[] GetComponents<T>()
+		{
+			return go.GetComponents<T>();
+		}
+
+		public T GetComponentInChildren<T>(bool includeInactive = false)
+		{
+			return go.GetComponentInChildren<T>(includeInactive);
+		}
+
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+		{
+			return go.GetComponentsInChildren<T>(includeInactive);
+		}
+
+		public T GetComponentInParent<T>()
+		{
+			return go.GetComponentInParent<T>();
+		}
+
+		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		{
+			go.SendMessage(methodName, value, options);
+		}
+
+		public void SendMessage(string methodName, SendMessageOptions options)
+		{
+			go.SendMessage(methodName, null, options);
+		}
+
+		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		{
+			go.BroadcastMessage(methodName, parameter, options);
+		}
+	}
+
+	public class Behaviour : Component
+	{
+		internal bool enabledFlag = true;
+
+		public bool enabled
+		{
+			get { return enabledFlag; }
+			set
+			{
+				if (enabledFlag == value)
+					return;
+				enabledFlag = value;
+				if (this is MonoBehaviour mb && mb.awoken && !destroyed && go.InScene && go.activeInHierarchy)
+					Engine.Call(mb, value ? "OnEnable" : "OnDisable");
+			}
+		}
+	}
+
+	public class MonoBehaviour : Behaviour
+	{
+		internal bool awoken, started;
+
+		public Coroutine StartCoroutine(IEnumerator routine)
+		{
+			if (!go.activeInHierarchy || destroyed)
+			{
+				Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+				return null;
+			}
+			var c = new Coroutine(this, routine);
+			Engine.coroutines.Add(c);
+			Engine.OnMain(c.Step);
+			return c;
+		}
+
+		public void StopCoroutine(IEnumerator routine)
+		{
+			foreach (var c in Engine.coroutines.ToArray())
+				if (c.owner == this && c.routine == routine)
+					c.Stop();
+		}
+
+		public void StopCoroutine(Coroutine routine)
+		{
+			routine?.Stop();
+		}
+
+		public void StopAllCoroutines()
+		{
+			foreach (var c in Engine.coroutines.ToArray())
+				if (c.owner == this)
+					c.Stop();
+		}
+
+		public void Invoke(string methodName, float time)
+		{
+			Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, time = Time.time + time });
+		}
+	}
+}

@@ -1,0 +1,244 @@
+// Stand-in for Unity's web classes (UnityEngine.WWW, WWWForm, UnityEngine.Networking.UnityWebRequest) over one shared HttpClient; STANDIN_SERVER redirects every request.
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Http;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using StandIn;
+
+namespace UnityEngine
+{
+	public sealed class WWWForm
+	{
+		readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
+
+		public void AddField(string fieldName, string value)
+		{
+			fields.Add(new KeyValuePair<string, string>(fieldName, value));
+		}
+
+		public void AddField(string fieldName, int i)
+		{
+			AddField(fieldName, i.ToString());
+		}
+
+		public byte[] data
+		{
+			get
+			{
+				var parts = fields.ConvertAll(f => WebUtility.UrlEncode(f.Key) + "=" + WebUtility.UrlEncode(f.Value ?? ""));
+				return Encoding.UTF8.GetBytes(string.Join("&", parts));
+			}
+		}
+
+		public Dictionary<string, string> headers => new Dictionary<string, string> { ["Content-Type"] = "application/x-www-form-urlencoded" };
+	}
+
+	public sealed class WWW : CustomYieldInstruction, IDisposable
+	{
+		readonly WebCall call;
+
+		public WWW(string url)
+		{
+			this.url = url;
+			call = WebCall.Start(url, "GET", null, null, 0);
+		}
+
+		public WWW(string url, WWWForm form)
+		{
+			this.url = url;
+			call = WebCall.Start(url, "POST", form.data, form.headers, 0);
+		}
+
+		public string url { get; }
+		public bool isDone => call.done;
+		public float progress => call.done ? 1f : 0f;
+		public string error => call.done ? call.error : null;
+		public byte[] bytes => call.done && call.body != null ? call.body : new byte[0];
+		public string text => Encoding.UTF8.GetString(bytes);
+		public override bool keepWaiting => !call.done;
+
+		public void Dispose()
+		{
+		}
+
+		public static string EscapeURL(string s)
+		{
+			return Uri.EscapeDataString(s).Replace("%20", "+");
+		}
+
+		public static string UnEscapeURL(string s)
+		{
+			return Uri.UnescapeDataString(s.Replace('+', ' '));
+		}
+	}
+}
+
+namespace UnityEngine.Networking
+{
+	public class DownloadHandler
+	{
+		internal byte[] bytes;
+
+		public byte[] data => bytes;
+		public string text => bytes == null ? "" : Encoding.UTF8.GetString(bytes);
+	}
+
+	public sealed class DownloadHandlerBuffer : DownloadHandler
+	{
+	}
+
+	public sealed class UnityWebRequestAsyncOperation : AsyncOperation
+	{
+		public UnityWebRequest webRequest { get; internal set; }
+	}
+
+	public sealed class UnityWebRequest : IDisposable
+	{
+		public enum Result
+		{
+			InProgress,
+			Success,
+			ConnectionError,
+			ProtocolError,
+			DataProcessingError
+		}
+
+		readonly Dictionary<string, string> headers = new Dictionary<string, string>();
+		byte[] body;
+		WebCall call;
+
+		internal UnityWebRequest(string url, string method)
+		{
+			this.url = url;
+			this.method = method;
+			downloadHandler = new DownloadHandlerBuffer();
+		}
+
+		public string url { get; set; }
+		public string method { get; set; }
+		public int timeout { get; set; }
+		public DownloadHandler downloadHandler { get; set; }
+		public bool isDone => call != null && call.done;
+		public long responseCode => isDone ? call.code : 0;
+		public string error => isDone ? call.error : null;
+		public bool isNetworkError => isDone && call.error != null && call.code == 0;
+		public bool isHttpError => isDone && call.code >= 400;
+		public Result result => !isDone ? Result.InProgress : isNetworkError ? Result.ConnectionError : isHttpError ? Result.ProtocolError : Result.Success;
+
+		public static UnityWebRequest Get(string uri)
+		{
+			return new UnityWebRequest(uri, "GET");
+		}
+
+		public static UnityWebRequest Post(string uri, WWWForm formData)
+		{
+			var r = new UnityWebRequest(uri, "POST") { body = formData.data };
+			foreach (var h in formData.headers)
+				r.headers[h.Key] = h.Value;
+			return r;
+		}
+
+		public void SetRequestHeader(string name, string value)
+		{
+			headers[name] = value;
+		}
+
+		public UnityWebRequestAsyncOperation SendWebRequest()
+		{
+			var op = new UnityWebRequestAsyncOperation { webRequest = this };
+			call = WebCall.Start(url, method, body, headers, timeout);
+			call.onDone = () =>
+			{
+				downloadHandler.bytes = call.error == null ? call.body : null;
+				op.done = true;
+			};
+			return op;
+		}
+
+		public void Dispose()
+		{
+		}
+
+		public static string EscapeURL(string s)
+		{
+			return WWW.EscapeURL(s);
+		}
+
+		public static string UnEscapeURL(string s)
+		{
+			return WWW.UnEscapeURL(s);
+		}
+	}
+}
+
+namespace StandIn
+{
+	sealed class WebCall
+	{
+		static readonly HttpClient client = new HttpClient { Timeout = Timeout.InfiniteTimeSpan };
+		internal Task task;
+		internal bool done;
+		internal long code;
+		internal byte[] body;
+		internal string error;
+		internal Action onDone;
+		long taskCode;
+		byte[] taskBody;
+		string taskError;
+
+		internal static string Redirect(string url)
+		{
+			string b = Engine.ServerBase;
+			int scheme = url.IndexOf("://", StringComparison.Ordinal);
+			if (string.IsNullOrEmpty(b) || scheme < 0)
+				return url;
+			int rest = url.IndexOfAny(new[] { '/', '?' }, scheme + 3);
+			return b.TrimEnd('/') + (rest < 0 ? "/" : url.Substring(rest));
+		}
+
+		internal static WebCall Start(string url, string method, byte[] body, Dictionary<string, string> headers, int timeoutSeconds)
+		{
+			var c = new WebCall();
+			string target = Redirect(url);
+			c.task = Task.Run(async () =>
+			{
+				try
+				{
+					using var req = new HttpRequestMessage(new HttpMethod(method), target);
+					if (body != null)
+						req.Content = new ByteArrayContent(body);
+					foreach (var h in headers ?? new Dictionary<string, string>())
+						if (!req.Headers.TryAddWithoutValidation(h.Key, h.Value) && req.Content != null)
+							req.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
+					using var cts = new CancellationTokenSource(TimeSpan.FromSeconds(timeoutSeconds > 0 ? timeoutSeconds : 60));
+					using var resp = await client.SendAsync(req, cts.Token);
+					c.taskCode = (long)resp.StatusCode;
+					var data = await resp.Content.ReadAsByteArrayAsync(cts.Token);
+					if (resp.IsSuccessStatusCode)
+						c.taskBody = data;
+					else
+						c.taskError = "HTTP/1.1 " + (int)resp.StatusCode + " " + resp.ReasonPhrase;
+				}
+				catch (Exception e)
+				{
+					c.taskError = e is OperationCanceledException ? "Request timeout" : "Cannot connect to destination host";
+				}
+			});
+			lock (Engine.web)
+				Engine.web.Add(c);
+			return c;
+		}
+
+		internal void Complete()
+		{
+			code = taskCode;
+			body = taskBody;
+			error = taskError;
+			done = true;
+			onDone?.Invoke();
+		}
+	}
+}
