@@ -40,7 +40,17 @@ namespace GameServer
 			{
 				Sync(g);
 			}
-			routes = Routes();
+			routes = new Dictionary<string, Func<Request, string>>();
+			foreach (System.Reflection.MethodInfo m in GetType().GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic))
+			{
+				if (m.Name.EndsWith("Routes") && m.ReturnType == routes.GetType())
+				{
+					foreach (KeyValuePair<string, Func<Request, string>> r in (Dictionary<string, Func<Request, string>>)m.Invoke(this, null))
+					{
+						routes.Add(r.Key, r.Value);
+					}
+				}
+			}
 		}
 
 		static JsonNode Load(string name)

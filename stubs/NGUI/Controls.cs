@@ -43,6 +43,20 @@ public class UIProgressBar : MonoBehaviour
 public class UIToggle : MonoBehaviour
 {
 	public bool value;
+	public int group;
+	public List<EventDelegate> onChange = new List<EventDelegate>();
+
+	void OnClick()
+	{
+		if (value && group != 0)
+			return;
+		value = group != 0 || !value;
+		if (group != 0 && transform.parent != null)
+			foreach (var other in transform.parent.GetComponentsInChildren<UIToggle>(true))
+				if (other != this && other.group == group)
+					other.value = false;
+		EventDelegate.Execute(onChange);
+	}
 }
 
 public class UISpriteAnimation : MonoBehaviour

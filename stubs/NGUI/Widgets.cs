@@ -19,6 +19,7 @@ public class UIWidget : MonoBehaviour
 
 	public Color color = Color.white;
 	public Pivot pivot = Pivot.Center;
+	public int depth;
 	public int width = 100;
 	public int height = 100;
 

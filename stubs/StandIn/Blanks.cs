@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -34,16 +35,30 @@ namespace StandIn
 					var ft = f.FieldType;
 					if (f.GetValue(c) != null)
 						continue;
+					var named = c.transform.Find(f.Name)?.gameObject;
 					if (ft == typeof(string))
 						f.SetValue(c, "");
 					else if (ft == typeof(GameObject))
-						f.SetValue(c, new GameObject(f.Name, c.transform, false) { placeholder = true });
+						f.SetValue(c, named ?? new GameObject(f.Name, c.transform, false) { placeholder = true });
 					else if (typeof(Component).IsAssignableFrom(ft))
 					{
+						if (named != null)
+						{
+							f.SetValue(c, named.GetComponent(ft));
+							continue;
+						}
 						if (ft.IsAbstract || chain.Count >= 4 || chain.Contains(ft) || Engine.NoAutoAdd.Contains(ft))
 							continue;
 						var child = new GameObject(f.Name, c.transform, false) { placeholder = true };
 						f.SetValue(c, ft == typeof(Transform) ? child.transform : child.AddComponent(ft));
+					}
+					else if (ft.IsArray && named != null)
+					{
+						var et = ft.GetElementType();
+						var items = named.transform.children.Select(t => et == typeof(GameObject) ? (object)t.gameObject : t.gameObject.GetComponent(et)).ToArray();
+						var arr = Array.CreateInstance(et, items.Length);
+						Array.Copy(items, arr, items.Length);
+						f.SetValue(c, arr);
 					}
 					else if (ft.IsArray)
 						f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
@@ -57,6 +72,43 @@ namespace StandIn
 			{
 				chain.RemoveAt(chain.Count - 1);
 			}
+		}
+
+		/// <summary>
+		/// A view file (Resources/PATH.view) describes a prefab's objects: its first line the root,
+		/// then one line a child, indented by tabs under its parent: "name" or "name: Type, Type".
+		/// A serialized field takes the child of its own name; a field holding an array takes that
+		/// child's children.
+		/// </summary>
+		internal static void BuildView(GameObject root, string file)
+		{
+			var parents = new List<GameObject>();
+			var parts = new List<KeyValuePair<GameObject, string>>();
+			foreach (var line in File.ReadAllLines(file))
+			{
+				if (line.Trim().Length == 0 || line.TrimStart().StartsWith("#"))
+					continue;
+				int depth = line.Length - line.TrimStart('\t').Length;
+				var words = line.Trim().Split(':', 2);
+				var go = parents.Count == 0 ? root : new GameObject(words[0].Trim(), parents[depth - 1].transform, false) { placeholder = true };
+				parents.RemoveRange(depth, parents.Count - depth);
+				parents.Add(go);
+				if (words.Length > 1)
+					parts.Add(KeyValuePair.Create(go, words[1]));
+			}
+			for (int i = parts.Count - 1; i >= 0; i--)
+				foreach (var name in parts[i].Value.Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries))
+					parts[i].Key.AddComponent(TypeNamed(name));
+		}
+
+		static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
+
+		static Type TypeNamed(string name)
+		{
+			if (!types.TryGetValue(name, out var type))
+				types[name] = type = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes()).FirstOrDefault(t => t.Name == name && typeof(Component).IsAssignableFrom(t))
+					?? throw new ArgumentException("no component type " + name);
+			return type;
 		}
 
 		internal static Object Instantiate(Object original, Transform parent)

@@ -7,6 +7,13 @@ namespace UnityEngine
 	{
 		string objectName;
 		internal bool destroyed;
+		static int lastId;
+		readonly int instanceId = System.Threading.Interlocked.Increment(ref lastId);
+
+		public int GetInstanceID()
+		{
+			return instanceId;
+		}
 
 		public virtual string name
 		{

@@ -48,7 +48,12 @@ namespace UnityEngine
 			{
 				string goKey = typeof(GameObject).FullName + ":" + path;
 				if (!Engine.assets.TryGetValue(goKey, out var g) || Object.IsNull(g))
+				{
 					Engine.assets[goKey] = g = new GameObject(last, null, true) { placeholder = true };
+					string view = Path.Combine(Engine.ResourcesFolder, path + ".view");
+					if (File.Exists(view))
+						Blanks.BuildView((GameObject)g, view);
+				}
 				var go = (GameObject)g;
 				asset = systemTypeInstance == typeof(GameObject) || systemTypeInstance == typeof(Object) ? go : go.GetComponent(systemTypeInstance);
 			}

@@ -30,5 +30,33 @@ namespace DinosaurLib
 		{
 			return text == null ? null : text.Replace("<br>", "\n");
 		}
+
+		/// <summary>
+		/// True in the frame the device's back key goes down.
+		/// </summary>
+		public static bool AndroidBackButtonCheck(bool checkBusy = true)
+		{
+			return Input.GetKeyDown(KeyCode.Escape) && !(checkBusy && Dialog.BusyDialog());
+		}
+
+		/// <summary>
+		/// True while a dialog is open anywhere under root.
+		/// </summary>
+		public static bool IsDialog(GameObject root)
+		{
+			foreach (Dialog dialog in root.GetComponentsInChildren<Dialog>())
+			{
+				if (dialog.gameObject != root)
+				{
+					return true;
+				}
+			}
+			return false;
+		}
+
+		public static bool IsActiveDialog(Dialog dialog, GameObject dialogObject)
+		{
+			return dialogObject.activeInHierarchy && Dialog.IsTopDialog(dialog);
+		}
 	}
 }
