@@ -13,7 +13,7 @@ if (string.IsNullOrEmpty(serverBase))
 Engine.ServerBase = serverBase;
 Engine.ResourcesFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
 Console.WriteLine("server: " + serverBase);
-Console.WriteLine(Scene.Load() ? "ready" : "master data not loaded");
+Console.WriteLine(Scene.Load() ? "ready" : "data not loaded");
 
 string line;
 while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
@@ -31,6 +31,10 @@ while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
 	case "wait":
 		Engine.Run(float.Parse(arg, CultureInfo.InvariantCulture));
 		break;
+	case "type":
+		string[] field = arg.Split(' ', 2);
+		Console.WriteLine(Engine.TypeText(field[0], field.Length > 1 ? field[1] : "") ? "typed into " + field[0] : "no such input: " + field[0]);
+		break;
 	case "back":
 		Engine.Back();
 		break;
@@ -40,7 +44,7 @@ while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
 	case "":
 		break;
 	default:
-		Console.WriteLine("commands: show, click NAME, wait SECONDS, back, quit");
+		Console.WriteLine("commands: show, click NAME, type NAME TEXT, wait SECONDS, back, quit");
 		break;
 	}
 }

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Battle;
 using DinosaurLib;
-using Belrora;
 
 /// <summary>
 /// Dialog for a hatched egg in a nest: place it, sell it, or close.
@@ -11,6 +10,13 @@ using Belrora;
 public class AlertBtPlace : Dialog
 {
     public const string PREFAB_PATH = "Prefab/AlertDialog/AlertBtPlace";
+
+	enum Button_Kind
+	{
+		PLACE,
+		SELL,
+		CLOSE,
+	}
 	
 	[SerializeField]
     private UILabel _title;
@@ -130,9 +136,9 @@ public class AlertBtPlace : Dialog
 		{
 			switch(TutorialController.GetCurrentTutorialEvent())
 			{
-			case TutorialEvent.NEST_EGG_TAP:
-			case TutorialEvent.EVOLUTION_HATCH:
-			case TutorialEvent.SALE_EGG_TAP:
+			case (int)TutorialController.TutorialEvent.EVENT_PLACE_EGG:
+			case (int)TutorialController.TutorialEvent.EVENT_PLACE_EGG_2:
+			case (int)TutorialController.TutorialEvent.EVENT_PLACE_EGG_3:
 				if(TutorialController.tutorialCount == 3)
 				{
 					_arrow.SetActive(true);
@@ -162,9 +168,9 @@ public class AlertBtPlace : Dialog
 			case Button_Kind.PLACE:
 				switch(now)
 				{
-				case TutorialEvent.NEST_EGG_TAP:
-				case TutorialEvent.EVOLUTION_HATCH:
-				case TutorialEvent.SALE_EGG_TAP:
+				case (int)TutorialController.TutorialEvent.EVENT_PLACE_EGG:
+				case (int)TutorialController.TutorialEvent.EVENT_PLACE_EGG_2:
+				case (int)TutorialController.TutorialEvent.EVENT_PLACE_EGG_3:
 					// PLACE returns true for any tutorial event, but tutorialCount advances only
 					// at step 2 of the listed events.
 					if(TutorialController.tutorialCount == 2)

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using DinosaurLib;
 using UnityEngine;
 using Battle;
-using Battle.Character;
 
 /// <summary>
 /// Static helpers that read leader-skill data from the dinosaur master table and turn team and
@@ -61,7 +60,7 @@ public class BattleUtil
     public static bool CheckLeaderSkill(CharaStatus status)
     {
         bool flag = false;
-        if (status.leader && status.memberKind == BattleSettingParam.MemberKind.Player)
+        if (status.leader && status.memberKind == BattleSettingParam.MemberKind.Member)
         {
             flag = Dinosaur.leaderSkillAllow(status.charaNo, Dinosaur.CalcDinosaurLv(status.exp));
         }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using DinosaurLib;
-using Belrora;
 
 /// <summary>
 /// Lets the player buy up to maxBoostUp boost steps for one dragon's breeding chance, showing the

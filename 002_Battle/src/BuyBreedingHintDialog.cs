@@ -1,6 +1,5 @@
 using UnityEngine;
 using DinosaurLib;
-using Belrora;
 
 /// <summary>
 /// Buys a breeding hint for one dragon at a fixed jewel cost.

@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using DinosaurLib;
-using Enum = ExtensionMethods.EnumUtil;
 
 /// <summary>
 /// Daily login bonus dialog. The state flags are derived once in SetStatus from the reward count

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-using ExtensionMethods;
+using DinosaurLib;
 using System.Collections.Generic;
 
 /// <summary>

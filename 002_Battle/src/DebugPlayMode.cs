@@ -4,6 +4,11 @@ public static class DebugPlayMode
 {
 	static bool debugMode = false;
 
+	public static void DebugModeChange()
+	{
+		debugMode = !debugMode;
+	}
+
 	public static void Log(object message)
 	{
 		if (debugMode)

@@ -105,10 +105,10 @@ public class DifficultyButton : ButtonBase {
         Battle.BattleAreaConditions.RejectionReason reason = Battle.BattleAreaConditions.RejectionReason.AllClear;
 
         if (!this.IsMinClearCountOK (this.currentAreaConditions.MinClearCount)) {
-            reason |= Battle.BattleAreaConditions.RejectionReason.MinClearCount;
+            reason |= Battle.BattleAreaConditions.RejectionReason.ClearCountInsufficient;
         }
         if (!this.IsPrevClearOK ()) {
-            reason |= Battle.BattleAreaConditions.RejectionReason.PreviousAreaClearCount;
+            reason |= Battle.BattleAreaConditions.RejectionReason.PrevAreaNotCleared;
         }
 
         return reason;
@@ -125,14 +125,14 @@ public class DifficultyButton : ButtonBase {
             return;
         }
 
-        if ((reason & Battle.BattleAreaConditions.RejectionReason.MinClearCount) >= Battle.BattleAreaConditions.RejectionReason.MinClearCount) {
+        if ((reason & Battle.BattleAreaConditions.RejectionReason.ClearCountInsufficient) >= Battle.BattleAreaConditions.RejectionReason.ClearCountInsufficient) {
             this.lockMaskSprite.gameObject.SetActive (true);
             this.lockIconSprite.gameObject.SetActive (true);
             this.GetComponent<BoxCollider> ().enabled = false;
             this.conditionLabel.text = string.Format (Localization.Get ("BattleConditionMinClearCountFormat"), this.currentAreaConditions.MinClearCount);
             return;
         }
-        if ((reason & Battle.BattleAreaConditions.RejectionReason.PreviousAreaClearCount) >= Battle.BattleAreaConditions.RejectionReason.PreviousAreaClearCount) {
+        if ((reason & Battle.BattleAreaConditions.RejectionReason.PrevAreaNotCleared) >= Battle.BattleAreaConditions.RejectionReason.PrevAreaNotCleared) {
             this.lockMaskSprite.gameObject.SetActive (true);
             this.lockIconSprite.gameObject.SetActive (true);
             this.GetComponent<BoxCollider> ().enabled = false;

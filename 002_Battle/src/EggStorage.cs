@@ -1111,7 +1111,7 @@ public class EggStorage : MonoBehaviour
 		// Coins are added locally with the same half-price rule as the dialog shown in SellBtn.
 		DinosaurLib.DApiReceiverData.playerData.statusInfo.coins += dino.coinsToBuy / 2;
 		MakeSplash(ObjectCollider.RewardType.TYPE_COIN, dino.coinsToBuy / 2);
-		if (_sellItem.GetItemType() == EggStorageItem.ItemType.Own)
+		if (_sellItem.GetItemType() == EggStorageItem.ItemType.Normal)
 		{
 			// The UI item list and the player data list are kept in the same order, so one index
 			// removes the same entry from both. Breaking that order would delete the wrong stored
@@ -1189,7 +1189,7 @@ public class EggStorage : MonoBehaviour
 
 		// Only the player data is trimmed here, not the UI list, because Close destroys this whole
 		// screen right after.
-		if (item.GetItemType() == EggStorageItem.ItemType.Own)
+		if (item.GetItemType() == EggStorageItem.ItemType.Normal)
 		{
 			int index = _eggStorageItem.IndexOf(item);
 			DinosaurLib.DApiReceiverData.playerData.havingStorageEggs.RemoveAt(index);
@@ -1268,7 +1268,7 @@ public class EggStorage : MonoBehaviour
 		nest.Upgrade();
 		nest.MSetEgg((uint)_item.GetEggId(), DinosaurLib.EnumDataStatus.PLAYER_VIEW_FACTORY_EVOLUTION_TEMPLE_INDEX, false);
 
-		if (_item.GetItemType() == EggStorageItem.ItemType.Own)
+		if (_item.GetItemType() == EggStorageItem.ItemType.Normal)
 		{
 			int index = _eggStorageItem.IndexOf(_item);
 			DinosaurLib.DApiReceiverData.playerData.havingStorageEggs.RemoveAt(index);
@@ -1625,7 +1625,7 @@ public class EggStorage : MonoBehaviour
 	private void CallBackSetOrbRecovery(DinosaurLib.DApiAccessResult p)
 	{
 		DebugPlayMode.Log("[Debug]CallBackSetOrbRecovery:" + p.code);
-		if (p.code == DinosaurLib.DApiAccessResult.Code.NORMAL_END)
+		if (p.code == DinosaurLib.DApiAccessResult.EnumResult.RECEV_OK)
 		{
 			NowLoading.SetLoadingDragon(false, true);
 
@@ -1694,7 +1694,7 @@ public class EggStorage : MonoBehaviour
 
 		// Ticket is removed from both lists by shared index before leaving for the main page, then
 		// empty lists are nulled as in Close.
-		if (item.GetItemType() == TicketStorageItem.ItemType.Own)
+		if (item.GetItemType() == TicketStorageItem.ItemType.Normal)
 		{
 			int index = _ticketStorageItem.IndexOf(item);
 			_ticketStorageItem.RemoveAt(index);
@@ -1740,7 +1740,7 @@ public class EggStorage : MonoBehaviour
 	/// </summary>
 	private void DeleteTicket(TicketStorageItem item)
 	{
-		if (item.GetItemType() == TicketStorageItem.ItemType.Own)
+		if (item.GetItemType() == TicketStorageItem.ItemType.Normal)
 		{
 			int index = _ticketStorageItem.IndexOf(item);
 			_ticketStorageItem.RemoveAt(index);

@@ -421,7 +421,7 @@ public class GuildSearch : MonoBehaviour
 		DebugPlayMode.Log(message);
 		// Failed calls do nothing here, so the list stays cleared and the no-data label stays
 		// hidden.
-		if(p.code == DINOSAURLIB_API_COM_CODE.SUCCESS){
+		if(p.code == DApiAccessResult.EnumResult.RECEV_OK){
 			if (p.apiObjData != null) {
 				List<GuildBaseInfo> res = (List<GuildBaseInfo>)p.apiObjData;
 				StartCoroutine (SetSearchList (res));
@@ -442,6 +442,7 @@ public class GuildSearch : MonoBehaviour
 				GameObject itemObj = NGUITools.AddChild (_grid.gameObject, Resources.Load (GuildSearchCard.PB_PATH) as GameObject);
 				GuildSearchCard guildSearchCard = itemObj.GetComponent<GuildSearchCard> ();
 				guildSearchCard.Initalize (i, _grid.gameObject, guildBaseInfoList [i], CallbackGuildSearchCard);
+				guildSearchCard.setName (i.ToString ());
 				// The member text is count over the fixed cap. For example, a clan with 7 members
 				// shows "7/10".
 				guildSearchCard.setData (guildBaseInfoList [i].coatArms, guildBaseInfoList [i].guildTotalTrophy.ToString (), guildBaseInfoList [i].name, guildBaseInfoList [i].memberCount.ToString () + "/" + MEMBER_MAX_NUM.ToString (), guildBaseInfoList[i].titleMark);

@@ -572,7 +572,7 @@ public partial class MainGUI : MonoBehaviour
     private void CallbackSendPlayerData(DinosaurLib.DApiAccessResult result)
     {
         DebugPlayMode.Log("CallbackSendPlayerData result code: " + result.code);
-        if (result.code == DApiAccessResult.ResultCode.SUCCESS)
+        if (result.code == DApiAccessResult.EnumResult.RECEV_OK)
         {
             Application.Quit();
         }
@@ -598,7 +598,7 @@ public partial class MainGUI : MonoBehaviour
     /// </summary>
     private void StarterBundleDetailsReceiver(DApiAccessResult result)
     {
-        if (result.code == DApiAccessResult.ResultCode.SUCCESS)
+        if (result.code == DApiAccessResult.EnumResult.RECEV_OK)
         {
             LitJson.JsonData jsonData = (LitJson.JsonData)result.apiObjData;
             List<MasterStarterBundleDetail> masterStarterBundleDetails = new List<MasterStarterBundleDetail>();

@@ -2,31 +2,18 @@ using System;
 using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
-using SystemAnnouncement;
-using LoginBonusData;
 using ArenaBattle;
 using Guild;
-using UI.Tag;
 using UI.Util;
-using UI.Dialog;
-using UI.LimitedPack;
-using UI.StepUpPack;
-using UI.StarterBundlePack;
-using UI.LimitedDiscount;
-using UI.DailyBonus.GemBonus;
-using UI.DailyBonus;
-using UI.Payment;
-using UI.Survey;
 using UniRx;
 using UnityEngine;
 using DinosaurLib;
-using Wizard;
 
 // MainGUIイベント	MainGUIに関するイベント保持
 public partial class MainGUI : MonoBehaviour {
 
 	// Fireworkを破棄
-	void DelFireWork() {
+	void DestroyFireWork() {
 		UnityEngine.Debug.Log("MainGui DelFireWork");
 		// Clears effect objects under both particle cameras. Either camera may hold fireworks,
 		// depending on which dialog used it.
@@ -832,4 +819,409 @@ public partial class MainGUI : MonoBehaviour {
 		isAlertDeviceChangeShowFlag = PlayerPrefs.GetInt( KEY_ALERT_DEVICECHANGE_SHOW, 0 );
 	}
 
+	// ----- The rest of MainGUI: the HUD's parts, its start, its buttons, and the pages and dialogs it opens -----
+
+	private const string KEY_ALERT_DEVICECHANGE_SHOW = "AlertDeviceChangeShow";
+	private const string GoalArrowReward = "Icon_Sim_Main_GoalArrowReward";
+
+	private static MainGUI _mainGUI;
+	public static bool OpenSlideDialog;
+
+	[SerializeField] private Camera particleCamera;
+	[SerializeField] private Camera particleCameraSize1;
+	[SerializeField] private GameObject _expansionButton;
+	[SerializeField] private UISprite goalStartArrow;
+	[SerializeField] private GameObject _tutorialWindow;
+	[SerializeField] private UILabel _tutorialText;
+	public GameObject tutorialArrow;
+	[SerializeField] private Collider inputCollider;		// 有効の間は入力を受け付けない
+	[SerializeField] private GameObject _leagueRankingButton;
+	[SerializeField] private GameObject _leagueRankingPoint;
+	[SerializeField] private GameObject _statusBg;
+	[SerializeField] private Transform _selectionRoot;
+	[SerializeField] private UILabel _energy;
+	[SerializeField] private UILabel _collectionNumber;
+	[SerializeField] private UILabel _eggStorageNumber;
+	[SerializeField] private UILabel _menuNumber;
+	[SerializeField] private UILabel _socialNumber;
+	[SerializeField] private UILabel _leagueNumber;
+	[SerializeField] private UILabel _goalNumber;
+
+	public bool loading;						// ページから戻る途中(MainPageEnabledで解除)
+	private bool screenProgressBusy;			// 全画面ページを表示中
+	private bool opneLeagueClassChangeDialogFlag;
+	private int isAlertDeviceChangeShowFlag = -1;	// 保存値を読むまでは未定
+	private float alertDeviceChangeShowDelay = 1.0f;
+	private bool isRightIconFlag;
+	private GoalStartIcon _goalStartIconKind = GoalStartIcon.Start;
+	private bool mainGuiOnceActionFlag;
+	private GiftReceiveData _leagueGift;
+	private GiftReceiveData _inviteGift;
+
+	public static MainGUI GetMainGUI() {
+		return _mainGUI;
+	}
+
+	void Awake() {
+		_mainGUI = this;
+		particleCameraSize1.enabled = false;
+		inputCollider.enabled = false;
+	}
+
+	void Start() {
+		SoundManager.PlayBGM(SoundManager.MUSIC_TYPE.SIM_MAP);
+		GameObject statusPanel = Instantiate(Resources.Load("Prefab/Common/StatusPanel")) as GameObject;
+		Dialog.SetDialogPostion(statusPanel, _statusBg.transform);
+		statusPanel.GetComponent<StatusPanel>().Initalize(gameObject, CallBackShop);
+		MainSelection.MakeSelection<NoneSelection>(_selectionRoot);
+		RankingButtonSetActive(false);
+		StartCoroutine(StepUpTriggerCheck());
+		StartCoroutine(AutoStarterPack());
+		StartCoroutine(EggStorageEventItemCheck());
+	}
+
+	// The map's UI camera comes back on when a page closes.
+	void OnEnable() {
+		StartCoroutine(MainPageEnabled(false));
+	}
+
+	void Update() {
+		CheckStatus();
+	}
+
+	private void ButtonMessageReceiver(string buttonName) {
+		Button_Kind kind;
+		if (!Enum.TryParse(buttonName, out kind) || Dialog.BusyDialog() || !StageDirectorWithServer.makeMapObjectLoadEnd) {
+			return;
+		}
+		SoundManager.PlaySE(SoundManager.SE_TYPE.OBJECT_SELECT);
+		// Kinds whose screen is not in this source do nothing.
+		switch (kind) {
+		case Button_Kind.VALUE:
+			SetValuesDialog();
+			break;
+		case Button_Kind.SETTING:
+			SetOptionDialog();
+			break;
+		case Button_Kind.STORAGE:
+			StartCoroutine(SetEggStorege(EggStorageCategoryTab.TAB.EGGS));
+			break;
+		case Button_Kind.ATTACK:
+			StartCoroutine(SetAdventurePage());
+			break;
+		case Button_Kind.BREED:
+			SetBreedingCave();
+			break;
+		case Button_Kind.LEAGUE_RANKING:
+			SetLeagueRankingDialog();
+			break;
+		case Button_Kind.LEAGUE_LOG:
+			SetLeagueLogDialog();
+			break;
+		case Button_Kind.GUILD:
+			StartCoroutine(SetGuildPage());
+			break;
+		}
+	}
+
+	private void SetOpenDialog() {
+		StageDirectorWithServer.MCancelObject();
+	}
+
+	private void SetDialogPostion(GameObject go) {
+		Dialog.SetDialogPostion(go, transform);
+	}
+
+	private GameObject OpenDialog(string path) {
+		SetOpenDialog();
+		GameObject go = Instantiate(Resources.Load(path)) as GameObject;
+		SetDialogPostion(go);
+		return go;
+	}
+
+	// ページ切り替え
+	private IEnumerator MainPageDisabled() {
+		StageDirectorWithServer.MCancelObject();
+		screenProgressBusy = true;
+		yield return StartCoroutine(NowLoading.EnableNowLoading(false, 0.0f));
+	}
+
+	public IEnumerator MainPageEnabled(bool keepLoading) {
+		yield return null;
+		screenProgressBusy = false;
+		if (!keepLoading) {
+			yield return StartCoroutine(NowLoading.DisableNowLoading(0.0f));
+		}
+		loading = false;
+	}
+
+	// Each page hides the map's UI camera it is given and shows it again when it closes.
+	public IEnumerator SetEggStorege(EggStorageCategoryTab.TAB tab) {
+		yield return StartCoroutine(MainPageDisabled());
+		GameObject go = Instantiate(Resources.Load(EggStorage.PREFAB_PATH)) as GameObject;
+		go.GetComponent<EggStorage>().Init(tab, transform.parent.parent.gameObject);
+	}
+
+	private IEnumerator SetAdventurePage() {
+		yield return StartCoroutine(MainPageDisabled());
+		GameObject go = Instantiate(Resources.Load("Prefab/Adventure/Adventure")) as GameObject;
+		go.GetComponent<AdventureGUI>().Init(transform.parent.parent.gameObject);
+	}
+
+	private void CallBackShop(SortUI.VALUE_ATTRIBUTE sort) {
+		StartCoroutine(MakeShopPage(sort));
+	}
+
+	private IEnumerator MakeShopPage(SortUI.VALUE_ATTRIBUTE sort) {
+		yield return StartCoroutine(MainPageDisabled());
+		GameObject go = Instantiate(Resources.Load("Prefab/Shop/Shop")) as GameObject;
+		go.GetComponent<ShopGUI>().Init(CategoryTab.TAB.VALUES, sort, transform.parent.parent.gameObject);
+	}
+
+	// The social page, the shop by dragon and friends' maps are not in this source.
+	public IEnumerator SetSocialPage(SocialCategoryTab.TAB tab) {
+		yield break;
+	}
+
+	public void GoShopPage(CategoryTab.TAB tab, SortUI.DINOSAUR_ATTRIBUTE sort) {
+	}
+
+	public IEnumerator GoHome() {
+		yield break;
+	}
+
+	public void SetFriendApplication() {
+		Dialog.SetBusy(false);
+	}
+
+	// 冒険マップから繁殖へ
+	public IEnumerator BreedFromAdventure(GameObject adventure) {
+		while (loading) {
+			yield return null;
+		}
+		Destroy(adventure);
+		SetBreedingCave();
+	}
+
+	// The ticket has been applied in the storage; the storage page closes on the map.
+	public IEnumerator UseTicketFromEggStorage(GameObject eggStorage, int kind) {
+		while (loading) {
+			yield return null;
+		}
+		SetEggStorageNumber();
+		AccountManager.SendPlayerData(null, AccountManager.PlayerDataSaveMode.Normal);
+		Destroy(eggStorage);
+	}
+
+	private void SetBreedingCave() {
+		OpenDialog(BreedingCave.PREFAB_PATH).GetComponent<BreedingCave>().Initalize();
+	}
+
+	public void SetOptionDialog() {
+		OpenDialog("Prefab/Dialog/OptionDialog").GetComponent<OptionDialog>().Initalize();
+	}
+
+	public void SetPrivacyDialog() {
+		OpenDialog(PrivacyDialog.PB_PATH).GetComponent<PrivacyDialog>().Initialize();
+	}
+
+	public IEnumerator SelectObstacleObject(Obstacle obstacle) {
+		yield return null;
+		MainSelection.MakeSelection<ObstacleSelection>(_selectionRoot).Initalize(obstacle);
+	}
+
+	public void SetOKDinalog(Dialog.ICON_TYPE type, string title, string text, bool fireworks = false, Action callback = null) {
+		SetOKDinalogButtonLabel(type, title, text, fireworks, callback, "OK");
+	}
+
+	public void SetOKDinalogButtonLabel(Dialog.ICON_TYPE type, string title, string text, bool fireworks, Action callback, string buttonLabel) {
+		OpenDialog("Prefab/AlertDialog/AlertBt1Dialog").GetComponent<AlertBt1Dialog>().Initalize(type, title, text, Dialog.Page_Kind.MAIN, callback, true, buttonLabel);
+	}
+
+	public void SetShortageDialog(ShortageDialog.Value value, int needValue, GameObject root) {
+		OpenDialog("Prefab/AlertDialog/ShortageDialog").GetComponent<ShortageDialog>().Initalize(value, needValue, root, Dialog.Page_Kind.MAIN);
+	}
+
+	public void SetSellDialog(SellDialog.SellType type, int sellValue, GameObject sellObject) {
+		OpenDialog("Prefab/AlertDialog/SellDialog").GetComponent<SellDialog>().Initalize(type, sellValue, sellObject);
+	}
+
+	public void SetFinishDialog(FinishDialog.ObjectType type, int totalSec, DateTime beginTime, GameObject root, int speedUpTime) {
+		OpenDialog(FinishDialog.PREFAB_PATH).GetComponent<FinishDialog>().Initalize(type, totalSec, beginTime, root, speedUpTime);
+	}
+
+	public void SetLvUpDialog(int level) {
+		AreaLevelUpDialog lvupDialog = OpenDialog("Prefab/Dialog/AreaLevelUpDialog").GetComponent<AreaLevelUpDialog>();
+		TapjoyUnity.Tapjoy.SetUserLevel(level);
+		AppsFlyerManager.TrackLevelEvent(level);
+		lvupDialog.SetCloseCallBack(CloseLvUpDialog);
+		lvupDialog.Initalize(level, AreaLevelUpDialog.Kind.LvUp, AreaLevelUpDialog.Kind.Area);
+		GoalsDirector.ExclamationAppear();
+	}
+
+	private void CloseLvUpDialog() {
+		TapjoyPlacementManager.RequestContent(TapjoyPlacementManager.PlacementTag.Lvup, true, null);
+		GoalsDirector.SetMainGuiGoalCheckFlag(true);
+	}
+
+	// フレンド申請のお知らせ
+	public void SetNewFriendRequestDialog() {
+		SetOKDinalog(Dialog.ICON_TYPE.Exclamation, Localization.Get("NewFriendRequestTitle"), Localization.Get("NewFriendRequestInfo"), false, CallbackNewFriendRequestDialog);
+	}
+
+	private void CallbackNewFriendRequestDialog() {
+		FriendUtil.UpdateFriendRequestViewList();
+		FriendUtil.SetNewFriendRequestDialogClose(true);
+		SetSocialNumber();
+	}
+
+	// 受け取るならギフト一覧へ
+	private void CallbackGiftReceiveDialog(bool receive) {
+		if (receive) {
+			SetGiftMovieDialog();
+		}
+	}
+
+	public void SetMovieRewardDialogForGift(int rewardValue, MovieRewardDialog.RewardKind kind, int rewardType) {
+		MovieRewardDialog dialog = OpenDialog(MovieRewardDialog.PFB_PATH).GetComponent<MovieRewardDialog>();
+		dialog.SetParticleCamera(particleCamera);
+		dialog.Initalize(rewardValue, Dialog.Page_Kind.MAIN, CallbackMovieRewardDialog, kind, rewardType);
+	}
+
+	private void CallbackMovieRewardDialog(int count, MovieRewardDialog.RewardKind kind) {
+		DestroyFireWork();
+		AccountManager.SendPlayerData(null, AccountManager.PlayerDataSaveMode.Normal);
+	}
+
+	public void SetLeaguePrizeDragonDialog(GiftReceiveData data) {
+		GiftManager.GetGiftManager().GiftCheckNo(true);
+		SetOpenDialog();
+		StartCoroutine(IEnumeratorLeaguePrizeDragonDialog(data));
+	}
+
+	// 5体目の竜
+	private void CheckFiveDragonCollectDialog() {
+		if (Dinosaur.CountDragonCollection() == 5) {
+			SetOKDinalog(Dialog.ICON_TYPE.Exclamation, Localization.Get("FiveDragonCollectTitle"), Localization.Get("FiveDragonCollectInfo"));
+		}
+	}
+
+	// The expansion's status is kept in the numbering of EnumDataStatus.
+	private EnumDataStatus CheckExpansionStatus() {
+		return (EnumDataStatus)DApiReceiverData.playerData.expansionInfo.status;
+	}
+
+	private void CheckTutorialID() {
+		_tutorialWindow.SetActive(true);
+		_tutorialText.text = Localization.Get(((TutorialController.TutorialEvent)TutorialController.GetCurrentTutorialEvent()).ToString());
+	}
+
+	private void RankingButtonSetActive(bool active) {
+		_leagueRankingButton.SetActive(active);
+	}
+
+	private void SetDeviceChangeShowFlag(int flag) {
+		PlayerPrefs.SetInt(KEY_ALERT_DEVICECHANGE_SHOW, flag);
+	}
+
+	// The league info comes with the player's data; its checks run once the map is in.
+	private void GetLeagueInfo() {
+		CheckLeagueChange();
+		SetLeagueStartUpLogDialog();
+		ArenaLocalNotification();
+		LeagueEntryCheck();
+	}
+
+	// 新しいキャンペーンになったら受取回数を戻す
+	private void ResetDailyBonus() {
+		DailyBonusData data = DApiReceiverData.playerData.dailyBonusData;
+		if (data.bonusId != DApiReceiverData.masterDailyBonusInfo.id) {
+			data.bonusId = DApiReceiverData.masterDailyBonusInfo.id;
+			data.count = 0;
+		}
+	}
+
+	// 一日を過ぎた目標報酬の通知を消す
+	private void DeleteRewardGoalInfo() {
+		DateTime limit = DinoDateTime.GetDinosaurPstTime(false).AddSeconds(-DinoDateTime.OneDaySec);
+		foreach (List<RewardGoalInfo> infos in new[] { DApiReceiverData.playerData.hatchGoalInfo, DApiReceiverData.playerData.brGoalInfo }) {
+			if (infos != null) {
+				infos.RemoveAll(info => info.time < limit);
+			}
+		}
+	}
+
+	private void SetRemainTime() {
+		_energy.text = DApiReceiverData.playerData.nowEnergy + "/" + DApiReceiverData.masterPlayerLevelLimitLists[CalcPlayerLv.CalcLv() - 1].energyLimit;
+	}
+
+	private void EnergyAnimation() {
+		StartCoroutine(EnergyCoroutine());
+	}
+
+	private IEnumerator EnergyCoroutine() {
+		while (true) {
+			yield return new WaitForSeconds(1.0f);
+			SetRemainTime();
+		}
+	}
+
+	// バッジ: 0なら非表示
+	private static void SetNumber(UILabel badge, int number) {
+		badge.gameObject.SetActive(0 < number);
+		badge.text = number.ToString();
+	}
+
+	// 図鑑: 集めてまだ見ていない竜
+	private void CheckCollectionReward() {
+		PlayerData data = DApiReceiverData.playerData;
+		data.collectionExclamationMark = data.dinosaurCollections.Where((got, i) => i < data.dinosaurCollectionViewManages.Length && got > data.dinosaurCollectionViewManages[i]).Count();
+	}
+
+	private void SetCollectionNumber() {
+		SetNumber(_collectionNumber, DApiReceiverData.playerData.collectionExclamationMark);
+	}
+
+	public void SetEggStorageNumber() {
+		PlayerData data = DApiReceiverData.playerData;
+		int number = 0;
+		if (data.havingStorageTreasures != null) {
+			number += data.havingStorageTreasures.Count(item => item.viewCnt == 0);
+		}
+		if (data.havingStorageTickets != null) {
+			number += data.havingStorageTickets.Count(item => item.viewCnt == 0);
+		}
+		if (data.havingStorageEventItem != null) {
+			number += (data.havingStorageEventItem.eggs ?? new List<StorageEventItemDetailData>()).Concat(data.havingStorageEventItem.tickets ?? new List<StorageEventItemDetailData>()).Count(item => item.viewCnt == 0);
+		}
+		SetNumber(_eggStorageNumber, number);
+	}
+
+	// 新しいバトルアイテム
+	private void SetMenuNumber() {
+		SetNumber(_menuNumber, DApiReceiverData.playerData.playerViewManege.battleItems.Count(item => item.referCount < 1));
+	}
+
+	// まだ見ていないフレンド申請
+	private void SetSocialNumber() {
+		int number = 0;
+		if (DApiReceiverData.playerFriendDatas != null) {
+			number = DApiReceiverData.playerFriendDatas.Count(friend => friend.status == 3 && 0 < friend.dragonMasId && !FriendUtil.ExistsFriendRequestViewList(friend.id));
+		}
+		SetNumber(_socialNumber, number);
+	}
+
+	private void setLeagueBadge(int number) {
+		SetNumber(_leagueNumber, number);
+	}
+
+	// 達成して表示中の目標
+	private int SetGoalRewardNumber() {
+		int number = 0;
+		if (DApiReceiverData.playerGoals != null) {
+			number = DApiReceiverData.playerGoals.Sum(goal => goal.items.Values.Count(item => item.finish == 1 && item.show == 1));
+		}
+		SetNumber(_goalNumber, number);
+		return number;
+	}
 }

@@ -196,7 +196,7 @@ public class MassUnit : MonoBehaviour
 
             switch (currentEvent)
             {
-				case (int)TutorialController.EventType.TUTORIAL_ADV_AP :
+				case (int)TutorialController.TutorialEvent.EVENT_BATTLE_ATTACK_AREA_1 :
 					// TutorialControllerと比較して…
 					if (TutorialController.tutorialCount == 1) {
 						// 1枚目のマスA以外は矢印を非表示に

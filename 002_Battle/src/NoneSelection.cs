@@ -5,7 +5,6 @@ using System.Collections.Generic;
 
 public class NoneSelection : MainSelection
 {
-	protected const string buttonPrefabPath	= "Prefab/MainPage/Button/NoneSelectionButton"; //Button Prefabのフォルダ
 	private static bool shownTJPlacement;
 	
 	private static GameObject _shopButtonPrefabTemp = null;				// ショップボタンのプレハブ参照保持用
@@ -183,7 +182,7 @@ public class NoneSelection : MainSelection
 			case Button_Kind.FRIEND:
 				return false;
 			case Button_Kind.SHOP:
-				if (curIndex == (int)TutorialController.TutorialEvent.STEP_BUY)
+				if (curIndex == (int)TutorialController.TutorialEvent.EVENT_GOALS)
 				{
 					if (TutorialController.tutorialCount == 0)
 					{
@@ -196,7 +195,7 @@ public class NoneSelection : MainSelection
 						return false;
 					}
 				}
-			else if (curIndex == (int)TutorialController.TutorialEvent.STEP_EGG || curIndex == (int)TutorialController.TutorialEvent.STEP_EGG_MULTY)
+			else if (curIndex == (int)TutorialController.TutorialEvent.EVENT_FINISH_HABITATS || curIndex == (int)TutorialController.TutorialEvent.EVENT_DINOSAUR_COLLECTION)
 				{
 					
 					if (TutorialController.tutorialCount == 0)
@@ -210,7 +209,7 @@ public class NoneSelection : MainSelection
 						return false;
 					}
 				}
-				else if (curIndex == (int)TutorialController.TutorialEvent.STEP_BREEDING)
+				else if (curIndex == (int)TutorialController.TutorialEvent.EVENT_BREED_PLACE)
 				{
 					// During the breeding step the shop opens only when tutorialCount is exactly
 					// 3.

@@ -119,12 +119,12 @@ public class OptionButton : ButtonBase
 
 	private void ChangeActive()
 	{
-		// The option is saved before MainSettingUI is told, because the receiver reads the saved
+		// The option is saved before OptionDialog is told, because the receiver reads the saved
 		// option back rather than the passed flag.
 		_active = !_active;
 		Option.SetOption(this.type, _active);
 		SetButtonImage();
-		_root.GetComponent<MainSettingUI>().SetPlayerSettings(this.name,_active);
+		_root.GetComponent<OptionDialog>().SetPlayerSettings(this.name,_active);
 	}
 
 	private void ChangeColor(bool isDown)

@@ -88,7 +88,7 @@ public class OptionDialog : Dialog
 			break;
 
 		// Sound effects need no player data update here.
-		case "Sound effect":
+		case "SE":
 
 			break;
 			
@@ -114,6 +114,12 @@ public class OptionDialog : Dialog
 				break;
 			case "facebook":
 				PlatformManager.OpenFBPage();
+				break;
+			case "privacy":
+				MainGUI.GetMainGUI().SetPrivacyDialog();
+				break;
+			case "Close":
+				CloseDialog();
 				break;
 		}
 	}

@@ -524,7 +524,7 @@ public class OrganizeConfirmPage : MonoBehaviour
 			if( TutorialController.BattleItemTutorialCheck( battleinfo.masterBattleAreaInfo.id)){
 				// Phase 0 is advanced to phase 1 here, so the first item hint shows only once;
 				// phase 6 shows the closing hint and points at the go button.
-				if( TutorialController.GetTutorialBattleItemSetPhase() == TutorialController.TutorialBattleItemSetPhase.PHASE_0_WAITING ){
+				if( TutorialController.GetTutorialBattleItemSetPhase() == TutorialController.TutorialBattleItemSetPhase.NONE ){
 					TutorialController.SetTutorialBattleItemSetPhase( TutorialController.TutorialBattleItemSetPhase.PHASE_1_START );
 					AdventureGUI.GetAdventureGUI().OpenTutorial(true);
 					AdventureGUI.GetAdventureGUI()._tutorial.SetInfo(Localization.Get("TutorialBattleItem1_1"));

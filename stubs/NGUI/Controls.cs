@@ -32,7 +32,21 @@ public class UIButton : MonoBehaviour
 
 public class UIInput : MonoBehaviour
 {
-	public string value = "";
+	string text = "";
+	public List<EventDelegate> onChange = new List<EventDelegate>();
+	public List<EventDelegate> onSubmit = new List<EventDelegate>();
+
+	public string value
+	{
+		get { return text; }
+		set
+		{
+			if (text == value)
+				return;
+			text = value;
+			EventDelegate.Execute(onChange);
+		}
+	}
 }
 
 public class UIProgressBar : MonoBehaviour
@@ -42,20 +56,33 @@ public class UIProgressBar : MonoBehaviour
 
 public class UIToggle : MonoBehaviour
 {
-	public bool value;
+	bool state;
 	public int group;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 
+	/// <summary>
+	/// A change, by a tap or by the code, turns the others of the group off and runs onChange.
+	/// </summary>
+	public bool value
+	{
+		get { return state; }
+		set
+		{
+			if (state == value)
+				return;
+			if (value && group != 0 && transform.parent != null)
+				foreach (var other in transform.parent.GetComponentsInChildren<UIToggle>(true))
+					if (other != this && other.group == group)
+						other.value = false;
+			state = value;
+			EventDelegate.Execute(onChange);
+		}
+	}
+
 	void OnClick()
 	{
-		if (value && group != 0)
-			return;
-		value = group != 0 || !value;
-		if (group != 0 && transform.parent != null)
-			foreach (var other in transform.parent.GetComponentsInChildren<UIToggle>(true))
-				if (other != this && other.group == group)
-					other.value = false;
-		EventDelegate.Execute(onChange);
+		if (!state || group == 0)
+			value = !state;
 	}
 }
 

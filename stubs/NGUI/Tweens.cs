@@ -8,15 +8,26 @@ public class EventDelegate
 	public delegate void Callback();
 
 	readonly Callback callback;
+	internal readonly MonoBehaviour target;
+	internal readonly string methodName;
 
 	public EventDelegate(Callback call)
 	{
 		callback = call;
 	}
 
+	public EventDelegate(MonoBehaviour target, string methodName)
+	{
+		this.target = target;
+		this.methodName = methodName;
+	}
+
 	public void Execute()
 	{
-		callback?.Invoke();
+		if (callback != null)
+			callback();
+		else if (target != null)
+			target.SendMessage(methodName, null, SendMessageOptions.DontRequireReceiver);
 	}
 
 	public static EventDelegate Set(List<EventDelegate> list, Callback callback)

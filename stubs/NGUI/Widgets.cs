@@ -83,4 +83,5 @@ public class UIAnchor : MonoBehaviour
 
 public class UIRoot : MonoBehaviour
 {
+	public int manualHeight;
 }

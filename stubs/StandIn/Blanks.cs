@@ -35,7 +35,7 @@ namespace StandIn
 					var ft = f.FieldType;
 					if (f.GetValue(c) != null)
 						continue;
-					var named = c.transform.Find(f.Name)?.gameObject;
+					var named = c.transform.Find(f.Name)?.gameObject ?? Engine.Subtree(c.gameObject).FirstOrDefault(g => g.viewed && g.name == f.Name);
 					if (ft == typeof(string))
 						f.SetValue(c, "");
 					else if (ft == typeof(GameObject))
@@ -76,9 +76,10 @@ namespace StandIn
 
 		/// <summary>
 		/// A view file (Resources/PATH.view) describes a prefab's objects: its first line the root,
-		/// then one line a child, indented by tabs under its parent: "name" or "name: Type, Type".
-		/// A serialized field takes the child of its own name; a field holding an array takes that
-		/// child's children.
+		/// then one line a child, indented by tabs under its parent: "name" or "name: Type, Type"
+		/// ("-name": the object starts inactive).
+		/// A serialized field takes the child of its own name, or else the first object of the view
+		/// below it of that name; a field holding an array takes that object's children.
 		/// </summary>
 		internal static void BuildView(GameObject root, string file)
 		{
@@ -90,7 +91,8 @@ namespace StandIn
 					continue;
 				int depth = line.Length - line.TrimStart('\t').Length;
 				var words = line.Trim().Split(':', 2);
-				var go = parents.Count == 0 ? root : new GameObject(words[0].Trim(), parents[depth - 1].transform, false) { placeholder = true };
+				var name = words[0].Trim();
+				var go = parents.Count == 0 ? root : new GameObject(name.TrimStart('-'), parents[depth - 1].transform, false) { placeholder = true, viewed = true, active = !name.StartsWith("-") };
 				parents.RemoveRange(depth, parents.Count - depth);
 				parents.Add(go);
 				if (words.Length > 1)
@@ -98,7 +100,22 @@ namespace StandIn
 			}
 			for (int i = parts.Count - 1; i >= 0; i--)
 				foreach (var name in parts[i].Value.Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries))
-					parts[i].Key.AddComponent(TypeNamed(name));
+					if (!name.Contains('>'))
+						parts[i].Key.AddComponent(TypeNamed(name));
+			// "onSubmit>Method": the event list of that name on the object's components calls
+			// Method on the nearest object upwards that has it, as a prefab's wiring does.
+			foreach (var part in parts)
+				foreach (var wire in part.Value.Split(',', StringSplitOptions.TrimEntries).Where(w => w.Contains('>')).Select(w => w.Split('>')))
+				{
+					var list = part.Key.components.Select(c => c.GetType().GetField(wire[0])?.GetValue(c)).OfType<List<EventDelegate>>().First();
+					var target = Engine.Upwards(part.Key).SelectMany(g => g.components).OfType<MonoBehaviour>().First(b => Engine.Method(b.GetType(), wire[1]) != null);
+					list.Add(new EventDelegate(target, wire[1]));
+				}
+		}
+
+		static EventDelegate Remap(EventDelegate d, Dictionary<Object, Object> map)
+		{
+			return d.target != null && map.TryGetValue(d.target, out var copy) ? new EventDelegate((MonoBehaviour)copy, d.methodName) : d;
 		}
 
 		static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
@@ -129,7 +146,7 @@ namespace StandIn
 
 		static GameObject CopyTree(GameObject src, Transform parent, Dictionary<Object, Object> map)
 		{
-			var go = new GameObject(src.name, parent, false) { active = src.active, placeholder = src.placeholder, layer = src.layer, tag = src.tag };
+			var go = new GameObject(src.name, parent, false) { active = src.active, placeholder = src.placeholder, viewed = src.viewed, layer = src.layer, tag = src.tag };
 			map[src] = go;
 			map[src.transform] = go.transform;
 			go.transform.localPosition = src.transform.localPosition;
@@ -173,7 +190,7 @@ namespace StandIn
 				case IList l when value.GetType().IsGenericType && value.GetType().GetGenericTypeDefinition() == typeof(List<>):
 					var list = (IList)Activator.CreateInstance(value.GetType());
 					foreach (var e in l)
-						list.Add(Remap(e, map));
+						list.Add(e is EventDelegate d ? Remap(d, map) : Remap(e, map));
 					return list;
 			}
 			return value;

@@ -116,6 +116,7 @@ namespace StandIn
 			Input.current = new Touch[0];
 			PlayerPrefs.Forget();
 			Localization.Forget();
+			StoreStandIn.Store.SetPaying(false);
 			Application.logCallback = null;
 			lock (Log)
 				Log.Clear();
@@ -288,6 +289,35 @@ namespace StandIn
 			return true;
 		}
 
+		/// <summary>
+		/// Typing on the device's keyboard: the named input takes the text, then it is submitted.
+		/// </summary>
+		public static bool TypeText(string name, string text)
+		{
+			UIInput input = null;
+			foreach (var go in roots.ToArray().SelectMany(Visible))
+			{
+				string path = PathOf(go);
+				if ((go.name == name || path.EndsWith("/" + name)) && go.GetComponent<UIInput>() != null)
+					input = go.GetComponent<UIInput>();
+			}
+			if (input == null)
+				return false;
+			OnMain(() =>
+			{
+				input.value = text;
+				EventDelegate.Execute(input.onSubmit);
+			});
+			Frame();
+			return true;
+		}
+
+		internal static IEnumerable<GameObject> Upwards(GameObject go)
+		{
+			for (var t = go.transform; t != null; t = t.parent)
+				yield return t.gameObject;
+		}
+
 		internal static string PathOf(GameObject go)
 		{
 			var t = go.transform.parent;
@@ -361,7 +391,8 @@ namespace StandIn
 					continue;
 				any = true;
 				var p = pick.GetParameters();
-				Invoke(pick, c, p.Length == 0 ? null : new[] { value ?? (p[0].ParameterType.IsValueType ? Activator.CreateInstance(p[0].ParameterType) : null) });
+				if (Invoke(pick, c, p.Length == 0 ? null : new[] { value ?? (p[0].ParameterType.IsValueType ? Activator.CreateInstance(p[0].ParameterType) : null) }) is IEnumerator e && c is MonoBehaviour mb)
+					mb.StartCoroutine(e);
 			}
 			return any;
 		}

@@ -1,4 +1,4 @@
-// Stand-in for the Tapjoy SDK (TapjoyUnity, TapjoyUnity.Internal, TapjoyUnity.Internal.UnityCompat): prints what would be sent.
+// Stand-in for the Tapjoy SDK (TapjoyUnity, TapjoyUnity.Internal, TapjoyUnity.Internal.UnityCompat): prints what would be sent; a placement never has content.
 using System;
 using UnityEngine;
 
@@ -19,6 +19,45 @@ namespace TapjoyUnity
 		public static void SetUserCohortVariable(int variableIndex, string value)
 		{
 			Console.Error.WriteLine("Tapjoy SetUserCohortVariable " + variableIndex + " " + value);
+		}
+	}
+
+	/// <summary>
+	/// A placement: a request always comes back without content, so there is never anything to show.
+	/// </summary>
+	public class TJPlacement
+	{
+#pragma warning disable CS0067
+		public static event Action<TJPlacement> OnRequestSuccess;
+		public static event Action<TJPlacement> OnContentDismiss;
+		public static event Action<TJPlacement> OnVideoComplete;
+#pragma warning restore CS0067
+		readonly string name;
+
+		TJPlacement(string name)
+		{
+			this.name = name;
+		}
+
+		public static TJPlacement CreatePlacement(string placementName)
+		{
+			return new TJPlacement(placementName);
+		}
+
+		public void RequestContent()
+		{
+			Console.Error.WriteLine("Tapjoy RequestContent " + name + ": no content");
+			OnRequestSuccess?.Invoke(this);
+		}
+
+		public bool IsContentAvailable()
+		{
+			return false;
+		}
+
+		public void ShowContent()
+		{
+			Console.Error.WriteLine("Tapjoy ShowContent " + name + ": no content");
 		}
 	}
 

@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine components (UnityEngine): Camera, colliders and Physics.Raycast, AudioSource, Animator, ParticleEmitter.
+// Stand-in for Unity's engine components (UnityEngine): Camera, colliders and Physics.Raycast, AudioSource and AudioClip (play state only), Renderer and Material, Animator, ParticleEmitter.
 using System.Collections.Generic;
 using System.Linq;
 using StandIn;
@@ -77,9 +77,38 @@ namespace UnityEngine
 		}
 	}
 
+	public class AudioClip : Object
+	{
+	}
+
 	public class AudioSource : Behaviour
 	{
 		public bool mute;
+		public bool loop;
+		public float volume = 1f;
+		public AudioClip clip;
+
+		public bool isPlaying { get; private set; }
+
+		public void Play()
+		{
+			isPlaying = clip != null;
+		}
+
+		public void Stop()
+		{
+			isPlaying = false;
+		}
+	}
+
+	public class Material : Object
+	{
+		public int renderQueue = 2000;
+	}
+
+	public class Renderer : Component
+	{
+		public Material material = new Material();
 	}
 
 	public class Animator : Behaviour

@@ -17,6 +17,7 @@ namespace UnityEngine
 		internal bool active = true;
 		internal bool placeholder;
 		internal bool asset;
+		internal bool viewed;
 		public int layer;
 		public string tag = "Untagged";
 

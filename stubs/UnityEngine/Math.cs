@@ -121,5 +121,6 @@ namespace UnityEngine
 	{
 		public static float Abs(float f) => Math.Abs(f);
 		public static float Clamp01(float v) => v < 0 ? 0 : v > 1 ? 1 : v;
+		public static float Sin(float f) => (float)Math.Sin(f);
 	}
 }

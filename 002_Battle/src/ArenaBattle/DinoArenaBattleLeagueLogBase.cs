@@ -2,5 +2,8 @@ namespace ArenaBattle
 {
 	public class DinoArenaBattleLeagueLogBase
 	{
+		public int id { get; set; }
+		public string playerName { get; set; }
+		public int point { get; set; }
 	}
 }

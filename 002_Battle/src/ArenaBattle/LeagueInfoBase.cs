@@ -6,6 +6,7 @@ namespace ArenaBattle
 	{
 		public int id { get; set; }
 		public int beforeLeagueClassId { get; set; }
+		public int leagueClassId { get; set; }
 		public DateTime leagueClassUpdate { get; set; }
 		public DateTime endDatetime { get; set; }
 	}

@@ -3,6 +3,6 @@ namespace DinosaurLib
 	public class BattleLeaderSkillDetail
 	{
 		public int kind { get; set; }
-		public float cValue { get; set; }
+		public int cValue { get; set; }
 	}
 }

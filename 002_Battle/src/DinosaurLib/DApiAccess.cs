@@ -1035,6 +1035,17 @@ namespace DinosaurLib
 		private const string URL_GET_STARTER_BUNDLE_DETAILS = "{0}getStarterBundleDetails?starterBundleId={1}";
 		private const string URL_SET_ORB_RECOVERY = "{0}setOrbRecovery?uid={1}&count={2}&recovery={3}";
 		private const string URL_POST_UNITY_ERROR_LOG = "{0}setUnityErrorLog?logType={1}";
+		private const string URL_POST_CHECK_RECEIPT = "{0}checkReceipt?uid={1}";
+		private const string URL_GET_PLAYER_DATA = "{0}getPlayerData";
+		private const string URL_POST_PLAYER_DATA = "{0}setPlayerData?uid={1}&mode={2}";
+		private const string URL_POST_EFFECT_MEASURE_DATA = "{0}setEffectMeasureData?uid={1}";
+
+		/// <summary>
+		/// True while the goal master downloads (no such download is in this source).
+		/// </summary>
+		public static bool busyMasterGoal;
+		private const string URL_GET_BATTLE_AREA_INFO = "{0}getBattleAreaInfo";
+		private const string URL_SEND_GIFT_LIST = "{0}sendGiftList?uid={1}&giftId={2}";
 
 		private GameObject sendTarget;
 		private string sendMethod;
@@ -1128,6 +1139,130 @@ namespace DinosaurLib
 			string url = string.Format(URL_POST_UNITY_ERROR_LOG, "https://prod.dinosaur-api.example/dinosaurPuzzleApi/HttpRequestsPlayerdata/", logType);
 			WWWForm form = new WWWForm();
 			form.AddField("errorLog", WWW.EscapeURL(json));
+			return Request(url, form, null);
+		}
+
+		public IEnumerator SendGiftList(int uid, int giftId)
+		{
+			string url = string.Format(URL_SEND_GIFT_LIST, "https://prod.dinosaur-api.example/dinosaurPuzzleApi/HttpRequestsPlayerdata/", uid, giftId);
+			return Request(url, null, null);
+		}
+
+		/// <summary>
+		/// The adventure areas: for each, its normal data and its hard data (null without hard mode).
+		/// The creature count each area needs is kept for GetAreaNecessityDragonKind.
+		/// </summary>
+		public IEnumerator GetBattleAreaInfo()
+		{
+			string url = string.Format(URL_GET_BATTLE_AREA_INFO, "https://prod.dinosaur-api.example/dinosaurPuzzleApi/HttpRequestsMasterdata/");
+			return Request(url, null, datas =>
+			{
+				List<BattleAreaInfo[]> areas = new List<BattleAreaInfo[]>();
+				List<Vector2> necessity = new List<Vector2>();
+				foreach (JSONObject area in datas.list)
+				{
+					BattleAreaInfo normal = LitJson.JsonMapper.ToObject<BattleAreaInfo>(area.GetField("normal").ToString());
+					BattleAreaInfo hard = area.HasField("hard") ? LitJson.JsonMapper.ToObject<BattleAreaInfo>(area.GetField("hard").ToString()) : null;
+					areas.Add(new BattleAreaInfo[] { normal, hard });
+					if (normal.necessityDragonKindCount > 0)
+					{
+						necessity.Add(new Vector2(normal.id, normal.necessityDragonKindCount));
+					}
+				}
+				areaNecessityDragonKind = necessity.ToArray();
+				return areas;
+			});
+		}
+
+		static Vector2[] areaNecessityDragonKind = new Vector2[0];
+
+		/// <summary>
+		/// (area id, creatures the player must have collected to enter it) for each area that needs any.
+		/// </summary>
+		public static Vector2[] GetAreaNecessityDragonKind()
+		{
+			return areaNecessityDragonKind;
+		}
+
+		public static int GetAreaNecessityDragonKindCount(int areaId)
+		{
+			foreach (Vector2 d in areaNecessityDragonKind)
+			{
+				if ((int)d.x == areaId)
+				{
+					return (int)d.y;
+				}
+			}
+			return 0;
+		}
+
+		/// <summary>
+		/// The player's state: each key of "datas" and of its "mapObjects" fills the DApiReceiverData
+		/// field of the same name.
+		/// </summary>
+		public IEnumerator GetPlayerData()
+		{
+			string url = string.Format(URL_GET_PLAYER_DATA, "https://prod.dinosaur-api.example/dinosaurPuzzleApi/HttpRequestsPlayerdata/");
+			return Request(url, null, datas =>
+			{
+				SetReceiverData(datas);
+				SetReceiverData(datas.GetField("mapObjects"));
+				return null;
+			});
+		}
+
+		private static void SetReceiverData(JSONObject datas)
+		{
+			for (int i = 0; i < datas.Count; i++)
+			{
+				System.Reflection.FieldInfo field = typeof(DApiReceiverData).GetField(datas.keys[i]);
+				if (field != null)
+				{
+					// In an array, since LitJson reads no number or text on its own.
+					System.Array value = (System.Array)LitJson.JsonMapper.ToObject("[" + datas.list[i] + "]", field.FieldType.MakeArrayType());
+					field.SetValue(null, value.GetValue(0));
+				}
+			}
+		}
+
+		/// <summary>
+		/// Saves the player, the dinosaurs and the map objects (the DApiReceiverData lists named
+		/// *DataLists).
+		/// </summary>
+		public IEnumerator SetPlayerData(int mode)
+		{
+			string url = string.Format(URL_POST_PLAYER_DATA, "https://prod.dinosaur-api.example/dinosaurPuzzleApi/HttpRequestsPlayerdata/", DApiReceiverData.playerData.playerNo, mode);
+			Dictionary<string, object> mapObjects = new Dictionary<string, object>();
+			foreach (System.Reflection.FieldInfo field in typeof(DApiReceiverData).GetFields())
+			{
+				if (field.Name.EndsWith("DataLists"))
+				{
+					mapObjects[field.Name] = field.GetValue(null);
+				}
+			}
+			WWWForm form = new WWWForm();
+			form.AddField("playerData", WWW.EscapeURL(LitJson.JsonMapper.ToJson(DApiReceiverData.playerData)));
+			form.AddField("dinosaurDatas", WWW.EscapeURL(LitJson.JsonMapper.ToJson(DApiReceiverData.dinosaurDatas)));
+			form.AddField("mapObjects", WWW.EscapeURL(LitJson.JsonMapper.ToJson(mapObjects)));
+			return Request(url, form, null);
+		}
+
+		public IEnumerator SetEffectMeasureData(string json)
+		{
+			string url = string.Format(URL_POST_EFFECT_MEASURE_DATA, "https://prod.dinosaur-api.example/dinosaurPuzzleApi/HttpRequestsPlayerdata/", DApiReceiverData.playerData.playerNo);
+			WWWForm form = new WWWForm();
+			form.AddField("effectMeasureData", WWW.EscapeURL(json));
+			return Request(url, form, null);
+		}
+
+		public IEnumerator CheckReceipt(int uid, ReceiptInfo receipt)
+		{
+			string url = string.Format(URL_POST_CHECK_RECEIPT, "https://prod.dinosaur-api.example/dinosaurPuzzleApi/HttpRequestsPlayerdata/", uid);
+			WWWForm form = new WWWForm();
+			form.AddField("masterId", receipt.masterId);
+			form.AddField("productId", WWW.EscapeURL(receipt.productId));
+			form.AddField("receipt", WWW.EscapeURL(receipt.receipt));
+			form.AddField("signature", receipt.signature);
 			return Request(url, form, null);
 		}
 

@@ -891,6 +891,11 @@ namespace DinosaurLib
 		/// </summary>
 		public int remainTime { get; set; }
 
+		/// <summary>
+		/// Which of the offer's dialogs (1..5) shows the pack.
+		/// </summary>
+		public int uiKind { get; set; }
+
         /// <summary>
         /// remainTime is not set here and starts at 0.
         /// </summary>

@@ -5,6 +5,7 @@ namespace DinosaurLib
 	public class GiftReceiveData
 	{
 		public int giftId { get; set; }
+		public int giftKind { get; set; }
 		public string friendName { get; set; }
 		public DateTime giftSendTime { get; set; }
 		public int aValue { get; set; }

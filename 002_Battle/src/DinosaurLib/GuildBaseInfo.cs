@@ -8,5 +8,8 @@ namespace DinosaurLib
 		public int titleMark { get; set; }
 		public int memberCount { get; set; }
 		public int guildTotalTrophy { get; set; }
+		public string localCountryCode { get; set; }
+		public int necPoint { get; set; }
+		public bool needApproval { get; set; }
 	}
 }

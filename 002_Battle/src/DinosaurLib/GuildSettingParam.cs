@@ -7,5 +7,12 @@ namespace DinosaurLib
 			APPROVAL,
 			REJECT,
 		}
+
+		public enum GuildTreasureState
+		{
+			BEFORE,
+			OPEN,
+			CLOSED,
+		}
 	}
 }

@@ -2,5 +2,6 @@ namespace DinosaurLib
 {
 	public class MasterGuildBase
 	{
+		public int memberLimit { get; set; }
 	}
 }

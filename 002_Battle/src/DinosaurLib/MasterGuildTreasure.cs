@@ -2,5 +2,6 @@ namespace DinosaurLib
 {
 	public class MasterGuildTreasure
 	{
+		public MasterGuildTreasuresInfo[] masterGuildTreasuresInfos { get; set; }
 	}
 }

@@ -3,6 +3,9 @@ namespace DinosaurLib
 	public class MasterPurchaseItem
 	{
 		public int id { get; set; }
+		public string name { get; set; }
+		public int amount { get; set; }
+		public string productID { get; set; }
 		public int price { get; set; }
 	}
 }

@@ -4,6 +4,6 @@ namespace DinosaurLib
 	{
 		public string title { get; set; }
 		public string announce { get; set; }
-		public bool enable { get; set; }
+		public int enable { get; set; }
 	}
 }

@@ -1,0 +1,8 @@
+public static class CategoryTab
+{
+	public enum TAB
+	{
+		EGG,
+		VALUES,
+	}
+}

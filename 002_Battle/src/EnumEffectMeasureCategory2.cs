@@ -1,0 +1,4 @@
+public enum EnumEffectMeasureCategory2
+{
+	BUY,
+}

@@ -1,0 +1,4 @@
+public enum EnumMasterDataParam
+{
+	DINO_KIND_MEAT,
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The guild's prize egg.
+/// </summary>
+public class GuildPrizeDragonDialog : LeaguePrizeDragonDialog
+{
+}

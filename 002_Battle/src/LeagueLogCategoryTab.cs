@@ -1,0 +1,10 @@
+/// <summary>
+/// The tabs of the league log.
+/// </summary>
+public class LeagueLogCategoryTab : TabBase
+{
+	public enum TAB
+	{
+		DEFENSE,
+	}
+}

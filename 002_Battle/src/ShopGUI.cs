@@ -1,0 +1,41 @@
+using UnityEngine;
+using DinosaurLib;
+
+/// <summary>
+/// The shop page. Its goods are not part of this source: the page keeps the tab it was opened
+/// on and its close returns to the screen below.
+/// </summary>
+public class ShopGUI : MonoBehaviour
+{
+	public CategoryTab.TAB tab;
+	public SortUI.VALUE_ATTRIBUTE sort;
+
+	private GameObject _rootObject;
+
+	public void Init(CategoryTab.TAB tab, SortUI.VALUE_ATTRIBUTE sort, GameObject rootObj, bool anime = true)
+	{
+		this.tab = tab;
+		this.sort = sort;
+		_rootObject = rootObj;
+		_rootObject.SetActive(false);
+		StartCoroutine(NowLoading.DisableNowLoading(0.0f));
+	}
+
+	private void Update()
+	{
+		if (Util.AndroidBackButtonCheck() && !Util.IsDialog(gameObject))
+		{
+			ButtonMessageReceiver("close");
+		}
+	}
+
+	private void ButtonMessageReceiver(string buttonName)
+	{
+		if (buttonName == "close")
+		{
+			SoundManager.PlaySE(SoundManager.SE_TYPE.OBJECT_SELECT);
+			_rootObject.SetActive(true);
+			Destroy(gameObject);
+		}
+	}
+}

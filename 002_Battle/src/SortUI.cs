@@ -1,0 +1,12 @@
+public static class SortUI
+{
+	public enum VALUE_ATTRIBUTE
+	{
+		JEWEL,
+	}
+
+	public enum DINOSAUR_ATTRIBUTE
+	{
+		NO,
+	}
+}

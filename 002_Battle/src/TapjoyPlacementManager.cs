@@ -1,0 +1,100 @@
+using System;
+using System.Collections.Generic;
+using TapjoyUnity;
+
+/// <summary>
+/// The game's ad placements, one TJPlacement a tag, named after the tag.
+/// </summary>
+public static class TapjoyPlacementManager
+{
+	public enum PlacementTag
+	{
+		GiftMovie,
+		StorageInfo,
+		StorageInfoButton,
+		AdventureMapStartup,
+		Lvup,
+		DragonHatchRare5,
+		DragonHatchRare6,
+	}
+
+	public static event Action _contentDismissEvent;
+	public static event Action<bool> _movieEndEvent;
+
+	private static readonly Dictionary<PlacementTag, TJPlacement> _placements = new Dictionary<PlacementTag, TJPlacement>();
+	private static readonly Dictionary<TJPlacement, KeyValuePair<bool, Action<bool>>> _requests = new Dictionary<TJPlacement, KeyValuePair<bool, Action<bool>>>();
+
+	static TapjoyPlacementManager()
+	{
+		TJPlacement.OnRequestSuccess += OnRequestSuccess;
+		TJPlacement.OnContentDismiss += placement =>
+		{
+			if (_contentDismissEvent != null)
+			{
+				_contentDismissEvent();
+			}
+		};
+		TJPlacement.OnVideoComplete += placement =>
+		{
+			if (_movieEndEvent != null)
+			{
+				_movieEndEvent(true);
+			}
+		};
+	}
+
+	private static TJPlacement GetPlacement(PlacementTag tag)
+	{
+		TJPlacement placement;
+		if (!_placements.TryGetValue(tag, out placement))
+		{
+			placement = TJPlacement.CreatePlacement(tag.ToString());
+			_placements[tag] = placement;
+		}
+		return placement;
+	}
+
+	/// <summary>
+	/// With show, content found by the request is shown at once; callback gets whether there was
+	/// content.
+	/// </summary>
+	public static void RequestContent(PlacementTag tag, bool show = false, Action<bool> callback = null)
+	{
+		TJPlacement placement = GetPlacement(tag);
+		_requests[placement] = new KeyValuePair<bool, Action<bool>>(show, callback);
+		placement.RequestContent();
+	}
+
+	private static void OnRequestSuccess(TJPlacement placement)
+	{
+		KeyValuePair<bool, Action<bool>> request;
+		if (!_requests.TryGetValue(placement, out request))
+		{
+			return;
+		}
+		_requests.Remove(placement);
+		bool available = placement.IsContentAvailable();
+		if (request.Key && available)
+		{
+			placement.ShowContent();
+		}
+		if (request.Value != null)
+		{
+			request.Value(available);
+		}
+	}
+
+	public static bool IsContentAvailable(PlacementTag tag)
+	{
+		return GetPlacement(tag).IsContentAvailable();
+	}
+
+	public static void ShowContent(PlacementTag tag)
+	{
+		TJPlacement placement = GetPlacement(tag);
+		if (placement.IsContentAvailable())
+		{
+			placement.ShowContent();
+		}
+	}
+}
