@@ -13,6 +13,7 @@ public class InviteFriendRewardDialog : Dialog
 	[SerializeField] private UILabel _jewel;
 
 	private Camera particleCamera;
+	private GameObject _effect;
 	private Action _callback;
 
 	public void SetParticleCamera(Camera camera)
@@ -27,7 +28,7 @@ public class InviteFriendRewardDialog : Dialog
 		_info.text = Localization.Get("InviteFriendRewardInfo" + side);
 		_friendName.text = giftReceiveData.friendName;
 		_jewel.text = string.Format("x{0}", giftReceiveData.acqJewel);
-		Instantiate(Resources.Load("Prefab/Particle/LevelUpEffect"), particleCamera.transform);
+		_effect = Instantiate(Resources.Load("Prefab/Particle/LevelUpEffect"), particleCamera.transform) as GameObject;
 	}
 
 	private void ButtonMessageReceiver(string val)
@@ -37,6 +38,8 @@ public class InviteFriendRewardDialog : Dialog
 		switch (val)
 		{
 		case "OKButton":
+			// The caller's callback leaves the fireworks, so they go with the dialog.
+			Destroy(_effect);
 			if (_callback != null)
 				_callback();
 			CloseDialog();
