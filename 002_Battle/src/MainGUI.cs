@@ -972,18 +972,19 @@ public partial class MainGUI : MonoBehaviour {
 		StartCoroutine(MakeShopPage(sort));
 	}
 
-	private IEnumerator MakeShopPage(SortUI.VALUE_ATTRIBUTE sort) {
+	private IEnumerator MakeShopPage(SortUI.VALUE_ATTRIBUTE sort, CategoryTab.TAB tab = CategoryTab.TAB.VALUES) {
 		yield return StartCoroutine(MainPageDisabled());
 		GameObject go = Instantiate(Resources.Load("Prefab/Shop/Shop")) as GameObject;
-		go.GetComponent<ShopGUI>().Init(CategoryTab.TAB.VALUES, sort, transform.parent.parent.gameObject);
+		go.GetComponent<ShopGUI>().Init(tab, sort, transform.parent.parent.gameObject);
 	}
 
-	// The social page, the shop by dragon and friends' maps are not in this source.
+	// The social page, the shop's dragon sort and friends' maps are not in this source.
 	public IEnumerator SetSocialPage(SocialCategoryTab.TAB tab) {
 		yield break;
 	}
 
 	public void GoShopPage(CategoryTab.TAB tab, SortUI.DINOSAUR_ATTRIBUTE sort) {
+		StartCoroutine(MakeShopPage(SortUI.VALUE_ATTRIBUTE.JEWEL, tab));
 	}
 
 	public IEnumerator GoHome() {

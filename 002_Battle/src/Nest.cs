@@ -8,6 +8,8 @@ using DinosaurLib;
 /// </summary>
 public class Nest : MonoBehaviour
 {
+	public const string PREFAB_PATH = "Prefab/MapObject/Nest";
+
 	/// <summary>
 	/// One slot of the nest; cData is null while the slot is empty.
 	/// </summary>
@@ -32,6 +34,35 @@ public class Nest : MonoBehaviour
 	}
 
 	public NestData cData;
+
+	/// <summary>
+	/// Makes the player's nest under parent; its child "Collider" holds the Nest.
+	/// </summary>
+	public static void MMakeNest(Transform parent)
+	{
+		NestData data = DApiReceiverData.nestDataLists[0];
+		GameObjectList.nest = Instantiate(Resources.Load(PREFAB_PATH)) as GameObject;
+		GameObjectList.nest.name = "Nest";
+		GameObjectList.nest.transform.parent = parent;
+		GameObjectList.nest.transform.localPosition = new Vector3((float)data.posX, 0f, (float)data.posZ);
+		GameObjectList.nest.transform.Find("Collider").GetComponent<Nest>().cData = data;
+	}
+
+	/// <summary>
+	/// A tap on the nest opens the alert of its first hatched egg: place it, sell it or close.
+	/// </summary>
+	void OnClick()
+	{
+		int index = Array.FindIndex(cEggs, e => e.cData != null
+			&& e.cMaster.hatchingTime - e.cData.hatchingSpeedUpTime <= (DinoDateTime.GetDinosaurPstTime() - e.cData.hatchingBeginDateTime).TotalSeconds);
+		if (Dialog.BusyDialog() || index < 0)
+		{
+			return;
+		}
+		GameObject go = Instantiate(Resources.Load(AlertBtPlace.PREFAB_PATH)) as GameObject;
+		Dialog.SetDialogPostion(go, MainGUI.GetMainGUI().transform);
+		go.GetComponent<AlertBtPlace>().Initalize(index, this);
+	}
 
 	/// <summary>
 	/// The slots, by NestItem.index; the nest's master gives their count.

@@ -31,7 +31,12 @@ public class StageDirectorWithServer : MonoBehaviour
 		{
 			Destroy(obstacle.gameObject);
 		}
+		foreach (Nest nest in GetComponentsInChildren<Nest>())
+		{
+			Destroy(nest.transform.parent.gameObject);
+		}
 		Obstacle.MMakeObstacles(transform);
+		Nest.MMakeNest(transform);
 	}
 
 	/// <summary>
