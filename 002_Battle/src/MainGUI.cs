@@ -880,9 +880,14 @@ public partial class MainGUI : MonoBehaviour {
 		StartCoroutine(EggStorageEventItemCheck());
 	}
 
-	// The map's UI camera comes back on when a page closes.
+	// The map's UI camera comes back on when a page closes; the energy count, stopped while the
+	// page hid it, runs again, and the storage badge counts what the page left unseen.
 	void OnEnable() {
 		StartCoroutine(MainPageEnabled(false));
+		if (mainGuiOnceActionFlag) {
+			EnergyAnimation();
+			SetEggStorageNumber();
+		}
 	}
 
 	void Update() {

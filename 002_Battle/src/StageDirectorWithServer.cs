@@ -1,4 +1,6 @@
+using System;
 using UnityEngine;
+using DinosaurLib;
 
 /// <summary>
 /// The main map: it comes up after the player's data is in, makes the map's objects from that
@@ -32,6 +34,28 @@ public class StageDirectorWithServer : MonoBehaviour
 			Destroy(obstacle.gameObject);
 		}
 		Obstacle.MMakeObstacles(transform);
+		GameObjectList.habitats.ForEach(go => Destroy(go));
+		GameObjectList.magicTemples.ForEach(go => Destroy(go));
+		Destroy(GameObjectList.nest);
+		Destroy(GameObjectList.lab);
+		GameObjectList.nest = MakeBuilding<Nest>("Nest", nest => nest.cData = DApiReceiverData.nestDataLists[0]);
+		GameObjectList.lab = DApiReceiverData.labDataLists.Count == 0 ? null : MakeBuilding<Lab>("Lab", lab => { });
+		GameObjectList.habitats = DApiReceiverData.habitatDataLists.ConvertAll(data => MakeBuilding<Habitat>("Habitat" + data.no, habitat => habitat.cData = data));
+		GameObjectList.magicTemples = DApiReceiverData.magicTempleDataLists.ConvertAll(data => MakeBuilding<MagicTemple>("MagicTemple" + data.no, temple => temple.cData = data));
+	}
+
+	/// <summary>
+	/// A building that other pages act on (through GameObjectList); its component sits on its
+	/// child "Collider", where the map's taps land.
+	/// </summary>
+	GameObject MakeBuilding<T>(string name, Action<T> setData) where T : Component
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = transform;
+		GameObject collider = new GameObject("Collider");
+		collider.transform.parent = go.transform;
+		setData(collider.AddComponent<T>());
+		return go;
 	}
 
 	/// <summary>
