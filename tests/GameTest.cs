@@ -24,6 +24,10 @@ public abstract class GameTest : IDisposable
 	{
 		Engine.Reset();
 		server.Dispose();
+		if (Directory.Exists(Engine.DataFolder))
+		{
+			Directory.Delete(Engine.DataFolder, true);
+		}
 	}
 
 	public class Receiver : MonoBehaviour
