@@ -144,7 +144,7 @@ public class ManageSummaryController
             
         case SortCategory.GetOrder:
 			// Creature numbers are treated as acquisition order, newest first.
-			var sortedList_Getorder = workBox.OrderByDescending(p => p.battleMember.ToString()).ThenByDescending(p => string.Format("{0:d10}", p.dinodata.no));
+			var sortedList_Getorder = workBox.OrderByDescending(p => p.battleMember.ToString()).ThenByDescending(p => string.Format("{0:yyyyMMddHHmmssfff}", p.dinodata.no));
 			foreach( var d in sortedList_Getorder )
 			{
 				_dinoList.Add( d.dinodata );

@@ -267,10 +267,20 @@ namespace StandIn
 							break;
 					}
 				var colliders = go.GetComponents<Collider>();
-				bool button = colliders.Length > 0 ? colliders.Any(c => c.enabled) : go.components.Any(c => c is UIButton b ? b.enabled : Method(c.GetType(), "OnClick") != null);
+				bool button = colliders.Length > 0 ? colliders.Any(c => c.enabled) : Hit(go) && go.components.Any(c => c is UIButton b ? b.enabled : Method(c.GetType(), "OnClick") != null);
 				sb.Append(button ? " [button]\n" : "\n");
 			}
 			return sb.ToString();
+		}
+
+		// A tap hits the object's colliders; one without any is hit through its parent's (a view's
+		// button under the object whose collider the code switches).
+		static bool Hit(GameObject go)
+		{
+			var colliders = go.GetComponents<Collider>();
+			if (colliders.Length == 0 && go.transform.parent != null)
+				colliders = go.transform.parent.gameObject.GetComponents<Collider>();
+			return colliders.Length == 0 || colliders.Any(c => c.enabled);
 		}
 
 		public static bool Tap(string name)
@@ -279,7 +289,7 @@ namespace StandIn
 			foreach (var go in roots.ToArray().SelectMany(Visible))
 			{
 				string path = PathOf(go);
-				if (go.name == name || path == name || path.EndsWith("/" + name))
+				if ((go.name == name || path == name || path.EndsWith("/" + name)) && Hit(go))
 					target = go;
 			}
 			if (target == null)
