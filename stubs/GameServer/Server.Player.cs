@@ -11,7 +11,12 @@ namespace GameServer
 
 		Dictionary<string, Func<Request, string>> PlayerRoutes() => new()
 		{
-			["getPlayerData"] = r => Ok(Player),
+			["getPlayerData"] = r =>
+			{
+				JsonObject reply = Player.DeepClone().AsObject();
+				reply["apiUtcDateTime"] = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ss.fffffff");
+				return Ok(reply);
+			},
 			["setPlayerData"] = SetPlayerData,
 			["setEffectMeasureData"] = r =>
 			{
