@@ -40,7 +40,7 @@ public class BattleInValue : MonoBehaviour {
 	void SetItem(){
 		// Lists only offers with buyKind 2, appkind 1 and a nonzero sellFlag.
 		int index = 0;
-		foreach(PurchaseItem pm in DApiReceiverData.masterPurchaseLists.items){
+		foreach(MasterPurchaseItem pm in DApiReceiverData.masterPurchaseLists.items){
 			if(pm.buyKind != 2)
 				continue;
 			if(pm.appkind != 1)

@@ -1,7 +1,8 @@
 namespace Battle
 {
 	/// <summary>
-	/// A battle unit's figures: its creature (charaNo is the master id), whose it is and its strength.
+	/// A battle unit's figures: its creature (charaNo is the master id), whose it is and its strength;
+	/// an enemy's also what it leaves when defeated.
 	/// </summary>
 	public class CharaStatus
 	{
@@ -13,5 +14,6 @@ namespace Battle
 		public int attack;
 		public int maxHp;
 		public int hp;
+		public DinosaurLib.EnemyCharaStatus enemyCharaStatus;
 	}
 }

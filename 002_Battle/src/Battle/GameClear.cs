@@ -1,6 +1,5 @@
 using UnityEngine;
 using DinosaurLib;
-using MassMinigame;
 using System;
 using System.Collections.Generic;
 using TapjoyUnity;

@@ -2,5 +2,6 @@ namespace DinosaurLib
 {
 	public class BattleStageInfo
 	{
+		public EnemyCharaStatus[] enemies { get; set; }
 	}
 }

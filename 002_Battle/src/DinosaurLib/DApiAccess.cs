@@ -1045,6 +1045,7 @@ namespace DinosaurLib
 		/// </summary>
 		public static bool busyMasterGoal;
 		private const string URL_GET_BATTLE_AREA_INFO = "{0}getBattleAreaInfo";
+		private const string URL_GET_BATTLE_STAGE_INFO = "{0}getBattleStageInfo?areaId={1}";
 		private const string URL_SEND_GIFT_LIST = "{0}sendGiftList?uid={1}&giftId={2}";
 
 		private GameObject sendTarget;
@@ -1194,6 +1195,15 @@ namespace DinosaurLib
 				}
 			}
 			return 0;
+		}
+
+		/// <summary>
+		/// The stages of a battle in the area (a hard area's id is its number plus 90), each with its enemies.
+		/// </summary>
+		public IEnumerator GetBattleStageInfo(int areaId)
+		{
+			string url = string.Format(URL_GET_BATTLE_STAGE_INFO, "https://prod.dinosaur-api.example/dinosaurPuzzleApi/HttpRequestsMasterdata/", areaId);
+			return Request(url, null, datas => LitJson.JsonMapper.ToObject<BattleStageInfo[]>(datas.ToString()));
 		}
 
 		/// <summary>

@@ -7,5 +7,8 @@ namespace DinosaurLib
 		public int amount { get; set; }
 		public string productID { get; set; }
 		public int price { get; set; }
+		public int buyKind { get; set; }
+		public int appkind { get; set; }
+		public int sellFlag { get; set; }
 	}
 }

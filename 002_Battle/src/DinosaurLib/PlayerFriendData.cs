@@ -17,5 +17,6 @@ namespace DinosaurLib
 		public int status { get; set; }
 		public int friendFavorite { get; set; }
 		public DateTime battleBringDateTime { get; set; }
+		public DinosaurBattleData dinosaurBattleData { get; set; }
 	}
 }
