@@ -115,7 +115,8 @@ public class Dialog : MonoBehaviour
 	}
 
 	/// <summary>
-	/// resetBusy frees the busy flag; destroy removes the dialog, else it is only hidden.
+	/// resetBusy frees the busy flag; destroy removes the dialog, else it is only hidden. Either way
+	/// it no longer counts as open.
 	/// </summary>
 	public void CloseDialog(bool resetBusy, bool destroy)
 	{
@@ -130,10 +131,16 @@ public class Dialog : MonoBehaviour
 		else
 		{
 			gameObject.SetActive(false);
+			Closed();
 		}
 	}
 
 	protected virtual void OnDestroy()
+	{
+		Closed();
+	}
+
+	void Closed()
 	{
 		if (opened)
 		{

@@ -25,7 +25,7 @@ namespace StoreStandIn
 		static readonly Dictionary<string, float> prices = new Dictionary<string, float>
 		{
 			["jewels_10"] = 0.99f, ["jewels_55"] = 4.99f, ["jewels_120"] = 9.99f, ["jewels_260"] = 19.99f, ["jewels_700"] = 49.99f,
-			["dd_starterpack14"] = 1.99f, ["dd_starterpack16"] = 2.99f, ["dd_starterpack17"] = 4.99f,
+			["dd_starterpack14"] = 1.99f, ["dd_starterpack15"] = 2.99f, ["dd_starterpack16"] = 2.99f, ["dd_starterpack17"] = 4.99f,
 			["starter_pack_1"] = 3.99f, ["starter_pack_2"] = 7.99f, ["starter_pack_3"] = 9.99f,
 			["starter_dragon_10"] = 4.99f, ["starter_dragon_11"] = 6.99f, ["starter_dragon_12"] = 9.99f,
 			["starter_jewels_100"] = 1.99f, ["starter_jewels_200"] = 3.99f, ["starter_jewels_300"] = 5.99f,

@@ -6,6 +6,6 @@ namespace DinosaurLib
 		public string name { get; set; }
 		public int amount { get; set; }
 		public string productID { get; set; }
-		public int price { get; set; }
+		public float price { get; set; }
 	}
 }
