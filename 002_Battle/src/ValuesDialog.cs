@@ -25,6 +25,8 @@ public class ValuesDialog : Dialog
 		_list.text = string.Empty;
 		foreach (MasterPurchaseItem item in DApiReceiverData.masterPurchaseLists.items)
 		{
+			// The offers of kind 2 are the battle's own (BattleInValue).
+			if (item.buyKind != 1) continue;
 			_list.text += string.Format("{0} x{1:#,0} {2}\n", item.name, item.amount, BillingManager.GetLocalCurrencyText(item.price));
 		}
 		BillingManager.SetBillingBusy(false);
