@@ -52,6 +52,21 @@ public class MainScreenTests : GameTest
 	}
 
 	[Fact]
+	public void LogoutSignsOutAndItsFinishDialogEndsTheGame()
+	{
+		Assert.True(Scene.Load());
+		Engine.Tap("SETTING");
+		Assert.Contains("\"YOUR ID:1001\"", Engine.Dump());
+		Assert.True(Engine.Tap("logoutRoot/logout"));
+		Engine.Frame();
+		Assert.True(Engine.Tap("LogoutDialog(Clone)/YesButton"));
+		Engine.Frame();
+		Assert.False(PlatformManager.UsedSocial());
+		Assert.True(Engine.Tap("OKDialog(Clone)/OKButton"));
+		Assert.True(Engine.QuitRequested);
+	}
+
+	[Fact]
 	public void AnErrorTheGameLogsReachesTheServer()
 	{
 		Assert.True(Scene.Load());

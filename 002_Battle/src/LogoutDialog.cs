@@ -1,7 +1,7 @@
 using DinosaurLib;
 
 /// <summary>
-/// The old logout question: yes opens the dialog whose OK ends the game; no closes it.
+/// The old logout question: yes signs out and opens the dialog whose OK ends the game; no closes it.
 /// </summary>
 public class LogoutDialog : Dialog
 {
@@ -16,6 +16,7 @@ public class LogoutDialog : Dialog
 		{
 		case "YesButton":
 			CloseDialog();
+			PlatformManager.Logout();
 			MainGUI.GetMainGUI().StartCoroutine(MainGUI.GetMainGUI().SetLogoutFinishDialog(Localization.Get("LogoutFinishTitle"), Localization.Get("LogoutFinishInfo")));
 			break;
 		case "NoButton":

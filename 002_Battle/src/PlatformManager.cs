@@ -29,11 +29,16 @@ public static class PlatformManager
 	}
 
 	/// <summary>
-	/// No sign-in service is connected, so the game runs as a guest.
+	/// Whether the device is signed in to its social account.
 	/// </summary>
 	public static bool UsedSocial()
 	{
-		return false;
+		return SignInStandIn.SignIn.IsSignedIn;
+	}
+
+	public static void Logout()
+	{
+		SignInStandIn.SignIn.SignOut();
 	}
 
 	public static void OpenFBPage()

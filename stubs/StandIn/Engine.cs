@@ -117,6 +117,7 @@ namespace StandIn
 			PlayerPrefs.Forget();
 			Localization.Forget();
 			StoreStandIn.Store.SetPaying(false);
+			SignInStandIn.SignIn.Reset();
 			Application.logCallback = null;
 			lock (Log)
 				Log.Clear();
