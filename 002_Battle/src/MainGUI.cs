@@ -905,8 +905,14 @@ public partial class MainGUI : MonoBehaviour {
 		case Button_Kind.VALUE:
 			SetValuesDialog();
 			break;
+		case Button_Kind.SHOP:
+			GoShopPage(CategoryTab.TAB.EGG, SortUI.DINOSAUR_ATTRIBUTE.NO);
+			break;
 		case Button_Kind.SETTING:
 			SetOptionDialog();
+			break;
+		case Button_Kind.MANAGE:
+			StartCoroutine(SetManagePage());
 			break;
 		case Button_Kind.STORAGE:
 			StartCoroutine(SetEggStorege(EggStorageCategoryTab.TAB.EGGS));
@@ -986,6 +992,14 @@ public partial class MainGUI : MonoBehaviour {
 	// The social page, the shop's dragon sort and friends' maps are not in this source.
 	public IEnumerator SetSocialPage(SocialCategoryTab.TAB tab) {
 		yield break;
+	}
+
+	// 管理ページ
+	private IEnumerator SetManagePage() {
+		SetOpenDialog();
+		yield return StartCoroutine(NowLoading.EnableNowLoading(false, 0.0f));
+		GameObject go = Instantiate(Resources.Load("Prefab/Manage/Manage")) as GameObject;
+		go.GetComponent<Manage>().Init(transform.parent.parent.gameObject, null, ManageCategoryTab.TAB.EditTeam, true);
 	}
 
 	public void GoShopPage(CategoryTab.TAB tab, SortUI.DINOSAUR_ATTRIBUTE sort) {

@@ -43,7 +43,10 @@ public class Manage : MonoBehaviour
 		if (buttonName == "close")
 		{
 			_caller.SetActive(true);
-			_closeCallback(null);
+			if (_closeCallback != null)
+			{
+				_closeCallback(null);
+			}
 			Destroy(gameObject);
 		}
 	}
