@@ -7,13 +7,11 @@ using UnityEngine;
 /// </summary>
 public class Boot : MonoBehaviour
 {
-	public static bool masterLoaded;
 	public static bool playerLoaded;
 	public static bool finished;
 
 	void Awake()
 	{
-		masterLoaded = false;
 		playerLoaded = false;
 		finished = false;
 	}
@@ -28,7 +26,7 @@ public class Boot : MonoBehaviour
 
 	void MasterDataReceiver(DApiAccessResult result)
 	{
-		masterLoaded = result.code == DApiAccessResult.EnumResult.RECEV_OK;
+		bool masterLoaded = result.code == DApiAccessResult.EnumResult.RECEV_OK;
 		Debug.Log(masterLoaded ? "master data: " + DApiReceiverData.dinosaurMasters.Length + " dinosaurs" : "master data failed: " + result.msg);
 		if (masterLoaded)
 		{

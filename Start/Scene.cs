@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public static class Scene
 {
-	public static bool Load(float maxSeconds = 60f)
+	public static bool Load()
 	{
 		// MainGUI looks these up on itself to see whether one is open; a blank must not grow one.
 		Engine.NoAutoAdd.Add(typeof(AlertBt1Dialog));
@@ -19,7 +19,7 @@ public static class Scene
 		new GameObject("TapjoyUnity").AddComponent<TapjoyUnity.Internal.TapjoyUnityInit>();
 		new GameObject("ErrorLogSend").AddComponent<ErrorLogSend>();
 		new GameObject("Boot").AddComponent<Boot>();
-		Engine.RunUntil(() => Boot.finished, maxSeconds);
+		Engine.RunUntil(() => Boot.finished, 60f);
 		if (!Boot.playerLoaded)
 		{
 			return false;
@@ -27,6 +27,6 @@ public static class Scene
 		new GameObject("BGMObject").AddComponent<AudioSource>();
 		new GameObject("StageDirectorWithServer").AddComponent<StageDirectorWithServer>();
 		Object.Instantiate(Resources.Load("Scene/Main")).name = "Main";
-		return Engine.RunUntil(() => StageDirectorWithServer.makeMapObjectLoadEnd, maxSeconds);
+		return Engine.RunUntil(() => StageDirectorWithServer.makeMapObjectLoadEnd, 60f);
 	}
 }

@@ -9,7 +9,7 @@ namespace GameServer
 {
 	public partial class Server
 	{
-		// The key the store stand-in signs its receipts with.
+		// The key the store signs its receipts with.
 		const string StoreSigningKey = "standin-store-signing-key";
 
 		public HashSet<string> CheckedOrders { get; } = new HashSet<string>();

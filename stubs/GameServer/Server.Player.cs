@@ -1,4 +1,4 @@
-// Part of the stand-in for the game's server: the player's state (player.json) loaded and saved whole, and the effect-measure records.
+// Part of the stand-in for the game's server: the player's state (player.json) loaded and saved whole, and the effect-measure reports.
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -7,8 +7,6 @@ namespace GameServer
 {
 	public partial class Server
 	{
-		public List<string> EffectMeasures { get; } = new List<string>();
-
 		Dictionary<string, Func<Request, string>> PlayerRoutes() => new()
 		{
 			["getPlayerData"] = r =>
@@ -21,7 +19,7 @@ namespace GameServer
 			["setEffectMeasureData"] = r =>
 			{
 				PlayerUid(r, "uid");
-				EffectMeasures.Add(r.Field("effectMeasureData"));
+				r.Field("effectMeasureData");
 				return Ok(null);
 			},
 		};

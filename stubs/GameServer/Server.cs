@@ -59,18 +59,18 @@ namespace GameServer
 			return JsonNode.Parse(s, null, new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip });
 		}
 
-		public string Start(int port = 0)
+		public string Start()
 		{
 			for (int i = 0; ; i++)
 			{
-				int p = port != 0 ? port : FreePort();
+				int p = FreePort();
 				HttpListener l = new HttpListener();
 				l.Prefixes.Add("http://127.0.0.1:" + p + "/");
 				try
 				{
 					l.Start();
 				}
-				catch (HttpListenerException) when (port == 0 && i < 5)
+				catch (HttpListenerException) when (i < 5)
 				{
 					l.Close();
 					continue;
@@ -90,15 +90,10 @@ namespace GameServer
 			return p;
 		}
 
-		public void Stop()
+		public void Dispose()
 		{
 			listener?.Close();
 			listener = null;
-		}
-
-		public void Dispose()
-		{
-			Stop();
 		}
 
 		void Loop(HttpListener l)

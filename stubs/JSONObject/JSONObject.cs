@@ -13,8 +13,7 @@ public class JSONObject
 		NUMBER,
 		OBJECT,
 		ARRAY,
-		BOOL,
-		BAKED
+		BOOL
 	}
 
 	static readonly JsonSerializerOptions relaxed = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
@@ -86,10 +85,6 @@ public class JSONObject
 	}
 
 	public int Count => list?.Count ?? 0;
-
-	public JSONObject this[int index] => list != null && index < list.Count ? list[index] : null;
-
-	public JSONObject this[string key] => GetField(key);
 
 	public JSONObject GetField(string name)
 	{

@@ -1,34 +1,6 @@
-// Stand-in for NGUI's controls (UIButton, UIInput, UIProgressBar, UIToggle, UISpriteAnimation): they hold their state; UIButton runs onClick on an OnClick message.
+// Stand-in for NGUI's controls (UIInput, UIProgressBar, UIToggle, UISpriteAnimation): they hold their state; a tap (OnClick) switches a UIToggle.
 using System.Collections.Generic;
 using UnityEngine;
-
-public class UIButton : MonoBehaviour
-{
-	public List<EventDelegate> onClick = new List<EventDelegate>();
-
-	public bool isEnabled
-	{
-		get
-		{
-			var colliders = GetComponents<Collider>();
-			return enabled && (colliders.Length == 0 || System.Array.Exists(colliders, c => c.enabled));
-		}
-		set
-		{
-			var colliders = GetComponents<Collider>();
-			if (colliders.Length == 0)
-				enabled = value;
-			foreach (var c in colliders)
-				c.enabled = value;
-		}
-	}
-
-	void OnClick()
-	{
-		if (isEnabled)
-			EventDelegate.Execute(onClick);
-	}
-}
 
 public class UIInput : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 // Stand-in for NGUI's layout (UIGrid, UITable, UIScrollView): Reposition places the active children in cells by child order.
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -7,8 +6,7 @@ public class UIGrid : MonoBehaviour
 {
 	public enum Arrangement
 	{
-		Horizontal,
-		Vertical
+		Horizontal
 	}
 
 	public Arrangement arrangement;
@@ -39,31 +37,21 @@ public class UIGrid : MonoBehaviour
 
 	public void Reposition()
 	{
-		var list = GetChildList();
-		int x = 0, y = 0, maxX = 0, maxY = 0;
-		foreach (var t in list)
+		int x = 0, y = 0;
+		foreach (var t in GetChildList())
 		{
-			bool h = arrangement == Arrangement.Horizontal;
-			t.localPosition = new Vector3(cellWidth * (h ? x : y), -cellHeight * (h ? y : x), t.localPosition.z);
-			maxX = Math.Max(maxX, h ? x : y);
-			maxY = Math.Max(maxY, h ? y : x);
+			t.localPosition = new Vector3(cellWidth * x, -cellHeight * y, t.localPosition.z);
 			if (++x >= maxPerLine && maxPerLine > 0)
 			{
 				x = 0;
 				++y;
 			}
 		}
-		float fx = maxX * cellWidth * ((int)pivot % 3 * 0.5f), fy = -maxY * cellHeight * ((int)pivot / 3 * 0.5f);
-		foreach (var t in list)
-			t.localPosition = t.localPosition - new Vector3(fx, fy, 0);
 	}
 }
 
 public class UITable : MonoBehaviour
 {
-	public int columns;
-	public Vector2 padding;
-
 	void Start()
 	{
 		Reposition();
@@ -71,22 +59,12 @@ public class UITable : MonoBehaviour
 
 	public void Reposition()
 	{
-		float x = 0, y = 0, rowHeight = 0;
-		int col = 0;
+		float x = 0;
 		foreach (var t in transform.children.FindAll(c => c.gameObject.activeSelf))
 		{
+			t.localPosition = new Vector3(x, 0, t.localPosition.z);
 			var w = t.gameObject.GetComponents<UIWidget>();
-			float cw = (w.Length > 0 ? w[0].width : 0) + padding.x * 2, ch = (w.Length > 0 ? w[0].height : 0) + padding.y * 2;
-			t.localPosition = new Vector3(x + padding.x, -y - padding.y, t.localPosition.z);
-			x += cw;
-			rowHeight = Math.Max(rowHeight, ch);
-			if (columns > 0 && ++col >= columns)
-			{
-				col = 0;
-				x = 0;
-				y += rowHeight;
-				rowHeight = 0;
-			}
+			x += w.Length > 0 ? w[0].width : 0;
 		}
 	}
 }

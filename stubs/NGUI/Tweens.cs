@@ -1,5 +1,4 @@
 // Stand-in for NGUI's tweens and event delegates (UITweener, TweenPosition, EventDelegate): a tween plays for its duration on the stand-in clock, then runs onFinished.
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -46,11 +45,6 @@ public class EventDelegate
 		return d;
 	}
 
-	public static bool Remove(List<EventDelegate> list, Callback callback)
-	{
-		return list.RemoveAll(e => e.callback == callback) > 0;
-	}
-
 	public static void Execute(List<EventDelegate> list)
 	{
 		if (list != null)
@@ -61,34 +55,14 @@ public class EventDelegate
 
 public class UITweener : MonoBehaviour
 {
-	public enum Style
-	{
-		Once,
-		Loop,
-		PingPong
-	}
-
-	public Style style;
 	public float duration = 1f;
-	public float delay;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
-	float factor, waited;
+	float factor;
 	int direction = 1;
-
-	public float tweenFactor
-	{
-		get { return factor; }
-		set
-		{
-			factor = Mathf.Clamp01(value);
-			OnUpdate(factor);
-		}
-	}
 
 	public void Play(bool forward)
 	{
 		direction = forward ? 1 : -1;
-		waited = 0;
 		enabled = true;
 	}
 
@@ -97,48 +71,11 @@ public class UITweener : MonoBehaviour
 		Play(true);
 	}
 
-	public void PlayReverse()
-	{
-		Play(false);
-	}
-
-	public void ResetToBeginning()
-	{
-		waited = 0;
-		tweenFactor = direction > 0 ? 0 : 1;
-	}
-
-	public void AddOnFinished(EventDelegate.Callback del)
-	{
-		EventDelegate.Add(onFinished, del);
-	}
-
-	public void SetOnFinished(EventDelegate.Callback del)
-	{
-		EventDelegate.Set(onFinished, del);
-	}
-
 	void Update()
 	{
-		if (waited < delay)
-		{
-			waited += Time.deltaTime;
-			return;
-		}
-		factor += direction * (duration > 0 ? Time.deltaTime / duration : 1f);
-		bool finished = false;
-		if (style == Style.Loop)
-			factor -= (float)Math.Floor(factor);
-		else if (style == Style.PingPong && (factor > 1 || factor < 0))
-		{
-			factor = factor > 1 ? 2 - factor : -factor;
-			direction = -direction;
-		}
-		else if (style == Style.Once && (factor >= 1 || factor <= 0))
-		{
-			factor = Mathf.Clamp01(factor);
-			finished = true;
-		}
+		factor += direction * Time.deltaTime / duration;
+		bool finished = factor >= 1 || factor <= 0;
+		factor = Mathf.Clamp01(factor);
 		OnUpdate(factor);
 		if (finished)
 		{

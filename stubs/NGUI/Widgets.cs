@@ -1,4 +1,4 @@
-// Stand-in for NGUI's widgets and panels (UIWidget, UILabel, UISprite, UITexture, UIAtlas, UIPanel, UIAnchor, UIRoot): they hold what they show; the harness dump reads them.
+// Stand-in for NGUI's widgets and panels (UIWidget, UILabel, UISprite, UIAtlas, UIPanel, UIAnchor, UIRoot): they hold what they show; the harness dump reads them.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -7,14 +7,7 @@ public class UIWidget : MonoBehaviour
 	public enum Pivot
 	{
 		TopLeft,
-		Top,
-		TopRight,
-		Left,
-		Center,
-		Right,
-		BottomLeft,
-		Bottom,
-		BottomRight
+		Center
 	}
 
 	public Color color = Color.white;
@@ -42,10 +35,6 @@ public class UISprite : UIWidget
 	public UIAtlas atlas;
 }
 
-public class UITexture : UIWidget
-{
-}
-
 public class UISpriteData
 {
 	public string name;
@@ -66,7 +55,6 @@ public class UIPanel : MonoBehaviour
 	public enum RenderQueue
 	{
 		Automatic,
-		StartAt,
 		Explicit
 	}
 

@@ -1,4 +1,4 @@
-// Stand-in for the SpriteStudio player (SsSprite, SsAnimation, SsCurveParams): records the animation state only.
+// Stand-in for the SpriteStudio player (SsSprite, SsAnimation, SsCurveParams): holds the animation and frames the game sets; nothing plays.
 using UnityEngine;
 
 public class SsCurveParams
@@ -14,36 +14,21 @@ public class SsSprite : MonoBehaviour
 	public int _startAnimeFrame;
 	public int _endAnimeFrame;
 	public bool hFlip;
-	internal bool playing;
-	internal int playCount;
-	internal int frame;
 
 	public SsAnimation Animation { get; set; }
-
-	public int PlayCount
-	{
-		get { return playCount; }
-		set { playCount = value; }
-	}
-
-	public int AnimFrame
-	{
-		get { return frame; }
-		set { frame = value; }
-	}
+	public int PlayCount { get; set; }
+	public int AnimFrame { get; set; }
 
 	public void Play()
 	{
-		playing = true;
 	}
 
 	public void Pause()
 	{
-		playing = false;
 	}
 
 	public void ResetAnimationStatus()
 	{
-		frame = _startAnimeFrame;
+		AnimFrame = _startAnimeFrame;
 	}
 }

@@ -22,7 +22,6 @@ namespace StandIn
 		public static string ServerBase { get; set; } = Environment.GetEnvironmentVariable("STANDIN_SERVER");
 		public static bool QuitRequested { get; set; }
 		public static readonly HashSet<Type> NoAutoAdd = new HashSet<Type>();
-		public static readonly List<string> Log = new List<string>();
 
 		internal static float time;
 		internal static int frame;
@@ -79,14 +78,7 @@ namespace StandIn
 				ExceptionDispatchInfo.Capture(t.Exception.InnerException).Throw();
 		}
 
-		public static GameObject[] Roots => roots.ToArray();
-
 		public static IEnumerable<GameObject> SceneObjects => roots.ToArray().SelectMany(Subtree);
-
-		public static GameObject CreateBlank(string name, Transform parent = null)
-		{
-			return new GameObject(name, parent, false) { placeholder = true };
-		}
 
 		public static void Reset()
 		{
@@ -116,11 +108,8 @@ namespace StandIn
 			Input.current = new Touch[0];
 			PlayerPrefs.Forget();
 			Localization.Forget();
-			StoreStandIn.Store.SetPaying(false);
 			SignInStandIn.SignIn.Reset();
 			Application.logCallback = null;
-			lock (Log)
-				Log.Clear();
 		}
 
 		public static void Frame()
@@ -218,12 +207,6 @@ namespace StandIn
 			Frame();
 		}
 
-		public static void Pause(bool paused)
-		{
-			foreach (var go in live.Where(b => !b.destroyed).Select(b => b.go).Distinct().ToArray())
-				Send(go, "OnApplicationPause", paused);
-		}
-
 		public static void SetTouches(params Touch[] touches)
 		{
 			touchesNext = touches;
@@ -257,9 +240,6 @@ namespace StandIn
 						case UISprite s when s.enabled:
 							sb.Append(" [sprite ").Append(s.spriteName).Append(']');
 							break;
-						case UITexture t when t.enabled:
-							sb.Append(" [texture]");
-							break;
 						case UIInput i:
 							sb.Append(" [input \"").Append(i.value).Append("\"]");
 							break;
@@ -268,7 +248,7 @@ namespace StandIn
 							break;
 					}
 				var colliders = go.GetComponents<Collider>();
-				bool button = colliders.Length > 0 ? colliders.Any(c => c.enabled) : Hit(go) && go.components.Any(c => c is UIButton b ? b.enabled : Method(c.GetType(), "OnClick") != null);
+				bool button = colliders.Length > 0 ? colliders.Any(c => c.enabled) : Hit(go) && go.components.Any(c => Method(c.GetType(), "OnClick") != null);
 				sb.Append(button ? " [button]\n" : "\n");
 			}
 			return sb.ToString();
@@ -502,12 +482,6 @@ namespace StandIn
 		{
 			string line = type + ": " + message;
 			Console.Error.WriteLine(type == LogType.Exception ? line + "\n" + stack : line);
-			lock (Log)
-			{
-				Log.Add(line);
-				if (Log.Count > 1000)
-					Log.RemoveAt(0);
-			}
 			var cb = Application.logCallback;
 			if (cb == null || inLogCallback)
 				return;

@@ -18,20 +18,9 @@ namespace UnityEngine
 			set { go.name = value; }
 		}
 
-		public string tag
-		{
-			get { return go.tag; }
-			set { go.tag = value; }
-		}
-
 		public T GetComponent<T>()
 		{
 			return go.GetComponent<T>();
-		}
-
-		public Component GetComponent(System.Type type)
-		{
-			return go.GetComponent(type);
 		}
 
 		public T[] GetComponents<T>()
@@ -62,11 +51,6 @@ namespace UnityEngine
 		public void SendMessage(string methodName, SendMessageOptions options)
 		{
 			go.SendMessage(methodName, null, options);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			go.BroadcastMessage(methodName, parameter, options);
 		}
 	}
 
@@ -103,25 +87,6 @@ namespace UnityEngine
 			Engine.coroutines.Add(c);
 			Engine.OnMain(c.Step);
 			return c;
-		}
-
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (var c in Engine.coroutines.ToArray())
-				if (c.owner == this && c.routine == routine)
-					c.Stop();
-		}
-
-		public void StopCoroutine(Coroutine routine)
-		{
-			routine?.Stop();
-		}
-
-		public void StopAllCoroutines()
-		{
-			foreach (var c in Engine.coroutines.ToArray())
-				if (c.owner == this)
-					c.Stop();
 		}
 
 		public void Invoke(string methodName, float time)

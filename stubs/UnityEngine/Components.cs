@@ -1,5 +1,4 @@
-// Stand-in for Unity's engine components (UnityEngine): Camera, colliders and Physics.Raycast, AudioSource and AudioClip (play state only), Renderer and Material, Animator, ParticleEmitter.
-using System.Collections.Generic;
+// Stand-in for Unity's engine components (UnityEngine): Camera, colliders and Physics.Raycast, AudioSource and AudioClip (silent), Renderer and Material, Animator, ParticleEmitter.
 using System.Linq;
 using StandIn;
 
@@ -15,7 +14,7 @@ namespace UnityEngine
 			get
 			{
 				var all = Engine.SceneObjects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Camera>()).Where(c => c.enabled).ToList();
-				return all.FirstOrDefault(c => c.tag == "MainCamera") ?? all.FirstOrDefault();
+				return all.FirstOrDefault(c => c.gameObject.tag == "MainCamera") ?? all.FirstOrDefault();
 			}
 		}
 
@@ -88,16 +87,12 @@ namespace UnityEngine
 		public float volume = 1f;
 		public AudioClip clip;
 
-		public bool isPlaying { get; private set; }
-
 		public void Play()
 		{
-			isPlaying = clip != null;
 		}
 
 		public void Stop()
 		{
-			isPlaying = false;
 		}
 	}
 
@@ -113,21 +108,15 @@ namespace UnityEngine
 
 	public class Animator : Behaviour
 	{
-		internal readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-
 		public void SetBool(string name, bool value)
 		{
-			bools[name] = value;
 		}
 	}
 
 	public class ParticleEmitter : Component
 	{
-		internal int emitted;
-
 		public void Emit()
 		{
-			emitted++;
 		}
 	}
 }

@@ -15,7 +15,6 @@ namespace UnityEngine
 	public enum LogType
 	{
 		Error,
-		Assert,
 		Warning,
 		Log,
 		Exception
@@ -26,11 +25,6 @@ namespace UnityEngine
 		public static void Log(object message)
 		{
 			Engine.Write(LogType.Log, message?.ToString() ?? "Null", "");
-		}
-
-		public static void LogWarning(object message)
-		{
-			Engine.Write(LogType.Warning, message?.ToString() ?? "Null", "");
 		}
 
 		public static void LogError(object message)
@@ -58,9 +52,6 @@ namespace UnityEngine
 		internal static LogCallback logCallback;
 
 		public static RuntimePlatform platform => RuntimePlatform.Android;
-		public static bool isEditor => false;
-		public static string version => "1.0";
-		public static string persistentDataPath => Engine.DataFolder;
 
 		public static void RegisterLogCallback(LogCallback handler)
 		{
@@ -71,11 +62,6 @@ namespace UnityEngine
 		{
 			Console.Error.WriteLine("Application.Quit");
 			Engine.QuitRequested = true;
-		}
-
-		public static void OpenURL(string url)
-		{
-			Console.Error.WriteLine("Application.OpenURL " + url);
 		}
 	}
 

@@ -13,7 +13,6 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal readonly MonoBehaviour owner;
-		internal readonly IEnumerator routine;
 		readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		readonly List<Coroutine> waiters = new List<Coroutine>();
 		object wait;
@@ -25,7 +24,6 @@ namespace UnityEngine
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			this.owner = owner;
-			this.routine = routine;
 			stack.Push(routine);
 		}
 
@@ -136,48 +134,10 @@ namespace UnityEngine
 		public abstract bool keepWaiting { get; }
 	}
 
-	public sealed class WaitForSecondsRealtime : CustomYieldInstruction
-	{
-		readonly float until;
-
-		public WaitForSecondsRealtime(float time)
-		{
-			until = Time.realtimeSinceStartup + time;
-		}
-
-		public override bool keepWaiting => Time.realtimeSinceStartup < until;
-	}
-
-	public sealed class WaitUntil : CustomYieldInstruction
-	{
-		readonly Func<bool> predicate;
-
-		public WaitUntil(Func<bool> predicate)
-		{
-			this.predicate = predicate;
-		}
-
-		public override bool keepWaiting => !predicate();
-	}
-
-	public sealed class WaitWhile : CustomYieldInstruction
-	{
-		readonly Func<bool> predicate;
-
-		public WaitWhile(Func<bool> predicate)
-		{
-			this.predicate = predicate;
-		}
-
-		public override bool keepWaiting => predicate();
-	}
-
 	public class AsyncOperation : YieldInstruction
 	{
 		internal bool done;
 
 		public bool isDone => done;
-
-		public float progress => done ? 1f : 0f;
 	}
 }

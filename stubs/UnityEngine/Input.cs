@@ -1,6 +1,5 @@
 // Stand-in for Unity's engine core (UnityEngine): Input (keys and touches fed by the stand-in harness) and Touch.
 using System.Collections.Generic;
-using StandIn;
 
 namespace UnityEngine
 {
@@ -15,15 +14,13 @@ namespace UnityEngine
 		Began,
 		Moved,
 		Stationary,
-		Ended,
-		Canceled
+		Ended
 	}
 
 	public struct Touch
 	{
 		public int fingerId;
 		public Vector2 position;
-		public Vector2 deltaPosition;
 		public TouchPhase phase;
 	}
 

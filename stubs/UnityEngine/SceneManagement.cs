@@ -21,8 +21,6 @@ namespace UnityEngine.SceneManagement
 {
 	public enum LoadSceneMode
 	{
-		Single,
-		Additive
 	}
 
 	public struct Scene

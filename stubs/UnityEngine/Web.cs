@@ -36,33 +36,19 @@ namespace UnityEngine
 		public Dictionary<string, string> headers => new Dictionary<string, string> { ["Content-Type"] = "application/x-www-form-urlencoded" };
 	}
 
-	public sealed class WWW : CustomYieldInstruction, IDisposable
+	public sealed class WWW : CustomYieldInstruction
 	{
 		readonly WebCall call;
 
 		public WWW(string url)
 		{
-			this.url = url;
-			call = WebCall.Start(url, "GET", null, null, 0);
+			call = WebCall.Start(url, "GET", null, null);
 		}
 
-		public WWW(string url, WWWForm form)
-		{
-			this.url = url;
-			call = WebCall.Start(url, "POST", form.data, form.headers, 0);
-		}
-
-		public string url { get; }
-		public bool isDone => call.done;
-		public float progress => call.done ? 1f : 0f;
 		public string error => call.done ? call.error : null;
 		public byte[] bytes => call.done && call.body != null ? call.body : new byte[0];
 		public string text => Encoding.UTF8.GetString(bytes);
 		public override bool keepWaiting => !call.done;
-
-		public void Dispose()
-		{
-		}
 
 		public static string EscapeURL(string s)
 		{
@@ -82,51 +68,31 @@ namespace UnityEngine.Networking
 	{
 		internal byte[] bytes;
 
-		public byte[] data => bytes;
 		public string text => bytes == null ? "" : Encoding.UTF8.GetString(bytes);
-	}
-
-	public sealed class DownloadHandlerBuffer : DownloadHandler
-	{
 	}
 
 	public sealed class UnityWebRequestAsyncOperation : AsyncOperation
 	{
-		public UnityWebRequest webRequest { get; internal set; }
 	}
 
 	public sealed class UnityWebRequest : IDisposable
 	{
-		public enum Result
-		{
-			InProgress,
-			Success,
-			ConnectionError,
-			ProtocolError,
-			DataProcessingError
-		}
-
+		readonly string url, method;
 		readonly Dictionary<string, string> headers = new Dictionary<string, string>();
 		byte[] body;
 		WebCall call;
 
-		internal UnityWebRequest(string url, string method)
+		UnityWebRequest(string url, string method)
 		{
 			this.url = url;
 			this.method = method;
-			downloadHandler = new DownloadHandlerBuffer();
 		}
 
-		public string url { get; set; }
-		public string method { get; set; }
-		public int timeout { get; set; }
-		public DownloadHandler downloadHandler { get; set; }
+		public DownloadHandler downloadHandler { get; } = new DownloadHandler();
 		public bool isDone => call != null && call.done;
-		public long responseCode => isDone ? call.code : 0;
 		public string error => isDone ? call.error : null;
 		public bool isNetworkError => isDone && call.error != null && call.code == 0;
 		public bool isHttpError => isDone && call.code >= 400;
-		public Result result => !isDone ? Result.InProgress : isNetworkError ? Result.ConnectionError : isHttpError ? Result.ProtocolError : Result.Success;
 
 		public static UnityWebRequest Get(string uri)
 		{
@@ -141,15 +107,10 @@ namespace UnityEngine.Networking
 			return r;
 		}
 
-		public void SetRequestHeader(string name, string value)
-		{
-			headers[name] = value;
-		}
-
 		public UnityWebRequestAsyncOperation SendWebRequest()
 		{
-			var op = new UnityWebRequestAsyncOperation { webRequest = this };
-			call = WebCall.Start(url, method, body, headers, timeout);
+			var op = new UnityWebRequestAsyncOperation();
+			call = WebCall.Start(url, method, body, headers);
 			call.onDone = () =>
 			{
 				downloadHandler.bytes = call.error == null ? call.body : null;
@@ -160,16 +121,6 @@ namespace UnityEngine.Networking
 
 		public void Dispose()
 		{
-		}
-
-		public static string EscapeURL(string s)
-		{
-			return WWW.EscapeURL(s);
-		}
-
-		public static string UnEscapeURL(string s)
-		{
-			return WWW.UnEscapeURL(s);
 		}
 	}
 }
@@ -199,7 +150,7 @@ namespace StandIn
 			return b.TrimEnd('/') + (rest < 0 ? "/" : url.Substring(rest));
 		}
 
-		internal static WebCall Start(string url, string method, byte[] body, Dictionary<string, string> headers, int timeoutSeconds)
+		internal static WebCall Start(string url, string method, byte[] body, Dictionary<string, string> headers)
 		{
 			var c = new WebCall();
 			string target = Redirect(url);
@@ -213,7 +164,7 @@ namespace StandIn
 					foreach (var h in headers ?? new Dictionary<string, string>())
 						if (!req.Headers.TryAddWithoutValidation(h.Key, h.Value) && req.Content != null)
 							req.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
-					using var cts = new CancellationTokenSource(TimeSpan.FromSeconds(timeoutSeconds > 0 ? timeoutSeconds : 60));
+					using var cts = new CancellationTokenSource(TimeSpan.FromSeconds(60));
 					using var resp = await client.SendAsync(req, cts.Token);
 					c.taskCode = (long)resp.StatusCode;
 					var data = await resp.Content.ReadAsByteArrayAsync(cts.Token);
