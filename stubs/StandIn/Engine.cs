@@ -18,8 +18,8 @@ namespace StandIn
 	{
 		public const float FrameTime = 1f / 30f;
 		public static string DataFolder { get; set; } = Environment.GetEnvironmentVariable("STANDIN_DATA") ?? "./data";
-		public static string ResourcesFolder { get; set; } = Environment.GetEnvironmentVariable("STANDIN_RESOURCES") ?? "./Resources";
-		public static string ServerBase { get; set; } = Environment.GetEnvironmentVariable("STANDIN_SERVER");
+		public static string ResourcesFolder { get; set; }
+		public static string ServerBase { get; set; }
 		public static bool QuitRequested { get; set; }
 		public static readonly HashSet<Type> NoAutoAdd = new HashSet<Type>();
 
@@ -247,8 +247,7 @@ namespace StandIn
 							sb.Append(" [progress ").Append(p.value.ToString("0.##", CultureInfo.InvariantCulture)).Append(']');
 							break;
 					}
-				var colliders = go.GetComponents<Collider>();
-				bool button = colliders.Length > 0 ? colliders.Any(c => c.enabled) : Hit(go) && go.components.Any(c => Method(c.GetType(), "OnClick") != null);
+				bool button = Hit(go) && (go.GetComponents<Collider>().Length > 0 || go.components.Any(c => Method(c.GetType(), "OnClick") != null));
 				sb.Append(button ? " [button]\n" : "\n");
 			}
 			return sb.ToString();
@@ -264,15 +263,22 @@ namespace StandIn
 			return colliders.Length == 0 || colliders.Any(c => c.enabled);
 		}
 
-		public static bool Tap(string name)
+		// The last visible object of that name or path (end) that matches.
+		static GameObject Named(string name, Func<GameObject, bool> match)
 		{
-			GameObject target = null;
+			GameObject found = null;
 			foreach (var go in roots.ToArray().SelectMany(Visible))
 			{
 				string path = PathOf(go);
-				if ((go.name == name || path == name || path.EndsWith("/" + name)) && Hit(go))
-					target = go;
+				if ((go.name == name || path == name || path.EndsWith("/" + name)) && match(go))
+					found = go;
 			}
+			return found;
+		}
+
+		public static bool Tap(string name)
+		{
+			var target = Named(name, Hit);
 			if (target == null)
 				return false;
 			OnMain(() => target.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver));
@@ -285,13 +291,7 @@ namespace StandIn
 		/// </summary>
 		public static bool TypeText(string name, string text)
 		{
-			UIInput input = null;
-			foreach (var go in roots.ToArray().SelectMany(Visible))
-			{
-				string path = PathOf(go);
-				if ((go.name == name || path.EndsWith("/" + name)) && go.GetComponent<UIInput>() != null)
-					input = go.GetComponent<UIInput>();
-			}
+			var input = Named(name, go => go.GetComponent<UIInput>() != null)?.GetComponent<UIInput>();
 			if (input == null)
 				return false;
 			OnMain(() =>

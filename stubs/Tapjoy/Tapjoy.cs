@@ -22,9 +22,6 @@ namespace TapjoyUnity
 		}
 	}
 
-	/// <summary>
-	/// A placement: a request always comes back without content, so there is never anything to show.
-	/// </summary>
 	public class TJPlacement
 	{
 #pragma warning disable CS0067

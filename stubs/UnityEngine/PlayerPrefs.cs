@@ -8,23 +8,11 @@ namespace UnityEngine
 {
 	public static class PlayerPrefs
 	{
-		static Dictionary<string, object> values;
+		static Dictionary<string, int> values;
 
 		static string FilePath => Path.Combine(Engine.DataFolder, "playerprefs.json");
 
-		static Dictionary<string, object> Values
-		{
-			get
-			{
-				if (values != null)
-					return values;
-				values = new Dictionary<string, object>();
-				if (File.Exists(FilePath))
-					foreach (var p in JsonDocument.Parse(File.ReadAllText(FilePath)).RootElement.EnumerateObject())
-						values[p.Name] = p.Value.ValueKind == JsonValueKind.String ? p.Value.GetString() : p.Value.TryGetInt32(out int i) ? i : (object)(float)p.Value.GetDouble();
-				return values;
-			}
-		}
+		static Dictionary<string, int> Values => values ??= File.Exists(FilePath) ? JsonSerializer.Deserialize<Dictionary<string, int>>(File.ReadAllText(FilePath)) : new Dictionary<string, int>();
 
 		internal static void Forget()
 		{
@@ -39,7 +27,7 @@ namespace UnityEngine
 
 		public static int GetInt(string key, int defaultValue = 0)
 		{
-			return Values.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
+			return Values.TryGetValue(key, out int v) ? v : defaultValue;
 		}
 
 		public static void SetInt(string key, int value)

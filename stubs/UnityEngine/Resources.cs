@@ -33,14 +33,8 @@ namespace UnityEngine
 			Object asset;
 			if (systemTypeInstance == typeof(TextAsset))
 			{
-				string file = null;
-				foreach (var ext in new[] { ".txt", ".json", ".bytes", "" })
-					if (File.Exists(Path.Combine(Engine.ResourcesFolder, path + ext)))
-					{
-						file = Path.Combine(Engine.ResourcesFolder, path + ext);
-						break;
-					}
-				if (file == null)
+				string file = Path.Combine(Engine.ResourcesFolder, path + ".txt");
+				if (!File.Exists(file))
 					return null;
 				asset = new TextAsset { name = last, bytes = File.ReadAllBytes(file) };
 			}

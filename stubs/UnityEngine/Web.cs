@@ -1,4 +1,4 @@
-// Stand-in for Unity's web classes (UnityEngine.WWW, WWWForm, UnityEngine.Networking.UnityWebRequest) over one shared HttpClient; STANDIN_SERVER redirects every request.
+// Stand-in for Unity's web classes (UnityEngine.WWW, WWWForm, UnityEngine.Networking.UnityWebRequest) over one shared HttpClient; the harness's ServerBase (STANDIN_SERVER for the start) redirects every request.
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -71,14 +71,10 @@ namespace UnityEngine.Networking
 		public string text => bytes == null ? "" : Encoding.UTF8.GetString(bytes);
 	}
 
-	public sealed class UnityWebRequestAsyncOperation : AsyncOperation
-	{
-	}
-
 	public sealed class UnityWebRequest : IDisposable
 	{
 		readonly string url, method;
-		readonly Dictionary<string, string> headers = new Dictionary<string, string>();
+		Dictionary<string, string> headers;
 		byte[] body;
 		WebCall call;
 
@@ -101,15 +97,12 @@ namespace UnityEngine.Networking
 
 		public static UnityWebRequest Post(string uri, WWWForm formData)
 		{
-			var r = new UnityWebRequest(uri, "POST") { body = formData.data };
-			foreach (var h in formData.headers)
-				r.headers[h.Key] = h.Value;
-			return r;
+			return new UnityWebRequest(uri, "POST") { body = formData.data, headers = formData.headers };
 		}
 
-		public UnityWebRequestAsyncOperation SendWebRequest()
+		public AsyncOperation SendWebRequest()
 		{
-			var op = new UnityWebRequestAsyncOperation();
+			var op = new AsyncOperation();
 			call = WebCall.Start(url, method, body, headers);
 			call.onDone = () =>
 			{
