@@ -20,11 +20,11 @@ namespace StoreStandIn
 			["jewels_10"] = 0.99f, ["jewels_55"] = 4.99f, ["jewels_120"] = 9.99f, ["jewels_260"] = 19.99f, ["jewels_700"] = 49.99f,
 			["battle_jewels_6"] = 0.99f, ["battle_jewels_15"] = 1.99f,
 			["dd_starterpack14"] = 1.99f, ["dd_starterpack15"] = 2.99f, ["dd_starterpack16"] = 2.99f, ["dd_starterpack17"] = 4.99f,
-			["starter_pack_1"] = 3.99f, ["starter_pack_2"] = 7.99f, ["starter_pack_3"] = 9.99f,
-			["starter_dragon_10"] = 4.99f, ["starter_dragon_11"] = 6.99f, ["starter_dragon_12"] = 9.99f,
-			["starter_jewels_100"] = 1.99f, ["starter_jewels_200"] = 3.99f, ["starter_jewels_300"] = 5.99f,
-			["starter_coins_5000"] = 1.99f, ["starter_coins_10000"] = 2.99f, ["starter_coins_20000"] = 4.99f,
-			["starter_foods_2000"] = 0.99f, ["starter_foods_5000"] = 1.99f, ["starter_foods_8000"] = 2.99f,
+			["starter_pack_1"] = 3.99f, ["starter_pack_2"] = 7.99f,
+			["starter_dragon_10"] = 4.99f, ["starter_dragon_11"] = 6.99f,
+			["starter_jewels_100"] = 1.99f, ["starter_jewels_200"] = 3.99f,
+			["starter_coins_5000"] = 1.99f, ["starter_coins_10000"] = 2.99f,
+			["starter_foods_2000"] = 0.99f, ["starter_foods_5000"] = 1.99f,
 			["jewel_pack_platinum"] = 9.99f, ["jewel_pack_gold"] = 4.99f, ["limited_discount_jewels"] = 1.99f,
 		};
 
