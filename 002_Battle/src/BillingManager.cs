@@ -53,6 +53,7 @@ public class BillingManager : MonoBehaviour
 			GameObject go = new GameObject("BillingManager");
 			DontDestroyOnLoad(go);
 			_billingManager = go.AddComponent<BillingManager>();
+			go.AddComponent<DApiAccess>().SetSendMsg(go, "CallbackCheckReceipt");
 		}
 		_billingManager._productId = productId;
 		Store.Purchase(productId, callbackObjectName, _billingManager.PurchaseFinished);
@@ -66,15 +67,9 @@ public class BillingManager : MonoBehaviour
 			Finish(BillingReturn.SDKError);
 			return;
 		}
-		DApiAccess api = gameObject.GetComponent<DApiAccess>();
-		if (api == null)
-		{
-			api = gameObject.AddComponent<DApiAccess>();
-		}
-		api.SetSendMsg(gameObject, "CallbackCheckReceipt");
 		MasterPurchaseItem item = Array.Find(DApiReceiverData.masterPurchaseLists.items, i => i.productID == _productId);
 		ReceiptInfo receipt = new ReceiptInfo { masterId = item == null ? 0 : item.id, productId = _productId, receipt = purchase.receipt, signature = purchase.signature };
-		StartCoroutine(api.CheckReceipt(DApiReceiverData.playerData.playerNo, receipt));
+		StartCoroutine(GetComponent<DApiAccess>().CheckReceipt(DApiReceiverData.playerData.playerNo, receipt));
 	}
 
 	private void CallbackCheckReceipt(DApiAccessResult result)

@@ -5,9 +5,10 @@ using UnityEngine;
 /// </summary>
 public class CanMoveAlert : MonoBehaviour
 {
+	const float MOVE_RANGE = 10f;
+	const float MOVE_SPEED = 6f;
+
 	public bool upDown = true;
-	public float moveRange = 10f;
-	public float moveSpeed = 6f;
 
 	private Vector3 _centerPos;
 
@@ -24,7 +25,7 @@ public class CanMoveAlert : MonoBehaviour
 
 	void Update()
 	{
-		float d = Mathf.Sin(Time.time * moveSpeed) * moveRange;
+		float d = Mathf.Sin(Time.time * MOVE_SPEED) * MOVE_RANGE;
 		transform.localPosition = _centerPos + (upDown ? new Vector3(0f, d, 0f) : new Vector3(d, 0f, 0f));
 	}
 }

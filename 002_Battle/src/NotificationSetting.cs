@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// The local notifications of the arena: one key for the reminder at the end of the season.
 /// </summary>

@@ -1,20 +1,7 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 public static class PlatformManager
 {
-	/// <summary>
-	/// A local notification as the device would hold it: shown sec seconds after it was set.
-	/// </summary>
-	public class LocalNotification
-	{
-		public string key;
-		public string message;
-		public int sec;
-	}
-
-	public static readonly List<LocalNotification> localNotifications = new List<LocalNotification>();
-
 	public static string GetLocalLanguageCode()
 	{
 		return "en";
@@ -55,16 +42,15 @@ public static class PlatformManager
 	}
 
 	/// <summary>
-	/// One notification a key: setting a key again replaces it.
+	/// No device holds local notifications, so each one is printed as it would be set.
 	/// </summary>
 	public static void SetLocalNotification(string message, int sec, string key)
 	{
-		CancelLocalNotification(key);
-		localNotifications.Add(new LocalNotification { key = key, message = message, sec = sec });
+		Debug.Log("PlatformManager SetLocalNotification " + key + " in " + sec + "s: " + message);
 	}
 
 	public static void CancelLocalNotification(string key)
 	{
-		localNotifications.RemoveAll(n => n.key == key);
+		Debug.Log("PlatformManager CancelLocalNotification " + key);
 	}
 }

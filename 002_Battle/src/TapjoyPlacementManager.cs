@@ -22,7 +22,7 @@ public static class TapjoyPlacementManager
 	public static event Action<bool> _movieEndEvent;
 
 	private static readonly Dictionary<PlacementTag, TJPlacement> _placements = new Dictionary<PlacementTag, TJPlacement>();
-	private static readonly Dictionary<TJPlacement, KeyValuePair<bool, Action<bool>>> _requests = new Dictionary<TJPlacement, KeyValuePair<bool, Action<bool>>>();
+	private static readonly HashSet<TJPlacement> _showOnRequest = new HashSet<TJPlacement>();
 
 	static TapjoyPlacementManager()
 	{
@@ -55,32 +55,23 @@ public static class TapjoyPlacementManager
 	}
 
 	/// <summary>
-	/// With show, content found by the request is shown at once; callback gets whether there was
-	/// content.
+	/// With show, content found by the request is shown at once (every caller passes no callback).
 	/// </summary>
 	public static void RequestContent(PlacementTag tag, bool show = false, Action<bool> callback = null)
 	{
 		TJPlacement placement = GetPlacement(tag);
-		_requests[placement] = new KeyValuePair<bool, Action<bool>>(show, callback);
+		if (show)
+		{
+			_showOnRequest.Add(placement);
+		}
 		placement.RequestContent();
 	}
 
 	private static void OnRequestSuccess(TJPlacement placement)
 	{
-		KeyValuePair<bool, Action<bool>> request;
-		if (!_requests.TryGetValue(placement, out request))
-		{
-			return;
-		}
-		_requests.Remove(placement);
-		bool available = placement.IsContentAvailable();
-		if (request.Key && available)
+		if (_showOnRequest.Remove(placement) && placement.IsContentAvailable())
 		{
 			placement.ShowContent();
-		}
-		if (request.Value != null)
-		{
-			request.Value(available);
 		}
 	}
 

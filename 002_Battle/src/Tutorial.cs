@@ -11,10 +11,6 @@ public class Tutorial : MonoBehaviour
 	/// </summary>
 	public enum ArrowRotation
 	{
-		ANGLE_0 = 0,
-		ANGLE_90 = 90,
-		ANGLE_180 = 180,
-		ANGLE_270 = 270,
 	}
 
 	public UILabel info;

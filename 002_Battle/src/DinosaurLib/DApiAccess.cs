@@ -1014,7 +1014,7 @@ namespace DinosaurLib
 		}
 
 		#endregion
-			#region Access
+		#region Access
 
 		private const string URL_CHECK_TRY_ARENA_LEAGUE = "{0}checkTryArenaLeague?uid={1}&orbCnt={2}&feverMode={3}&battleMembers={4}";
 		private const string URL_GET_BATTLE_AREA_CONDITION = "{0}getBattleAreaCondition?areaId={1}";

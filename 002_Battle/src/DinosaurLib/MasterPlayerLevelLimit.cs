@@ -2,7 +2,6 @@ namespace DinosaurLib
 {
 	public class MasterPlayerLevelLimit
 	{
-		public int level { get; set; }
 		public int energyLimit { get; set; }
 		public int friendLimit { get; set; }
 		public int eggStorageLimit { get; set; }
