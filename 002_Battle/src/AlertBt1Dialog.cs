@@ -3,8 +3,8 @@ using UnityEngine;
 using DinosaurLib;
 
 /// <summary>
-/// An alert with one button: icon, title and text; the button closes it and runs the callback.
-/// With backKey the device's back key counts as the button.
+/// An alert with one button: icon, title and text; the button, or the device's back key, closes it
+/// and runs the callback.
 /// </summary>
 public class AlertBt1Dialog : Dialog
 {
@@ -18,7 +18,6 @@ public class AlertBt1Dialog : Dialog
 	private UILabel _buttonLabel;
 
 	private Action _callback;
-	private bool _backKey;
 
 	public void Initalize(ICON_TYPE type, string title, string word, Page_Kind kind, Action callback, bool backKey = true, string buttonLabel = "OK")
 	{
@@ -28,7 +27,6 @@ public class AlertBt1Dialog : Dialog
 		_word.text = word;
 		_buttonLabel.text = buttonLabel;
 		_callback = callback;
-		_backKey = backKey;
 	}
 
 	private void ButtonMessageReceiver(string buttonName)
@@ -46,7 +44,7 @@ public class AlertBt1Dialog : Dialog
 
 	protected override void AndroidBackButton()
 	{
-		if (_backKey && Util.AndroidBackButtonCheck() && Util.IsActiveDialog(this, gameObject))
+		if (Util.AndroidBackButtonCheck() && Util.IsActiveDialog(this, gameObject))
 		{
 			ButtonMessageReceiver("OKButton");
 		}

@@ -14,24 +14,15 @@ public class AlertBt2Dialog : Dialog
 	private UILabel _title;
 	[SerializeField]
 	private UILabel _word;
-	[SerializeField]
-	private UILabel _yesLabel;
-	[SerializeField]
-	private UILabel _noLabel;
 
 	private Action<bool> _callback;
 
-	/// <summary>
-	/// buttonLabels: the yes and no labels, or null for the usual ones.
-	/// </summary>
 	public void Initalize(ICON_TYPE type, string title, string word, Page_Kind kind, string[] buttonLabels, Action<bool> callback)
 	{
 		SetAnchorCamera(kind);
 		_icon.spriteName = "Icon_Cmm_" + type;
 		_title.text = title;
 		_word.text = word;
-		_yesLabel.text = buttonLabels != null ? buttonLabels[0] : Localization.Get("Yes");
-		_noLabel.text = buttonLabels != null ? buttonLabels[1] : Localization.Get("No");
 		_callback = callback;
 	}
 

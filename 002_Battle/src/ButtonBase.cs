@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// A button: a tap sends ButtonMessageReceiver(its name) to the nearest object above it that
-/// receives it, and a press tints its widgets.
+/// receives it; ChangeColor tints its widgets.
 /// </summary>
 public class ButtonBase : MonoBehaviour
 {
@@ -48,11 +48,6 @@ public class ButtonBase : MonoBehaviour
 		{
 			_root.SendMessage("ButtonMessageReceiver", name, SendMessageOptions.DontRequireReceiver);
 		}
-	}
-
-	void OnPress(bool isDown)
-	{
-		ChangeColor(isDown);
 	}
 
 	/// <summary>

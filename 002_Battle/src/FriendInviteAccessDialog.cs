@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 using DinosaurLib;
 
 /// <summary>

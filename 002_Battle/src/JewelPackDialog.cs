@@ -15,7 +15,6 @@ public class JewelPackDialog : Dialog
 
 	private MasterJewelPack _jewelPack;
 	private JewelPackSelectionDialog _selection;
-	private Action _callback;
 
 	void OnEnable()
 	{
@@ -31,7 +30,6 @@ public class JewelPackDialog : Dialog
 	{
 		_jewelPack = jewelPack;
 		_selection = selection;
-		_callback = callback;
 		SetAnchorCamera(Page_Kind.MAIN);
 		_name.text = jewelPack.name;
 		_jewel.text = string.Format("x{0}", jewelPack.jewels);
@@ -62,8 +60,6 @@ public class JewelPackDialog : Dialog
 		{
 			if (_selection != null)
 				_selection.CloseDialog();
-			if (_callback != null)
-				_callback();
 			CloseDialog();
 		}
 	}

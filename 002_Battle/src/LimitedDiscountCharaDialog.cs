@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using DinosaurLib;
 
 /// <summary>
 /// The limited discount offer of a dragon's egg (with its jewels).
@@ -10,9 +9,9 @@ public class LimitedDiscountCharaDialog : LimitedDiscountDialog
 	[SerializeField] private UILabel _name;
 	[SerializeField] private UISprite _egg;
 
-	public void Initalize(long startTime, long endTime, LimitedTimeManager.LimitedDiscountInfo info, Action<bool> callback = null)
+	public void Initalize(long startTime, long endTime, LimitedTimeManager.LimitedDiscountInfo info, Action<bool> callback)
 	{
-		Show(endTime, info.availableJewel, LimitedTimeManager.GetLimitedDiscountPriceInfo(info.masterID), callback);
+		Show(endTime, info.availableJewel, LimitedTimeManager.GetLimitedDiscountPriceInfo(info.masterID));
 		_name.text = Dinosaur.GetMasterData(info.availableEgg).name;
 		_egg.spriteName = Dinosaur.GetEggName(info.availableEgg);
 	}

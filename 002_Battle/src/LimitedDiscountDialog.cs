@@ -4,7 +4,7 @@ using DinosaurLib;
 
 /// <summary>
 /// The limited discount offer: jewels at a discount until its end, bought through the store. A
-/// failed purchase leaves the offer open; only a purchase made closes it as bought.
+/// failed purchase leaves the offer open; a purchase made closes it.
 /// </summary>
 public class LimitedDiscountDialog : Dialog
 {
@@ -13,7 +13,6 @@ public class LimitedDiscountDialog : Dialog
 	[SerializeField] private UILabel _price;
 
 	private LimitedTimeManager.DiscountPrice _priceInfo;
-	private Action<bool> _callback;
 
 	void OnEnable()
 	{
@@ -30,13 +29,12 @@ public class LimitedDiscountDialog : Dialog
 	/// </summary>
 	public void Initalize(long startTime, long endTime, int availableJewel, LimitedTimeManager.DiscountPrice priceInfo)
 	{
-		Show(endTime, availableJewel, priceInfo, null);
+		Show(endTime, availableJewel, priceInfo);
 	}
 
-	protected void Show(long endTime, int availableJewel, LimitedTimeManager.DiscountPrice priceInfo, Action<bool> callback)
+	protected void Show(long endTime, int availableJewel, LimitedTimeManager.DiscountPrice priceInfo)
 	{
 		_priceInfo = priceInfo;
-		_callback = callback;
 		SetAnchorCamera(Page_Kind.MAIN);
 		long unixTimeOfNow = (long)(DinoDateTime.GetDinosaurPstTime(false) - new DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalSeconds;
 		_remainingTime.text = Util.StrRemainingTime((int)(endTime - unixTimeOfNow));
@@ -55,7 +53,7 @@ public class LimitedDiscountDialog : Dialog
 			BillingManager.BuyRequest(_priceInfo.productId, gameObject.name);
 			break;
 		case "Close":
-			Close(false);
+			CloseDialog();
 			break;
 		}
 	}
@@ -65,15 +63,8 @@ public class LimitedDiscountDialog : Dialog
 		PlatformManager.FinishLoading();
 		if (bill == BillingManager.BillingReturn.PurchaseSucceeded)
 		{
-			Close(true);
+			CloseDialog();
 		}
-	}
-
-	private void Close(bool bought)
-	{
-		if (_callback != null)
-			_callback(bought);
-		CloseDialog();
 	}
 
 	protected override void AndroidBackButton()

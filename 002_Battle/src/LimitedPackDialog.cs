@@ -4,7 +4,7 @@ using DinosaurLib;
 
 /// <summary>
 /// The starter pack offer for a limited time: its price and time left, bought through the store.
-/// A failed purchase leaves the offer open; only a purchase made closes it as bought.
+/// A failed purchase leaves the offer open; a purchase made closes it.
 /// </summary>
 public class LimitedPackDialog : Dialog
 {
@@ -12,7 +12,6 @@ public class LimitedPackDialog : Dialog
 	[SerializeField] private UILabel _price;
 
 	private LimitedTimeManager.StarterPackItemInfo _itemInfo;
-	private Action<bool> _callback;
 
 	void OnEnable()
 	{
@@ -24,15 +23,14 @@ public class LimitedPackDialog : Dialog
 		BillingManager.purchaseEvent -= PaymentFinishCallBack;
 	}
 
-	public void Initalize(int remainingTime, Action<bool> callback = null)
+	public void Initalize(int remainingTime, Action<bool> callback)
 	{
-		Show(LimitedTimeManager.GetPackPriceInfo(), remainingTime, callback);
+		Show(LimitedTimeManager.GetPackPriceInfo(), remainingTime);
 	}
 
-	protected void Show(LimitedTimeManager.StarterPackItemInfo itemInfo, int remainingTime, Action<bool> callback)
+	protected void Show(LimitedTimeManager.StarterPackItemInfo itemInfo, int remainingTime)
 	{
 		_itemInfo = itemInfo;
-		_callback = callback;
 		SetAnchorCamera(Page_Kind.MAIN);
 		_remainingTime.text = Util.StrRemainingTime(remainingTime);
 		_price.text = BillingManager.GetLocalCurrencyText(LimitedTimeManager.GetProductPrice(itemInfo.discountPrice.productId));
@@ -49,7 +47,7 @@ public class LimitedPackDialog : Dialog
 			BillingManager.BuyRequest(_itemInfo.discountPrice.productId, gameObject.name);
 			break;
 		case "Close":
-			Close(false);
+			CloseDialog();
 			break;
 		}
 	}
@@ -65,13 +63,6 @@ public class LimitedPackDialog : Dialog
 
 	protected virtual void PurchaseSucceeded()
 	{
-		Close(true);
-	}
-
-	private void Close(bool bought)
-	{
-		if (_callback != null)
-			_callback(bought);
 		CloseDialog();
 	}
 

@@ -996,8 +996,7 @@ public partial class MainGUI : MonoBehaviour {
 
 	// 管理ページ
 	private IEnumerator SetManagePage() {
-		SetOpenDialog();
-		yield return StartCoroutine(NowLoading.EnableNowLoading(false, 0.0f));
+		yield return StartCoroutine(MainPageDisabled());
 		GameObject go = Instantiate(Resources.Load("Prefab/Manage/Manage")) as GameObject;
 		go.GetComponent<Manage>().Init(transform.parent.parent.gameObject, null, ManageCategoryTab.TAB.EditTeam, true);
 	}

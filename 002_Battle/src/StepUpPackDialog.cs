@@ -7,9 +7,9 @@ using DinosaurLib;
 /// </summary>
 public class StepUpPackDialog : LimitedPackDialog
 {
-	public void Initalize(LimitedTimeManager.StarterPackItemInfo itemInfo, int remainingTime, Action<bool> callback = null)
+	public void Initalize(LimitedTimeManager.StarterPackItemInfo itemInfo, int remainingTime, Action<bool> callback)
 	{
-		Show(itemInfo, remainingTime, callback);
+		Show(itemInfo, remainingTime);
 	}
 
 	protected override void PurchaseSucceeded()

@@ -43,20 +43,4 @@ public class TabBase : MonoBehaviour
 			widget.depth = 0;
 		}
 	}
-
-	protected void EnableWidget(UIWidget[] widgets)
-	{
-		foreach (UIWidget widget in widgets)
-		{
-			widget.gameObject.SetActive(true);
-		}
-	}
-
-	protected void DisableWidget(UIWidget[] widgets)
-	{
-		foreach (UIWidget widget in widgets)
-		{
-			widget.gameObject.SetActive(false);
-		}
-	}
 }
