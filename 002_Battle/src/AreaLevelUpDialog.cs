@@ -3,8 +3,7 @@ using UnityEngine;
 using DinosaurLib;
 
 /// <summary>
-/// The area-cleared or the player-level-up notice (kind), on the adventure map or the main map
-/// (place); closing calls the close callback.
+/// The area-cleared or the player-level-up notice (kind); closing calls the close callback.
 /// </summary>
 public class AreaLevelUpDialog : Dialog
 {
@@ -20,10 +19,10 @@ public class AreaLevelUpDialog : Dialog
 
 	public void Initalize(int level, Kind kind, Kind place)
 	{
-		SetAnchorCamera(place == Kind.Area ? Page_Kind.BATTLE : Page_Kind.MAIN);
+		SetAnchorCamera(Page_Kind.BATTLE);
 		title.text = Localization.Get(kind == Kind.Area ? "AreaClearTitle" : "LvUpTitle");
 		word.text = string.Format(Localization.Get(kind == Kind.Area ? "AreaClearWord" : "LvUpWord"), level);
-		Instantiate(Resources.Load(place == Kind.Area ? "Prefab/Particle/LevelUpEffectAdventure" : "Prefab/Particle/LevelUpEffect"), transform);
+		Instantiate(Resources.Load("Prefab/Particle/LevelUpEffectAdventure"), transform);
 	}
 
 	public void SetCloseCallBack(Action callBack)

@@ -21,7 +21,6 @@ public class FinishDialog : Dialog
 	[SerializeField]
 	private UILabel _jewelNum;
 
-	ObjectType _type;
 	int _totalSec;
 	DateTime _beginTime;
 	GameObject _root;
@@ -30,7 +29,6 @@ public class FinishDialog : Dialog
 
 	public void Initalize(ObjectType type, int totalSec, DateTime beginTime, GameObject root, int speedUpTime)
 	{
-		_type = type;
 		_totalSec = totalSec;
 		_beginTime = beginTime;
 		_root = root;
@@ -70,12 +68,7 @@ public class FinishDialog : Dialog
 			if (_needJewel <= DApiReceiverData.playerData.statusInfo.jewels)
 			{
 				DApiReceiverData.playerData.statusInfo.jewels -= _needJewel;
-				switch (_type)
-				{
-				case ObjectType.Eliminate:
-					_root.GetComponent<Obstacle>().MEliminateEnd();
-					break;
-				}
+				_root.GetComponent<Obstacle>().MEliminateEnd();
 				CloseDialog(true, true);
 			}
 			else

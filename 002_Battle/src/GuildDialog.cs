@@ -16,12 +16,4 @@ public class GuildDialog : MonoBehaviour
 	{
 		_guildDialog = this;
 	}
-
-	void OnDestroy()
-	{
-		if (_guildDialog == this)
-		{
-			_guildDialog = null;
-		}
-	}
 }

@@ -23,14 +23,6 @@ public class GuildRoom : MonoBehaviour
 		_guildRoom = this;
 	}
 
-	void OnDestroy()
-	{
-		if (_guildRoom == this)
-		{
-			_guildRoom = null;
-		}
-	}
-
 	public void Initalize(GuildCategoryTab.TAB tab, GameObject rootObj)
 	{
 		_tab = tab;

@@ -17,10 +17,7 @@ public class Manage : MonoBehaviour
 	{
 		_caller = caller;
 		_closeCallback = closeCallback;
-		if (hideCaller)
-		{
-			caller.SetActive(false);
-		}
+		caller.SetActive(false);
 		categoryTab.Initalize(tab, ChangeTab);
 		StartCoroutine(NowLoading.DisableNowLoading(0f));
 	}

@@ -127,15 +127,11 @@ public class Nest : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A sleeping nest is no longer the selected map object; a woken one is.
+	/// A sleeping nest is no longer the selected map object.
 	/// </summary>
 	public void MSleepObject(bool sleep)
 	{
-		if (!sleep)
-		{
-			ObjectCollider.goSelectedObject = gameObject;
-		}
-		else if (ObjectCollider.goSelectedObject == gameObject)
+		if (ObjectCollider.goSelectedObject == gameObject)
 		{
 			ObjectCollider.goSelectedObject = null;
 		}

@@ -8,14 +8,12 @@ using DinosaurLib;
 public class ShopGUI : MonoBehaviour
 {
 	public CategoryTab.TAB tab;
-	public SortUI.VALUE_ATTRIBUTE sort;
 
 	private GameObject _rootObject;
 
 	public void Init(CategoryTab.TAB tab, SortUI.VALUE_ATTRIBUTE sort, GameObject rootObj, bool anime = true)
 	{
 		this.tab = tab;
-		this.sort = sort;
 		_rootObject = rootObj;
 		_rootObject.SetActive(false);
 		StartCoroutine(NowLoading.DisableNowLoading(0.0f));

@@ -21,15 +21,8 @@ public class ShopItem
 	public int _amount;
 	public string _productID;
 
-	/// <summary>
-	/// master: the map object sold, or null for a purchase offer, whose fields the caller sets.
-	/// </summary>
+	// The one caller gives no map object and sets the fields itself.
 	public ShopItem(DinosaurLib.MasterMapObject master)
 	{
-		if (master != null)
-		{
-			_id = master.id;
-			_labeltext_name = master.name;
-		}
 	}
 }

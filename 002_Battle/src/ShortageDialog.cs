@@ -22,12 +22,10 @@ public class ShortageDialog : Dialog
 	private UILabel _word;
 
 	private GameObject _root;
-	private System.Action _closeAction;
 
 	public void Initalize(Value value, int needValue, GameObject root, Page_Kind pageKind, System.Action closeAction = null)
 	{
 		_root = root;
-		_closeAction = closeAction;
 		SetAnchorCamera(pageKind);
 		_title.text = Localization.Get("Shortage_" + value + "_Title");
 		_word.text = string.Format(Localization.Get("Shortage_" + value + "_Text"), needValue);
@@ -44,10 +42,6 @@ public class ShortageDialog : Dialog
 		if (buttonName == "GoButton")
 		{
 			GoPage();
-		}
-		if (_closeAction != null)
-		{
-			_closeAction();
 		}
 	}
 

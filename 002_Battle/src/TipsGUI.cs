@@ -7,7 +7,6 @@ public class TipsGUI : MonoBehaviour
 {
 	public static void CreateTipsGui()
 	{
-		GameObject tips = Instantiate(Resources.Load("Prefab/Tips/TipsGUI")) as GameObject;
-		tips.GetComponent<TipsGUI>();
+		Instantiate(Resources.Load("Prefab/Tips/TipsGUI"));
 	}
 }

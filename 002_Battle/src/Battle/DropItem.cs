@@ -81,16 +81,13 @@ namespace Battle
 		}
 
 		/// <summary>
-		/// The icon falls from its enemy to where it lands, or is put there at once.
+		/// The icon falls from its enemy to where it lands.
 		/// </summary>
 		public IEnumerator DropAnimation(bool immediately)
 		{
 			Vector3 to = transform.localPosition;
-			if (!immediately)
-			{
-				transform.localPosition = new Vector3(to.x - AdventCorrectionItemPos.x, to.y - AdventCorrectionItemPos.y, to.z);
-				yield return new WaitForSeconds(DROP_TIME);
-			}
+			transform.localPosition = new Vector3(to.x - AdventCorrectionItemPos.x, to.y - AdventCorrectionItemPos.y, to.z);
+			yield return new WaitForSeconds(DROP_TIME);
 			transform.localPosition = to;
 		}
 	}

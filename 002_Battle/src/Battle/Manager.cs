@@ -125,9 +125,7 @@ namespace Battle
 			{
 				player.status.attack = (int)(player.status.attack * (100 + BattleUtil.GetAttackUpRateForSameAttribute(_leaderSkillStatus, player.status)) / 100);
 			}
-			BattleUtil.LeaderSkillDebugLogKind1("attack", _players);
 			BattleUtil.IncreaseMaxHPForAll(_leaderSkillStatus, _players);
-			BattleUtil.LeaderSkillDebugLogKind5("maxHp", _players);
 			ShowTeam();
 		}
 
@@ -365,15 +363,9 @@ namespace Battle
 			{
 				player.itemData.having[item.Key - 1].value += item.Value;
 			}
-			foreach (StoneData stoneData in player.stoneData)
+			foreach (KeyValuePair<int, int> stone in DropItem.stones)
 			{
-				foreach (StoneDetailData detail in stoneData.stoneDetail)
-				{
-					if (DropItem.stones.ContainsKey(detail.mStoneID))
-					{
-						detail.count += DropItem.stones[detail.mStoneID];
-					}
-				}
+				StoneUtil.AddStone(stone.Key, stone.Value);
 			}
 		}
 
