@@ -27,6 +27,12 @@ public static class Scene
 		new GameObject("BGMObject").AddComponent<AudioSource>();
 		new GameObject("StageDirectorWithServer").AddComponent<StageDirectorWithServer>();
 		Object.Instantiate(Resources.Load("Scene/Main")).name = "Main";
-		return Engine.RunUntil(() => StageDirectorWithServer.makeMapObjectLoadEnd, 60f);
+		if (!Engine.RunUntil(() => StageDirectorWithServer.makeMapObjectLoadEnd, 60f))
+		{
+			return false;
+		}
+		// The objects the map's load made start in the next frame, before the first tap.
+		Engine.Frame();
+		return true;
 	}
 }

@@ -126,5 +126,8 @@ public class BattleTests : GameTest
 		Assert.True(Engine.Tap("giveupYes"));
 		Assert.True(Engine.RunUntil(() => GameObject.Find("Adventure(Clone)/MapCollider") != null && GameObject.Find("Battle(Clone)") == null, 20f));
 		Assert.True(Engine.RunUntil(() => (int)server.Player["playerData"]["statusInfo"]["coins"] == 1510, 10f));
+		Assert.True(Engine.RunUntil(() => AdventureGUI.GetAdventureGUI().massLoadFinish, 10f));
+		Assert.True(Engine.Tap("mass2/MassCollider"));
+		Assert.True(Engine.RunUntil(() => AdventerMenuGUI.GetAdventerMenuGUI()?.GetMassInfo()?.no == 2, 20f));
 	}
 }

@@ -29,6 +29,7 @@ public class GuildRoom : MonoBehaviour
 		_rootObject = rootObj;
 		_rootObject.SetActive(false);
 		ChangePage();
+		StartCoroutine(NowLoading.DisableNowLoading(0f));
 	}
 
 	public void ChangePage()

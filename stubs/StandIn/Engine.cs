@@ -121,6 +121,7 @@ namespace StandIn
 
 		static void FrameBody()
 		{
+			Sweep();
 			WaitWeb();
 			main.Pump();
 			time += FrameTime;
@@ -154,6 +155,14 @@ namespace StandIn
 			foreach (var b in list)
 				if (b.started && Ready(b))
 					Call(b, "LateUpdate");
+			Sweep();
+			Input.keysDown.Clear();
+			Input.current = new Touch[0];
+		}
+
+		// What was destroyed in a frame or between frames (a tap) is gone before the next frame's scripts run.
+		static void Sweep()
+		{
 			foreach (var d in doomed.ToArray())
 				if (d.Value <= time)
 				{
@@ -161,8 +170,6 @@ namespace StandIn
 					if (!Object.IsNull(d.Key))
 						DestroyNow(d.Key);
 				}
-			Input.keysDown.Clear();
-			Input.current = new Touch[0];
 		}
 
 		static void WaitWeb()

@@ -15,6 +15,7 @@ namespace UnityEngine
 	public enum LogType
 	{
 		Error,
+		Assert,
 		Warning,
 		Log,
 		Exception
