@@ -74,7 +74,7 @@ public class AdventureTests : GameTest
 		Assert.True(Scene.Load());
 		OpenMap();
 		ChooseArea(6);
-		Assert.Equal("BattleConditionMinClearCountFormat", Text("normalButton/conditionLabel"));
+		Assert.Equal("Clear Normal 4 times", Text("normalButton/conditionLabel"));
 		ChooseArea(2);
 		Assert.Equal("BattleConditionPrevClear", Text("normalButton/conditionLabel"));
 		Assert.NotNull(GameObject.Find("normalButton/lockIconSprite"));
@@ -117,7 +117,7 @@ public class AdventureTests : GameTest
 		ChooseArea(5);
 		Assert.True(Engine.Tap("EasyBtn"));
 		Engine.Frame();
-		Assert.Equal("AdventureNecessityDragonKind", Text("AdventureNecessityDialog(Clone)/_word"));
+		Assert.Equal("You need 8 kinds of dinosaurs to go on (levels 9 to 18).", Text("AdventureNecessityDialog(Clone)/_word"));
 		Assert.Null(GameObject.Find("friendSelectPanel"));
 		Assert.True(Engine.Tap("OKButton"));
 		Engine.Run(0.5f);
@@ -165,7 +165,7 @@ public class AdventureTests : GameTest
 		Assert.Equal("Shortage_eggStorage_Title", Text("ShortageDialog(Clone)/_title"));
 		Assert.True(Engine.Tap("GoButton"));
 		Assert.True(Engine.RunUntil(() => GameObject.Find("EggStorage(Clone)") != null && GameObject.Find("Adventure(Clone)") == null, 5f));
-		Assert.Equal(12, DApiReceiverData.playerData.nowEnergy);
+		Assert.Equal(18, DApiReceiverData.playerData.nowEnergy);
 	}
 
 	[Fact]
@@ -178,7 +178,7 @@ public class AdventureTests : GameTest
 		Engine.Run(0.5f);
 		Assert.Equal("AdventureDragonBreedingEvoBusy", Text("AlertBt1Dialog(Clone)/_word"));
 		Assert.Null(GameObject.Find("Battle(Clone)"));
-		Assert.Equal(12, DApiReceiverData.playerData.nowEnergy);
+		Assert.Equal(18, DApiReceiverData.playerData.nowEnergy);
 	}
 
 	[Fact]
@@ -188,10 +188,10 @@ public class AdventureTests : GameTest
 		Prepare(2);
 		Assert.True(Engine.Tap("BattleBtn"));
 		Engine.Run(0.5f);
-		Assert.Equal("ShortageBattleMemberMsg", Text("AlertBt2Dialog(Clone)/_word"));
+		Assert.Equal("You need 5 dinosaurs in your team.", Text("AlertBt2Dialog(Clone)/_word"));
 		Assert.True(Engine.Tap("YesButton"));
 		Assert.True(Engine.RunUntil(() => GameObject.Find("Manage(Clone)") != null, 5f));
-		Assert.Equal(12, DApiReceiverData.playerData.nowEnergy);
+		Assert.Equal(18, DApiReceiverData.playerData.nowEnergy);
 	}
 
 	[Fact]

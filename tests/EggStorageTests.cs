@@ -116,7 +116,7 @@ public class EggStorageTests : GameTest
 		Assert.True(Engine.Tap("UpgradeButton"));
 		string screen = Engine.Dump();
 		Assert.Contains("ShortageDialog(Clone)", screen);
-		Assert.Contains("_word \"Shortage_jewel_Text\"", screen);
+		Assert.Contains("_word \"You need 6 jewels.\"", screen);
 		Assert.Equal(4, DApiReceiverData.playerData.statusInfo.jewels);
 		Assert.Equal(1, DApiReceiverData.nestDataLists[0].masterId);
 		Assert.Equal(new[] { 2, 5 }, DApiReceiverData.playerData.havingStorageEggs);
@@ -198,6 +198,7 @@ public class EggStorageTests : GameTest
 	[Fact]
 	public void AnEnergyTicketFillsTheEnergyUpToTheLevelsLimit()
 	{
+		Data["energyUpdateTime"] = PstTime();
 		UseTicket(5);
 		Assert.True(Engine.Tap("UseButton"));
 		Engine.Run(0.5f);

@@ -57,7 +57,7 @@ public class MainMapSelectionTests : GameTest
 	{
 		server.Player["playerData"]["clearAreaId"] = 0;
 		Open("Obstacle3", "eliminate");
-		Assert.Contains("_word \"NoAreaObstacleText\"", Engine.Dump());
+		Assert.Contains("_word \"Clear area 1 to remove this.\"", Engine.Dump());
 		Assert.Equal(1500, Coins);
 	}
 
@@ -84,6 +84,7 @@ public class MainMapSelectionTests : GameTest
 	[Fact]
 	public void SellingTheEggFromTheAlertAddsHalfItsPrice()
 	{
+		server.Player["mapObjects"]["nestDataLists"][0]["dinosaurDatas"][0]["dinosaurMasId"] = 4;
 		Open("Nest/Collider", "AlertBtPlace(Clone)/SellButton", "SellDialog(Clone)/SellButton");
 		Assert.Equal(1650, Coins);
 		Assert.Empty(DApiReceiverData.nestDataLists[0].dinosaurDatas);
@@ -91,8 +92,19 @@ public class MainMapSelectionTests : GameTest
 	}
 
 	[Fact]
+	public void ARareDragonHatchedInTheNestIsShownBeforeItsAlert()
+	{
+		Open("Nest/Collider");
+		Assert.Contains("_name \"Aurorex\"", Engine.Dump());
+		Assert.Null(GameObject.Find("AlertBtPlace(Clone)"));
+		Assert.True(Engine.Tap("DragonRareDialog(Clone)/OKButton"));
+		Assert.Contains("_title \"Aurorex\"", Engine.Dump());
+	}
+
+	[Fact]
 	public void PlacingTheEggFromTheAlertAddsTheDragonToThePlayer()
 	{
+		server.Player["mapObjects"]["nestDataLists"][0]["dinosaurDatas"][0]["dinosaurMasId"] = 4;
 		Open("Nest/Collider");
 		int count = DApiReceiverData.dinosaurDatas.Count;
 		Assert.Contains("_title \"Sparkwing\"", Engine.Dump());

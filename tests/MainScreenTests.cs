@@ -23,6 +23,20 @@ public class MainScreenTests : GameTest
 	}
 
 	[Fact]
+	public void EnergyComesBackAPointEachUpdateTimeUpToTheLevelsLimit()
+	{
+		DateTime since = DateTime.Parse(DinoDateTime.GetDinosaurPstTime().AddSeconds(-1500).ToString("s"));
+		server.Player["playerData"]["energyUpdateTime"] = since.ToString("s");
+		server.Player["playerData"]["nowEnergy"] = 15;
+		Assert.True(Scene.Load());
+		Engine.Run(1f);
+		Assert.Contains("_energy \"17/18\"", Engine.Dump());
+		Assert.Equal(since.AddSeconds(1200), DApiReceiverData.playerData.energyUpdateTime);
+		Engine.Run(1200f);
+		Assert.Contains("_energy \"18/18\"", Engine.Dump());
+	}
+
+	[Fact]
 	public void TheOptionSwitchesChangeThePlayersSettingsAndTheSavedOptions()
 	{
 		Assert.True(Scene.Load());

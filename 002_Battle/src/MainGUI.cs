@@ -1109,6 +1109,7 @@ public partial class MainGUI : MonoBehaviour {
 
 	private void CallbackMovieRewardDialog(int count, MovieRewardDialog.RewardKind kind) {
 		DestroyFireWork();
+		SetEggStorageNumber();
 		AccountManager.SendPlayerData(null, AccountManager.PlayerDataSaveMode.Normal);
 	}
 
@@ -1171,7 +1172,15 @@ public partial class MainGUI : MonoBehaviour {
 	}
 
 	private void SetRemainTime() {
-		_energy.text = DApiReceiverData.playerData.nowEnergy + "/" + DApiReceiverData.masterPlayerLevelLimitLists[CalcPlayerLv.CalcLv() - 1].energyLimit;
+		PlayerData data = DApiReceiverData.playerData;
+		int limit = DApiReceiverData.masterPlayerLevelLimitLists[CalcPlayerLv.CalcLv() - 1].energyLimit;
+		int points = (int)((DinoDateTime.GetDinosaurPstTime() - data.energyUpdateTime).TotalSeconds / DApiReceiverData.masterEnergyUpdateTime);
+		if (data.nowEnergy < limit && 0 < points) {
+			points = Math.Min(points, limit - data.nowEnergy);
+			data.nowEnergy += points;
+			data.energyUpdateTime = data.energyUpdateTime.AddSeconds(points * DApiReceiverData.masterEnergyUpdateTime);
+		}
+		_energy.text = data.nowEnergy + "/" + limit;
 	}
 
 	private void EnergyAnimation() {

@@ -49,19 +49,37 @@ public class Nest : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A tap on the nest opens the alert of its first hatched egg: place it, sell it or close.
+	/// A tap on the nest opens the alert of its first hatched egg: place it, sell it or close. A
+	/// dragon of rarity 5 or 6 is first shown in the rare dialog, which then sends AfterHatchDinosaur.
 	/// </summary>
 	void OnClick()
 	{
-		int index = Array.FindIndex(cEggs, e => e.cData != null
-			&& e.cMaster.hatchingTime - e.cData.hatchingSpeedUpTime <= (DinoDateTime.GetDinosaurPstTime() - e.cData.hatchingBeginDateTime).TotalSeconds);
+		int index = HatchedEgg();
 		if (Dialog.BusyDialog() || index < 0)
 		{
 			return;
 		}
+		Egg egg = cEggs[index];
+		int rarity = (int)egg.cMaster.rarity;
+		if (rarity == 5 || rarity == 6)
+		{
+			MainGUI.GetMainGUI().SetMainDragonRareDialog(rarity, egg.cData.dinosaurMasId, gameObject);
+			return;
+		}
+		AfterHatchDinosaur(egg.cData.dinosaurMasId);
+	}
+
+	void AfterHatchDinosaur(int dragonId)
+	{
 		GameObject go = Instantiate(Resources.Load(AlertBtPlace.PREFAB_PATH)) as GameObject;
 		Dialog.SetDialogPostion(go, MainGUI.GetMainGUI().transform);
-		go.GetComponent<AlertBtPlace>().Initalize(index, this);
+		go.GetComponent<AlertBtPlace>().Initalize(HatchedEgg(), this);
+	}
+
+	int HatchedEgg()
+	{
+		return Array.FindIndex(cEggs, e => e.cData != null
+			&& e.cMaster.hatchingTime - e.cData.hatchingSpeedUpTime <= (DinoDateTime.GetDinosaurPstTime() - e.cData.hatchingBeginDateTime).TotalSeconds);
 	}
 
 	/// <summary>

@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using DinosaurLib;
 
@@ -23,13 +24,17 @@ public class ValuesDialog : Dialog
 	{
 		SetAnchorCamera(Page_Kind.MAIN);
 		_list.text = string.Empty;
-		foreach (MasterPurchaseItem item in DApiReceiverData.masterPurchaseLists.items)
+		foreach (MasterPurchaseItem item in Offers())
 		{
-			// The offers of kind 2 are the battle's own (BattleInValue).
-			if (item.buyKind != 1) continue;
 			_list.text += string.Format("{0} x{1:#,0} {2}\n", item.name, item.amount, BillingManager.GetLocalCurrencyText(item.price));
 		}
 		BillingManager.SetBillingBusy(false);
+	}
+
+	// The offers of kind 2 are the battle's own (BattleInValue).
+	private static MasterPurchaseItem[] Offers()
+	{
+		return Array.FindAll(DApiReceiverData.masterPurchaseLists.items, item => item.buyKind == 1);
 	}
 
 	private void ButtonMessageReceiver(string val)
@@ -38,7 +43,7 @@ public class ValuesDialog : Dialog
 
 		if (val.StartsWith("Buy"))
 		{
-			BillingManager.BuyRequest(DApiReceiverData.masterPurchaseLists.items[int.Parse(val.Substring("Buy".Length)) - 1].productID, gameObject.name);
+			BillingManager.BuyRequest(Offers()[int.Parse(val.Substring("Buy".Length)) - 1].productID, gameObject.name);
 		}
 		else if (val == "Close")
 		{
