@@ -202,7 +202,9 @@ public class AdventureTests : GameTest
 		ChooseArea(2);
 		Assert.True(Engine.Tap("EasyBtn"));
 		Engine.Frame();
-		Assert.Equal(new[] { "Mika", "Ren" }, Engine.SceneObjects.Where(g => g.activeInHierarchy && g.name == "friendName").Select(g => g.GetComponent<UILabel>().text));
+		Assert.Equal(new[] { "Mika", "Ren", "Sora", "Yuki", "Hana" }, Engine.SceneObjects.Where(g => g.activeInHierarchy && g.name == "friendName").Select(g => g.GetComponent<UILabel>().text));
+		Assert.NotNull(GameObject.Find("card5/noFriendFrame"));
+		Assert.Null(GameObject.Find("card3/noFriendFrame"));
 		Assert.True(Engine.Tap("card2/Button"));
 		Assert.Equal("Ren", FriendSelectPage.GetFriendSelectPage().GetPlayerFriendData().friendName);
 		Assert.NotNull(GameObject.Find("organizeConfirmPanel"));
@@ -279,9 +281,9 @@ public class AdventureTests : GameTest
 	[Fact]
 	public void TheConfirmPageShowsTheTeamsAndTheFriendsLeaderSkills()
 	{
-		Prepare(1, "NormalBtn", "card2");
+		Prepare(1, "NormalBtn", "card3");
 		Assert.Equal("Blazing Heart", Text("organizeConfirmPanel/leaderSkillName"));
-		Assert.Equal("  -", Text("organizeConfirmPanel/friendLeaderSkillName"));
+		Assert.Equal("Primal Fury", Text("organizeConfirmPanel/friendLeaderSkillName"));
 		Assert.Equal("4", Text("organizeConfirmPanel/battleCount"));
 		Assert.Equal("1.7", Text("organizeConfirmPanel/aveRarity"));
 	}

@@ -25,9 +25,9 @@ public class BattleTests : GameTest
 	JsonObject Enemy(int id) => server.Enemies.OfType<JsonObject>().First(e => (int)e["masterId"] == id);
 
 	/// <summary>
-	/// As a player: attack, area 2, normal, the first helper, battle.
+	/// As a player: attack, area 2, normal, the helper of that card (Mika first), battle.
 	/// </summary>
-	static void StartBattle()
+	static void StartBattle(string card = "card1")
 	{
 		Assert.True(Scene.Load());
 		Assert.True(Engine.Tap("ATTACK"));
@@ -36,7 +36,7 @@ public class BattleTests : GameTest
 		Assert.True(Engine.RunUntil(() => AdventerMenuGUI.GetAdventerMenuGUI().GetMassInfo()?.no == 2, 20f));
 		Assert.True(Engine.Tap("EasyBtn"));
 		Engine.Frame();
-		Assert.True(Engine.Tap("card1/Button"));
+		Assert.True(Engine.Tap(card + "/Button"));
 		Assert.True(Engine.Tap("BattleBtn"));
 		Assert.True(Engine.RunUntil(() => GameObject.Find("enemy1") != null, 10f));
 	}
@@ -64,11 +64,11 @@ public class BattleTests : GameTest
 	{
 		SetEnemies(false, 2);
 		Enemy(2)["eggDropRate"] = 100;
-		server.Player["dinosaurDatas"][5]["exp"] = 1000;
-		StartBattle();
+		StartBattle("card3");
 		Assert.True(Engine.Tap("enemy1"));
-		// Fire ×1.5 on leaf, the leader's +20% on fire: Ember 60→72→108, Blaze 35→42→63, Zappy 50, Tidefin 55.
-		Assert.Contains("BattleAttackCounter(Clone) \"276\"", Engine.Dump());
+		// Fire ×1.5 on leaf, the leader's +20% on fire: Ember 60→72→108, Blaze 35→42→63, Zappy 50,
+		// Sora's Stormcrest 90; all ×1.25 by Sora's leader skill: 311→388.
+		Assert.Contains("BattleAttackCounter(Clone) \"388\"", Engine.Dump());
 		TapEnemiesUntil("Gameclear(Clone)");
 		Assert.Contains("coin \"×30\"", Engine.Dump());
 		Assert.True(Engine.Tap("Gameclear(Clone)/OK"));
@@ -129,5 +129,8 @@ public class BattleTests : GameTest
 		Assert.True(Engine.RunUntil(() => AdventureGUI.GetAdventureGUI().massLoadFinish, 10f));
 		Assert.True(Engine.Tap("mass2/MassCollider"));
 		Assert.True(Engine.RunUntil(() => AdventerMenuGUI.GetAdventerMenuGUI()?.GetMassInfo()?.no == 2, 20f));
+		Assert.True(Engine.Tap("EasyBtn"));
+		Engine.Frame();
+		Assert.Equal("Ren", GameObject.Find("card1/friendName").GetComponent<UILabel>().text);
 	}
 }

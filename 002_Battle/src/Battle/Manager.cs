@@ -58,6 +58,10 @@ namespace Battle
 			root.SetActive(false);
 			stage.text = string.Format(Localization.Get("BattleMapArea"), info.no);
 			friendName.text = friendData != null ? friendData.friendName : "";
+			if (friendData != null)
+			{
+				friendData.battleBringDateTime = DinoDateTime.GetDinosaurPstTime();
+			}
 			DropItem.ClearDropItem();
 			BattleItem.ClearBattleItem();
 			GetInfo.Initalize();

@@ -1208,7 +1208,8 @@ namespace DinosaurLib
 
 		/// <summary>
 		/// The player's state: each key of "datas" and of its "mapObjects" fills the DApiReceiverData
-		/// field of the same name.
+		/// field of the same name; "playerHelperLists" are the players not befriended who lend a
+		/// creature.
 		/// </summary>
 		public IEnumerator GetPlayerData()
 		{
@@ -1217,6 +1218,7 @@ namespace DinosaurLib
 			{
 				SetReceiverData(datas);
 				SetReceiverData(datas.GetField("mapObjects"));
+				FriendUtil.SetPlayerHelperLists(LitJson.JsonMapper.ToObject<List<PlayerFriendData>>(datas.GetField("playerHelperLists").ToString()));
 				return null;
 			});
 		}
