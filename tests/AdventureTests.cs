@@ -50,7 +50,8 @@ public class AdventureTests : GameTest
 		Assert.True(Scene.Load());
 		OpenMap();
 		Assert.Equal(server.Areas.Count, Engine.SceneObjects.Count(g => g.GetComponents<MassUnit>().Length > 0));
-		string[] expected = { "3", "3", "7", "4", "1", "6" };
+		// Area 4's four kinds are collected, area 5's eight are not.
+		string[] expected = { "3", "3", "7", "1", "4", "6" };
 		for (int no = 1; no <= 6; no++)
 		{
 			Assert.Equal("Icon_Battle_Adv_AreaPosition" + expected[no - 1], Sprite("mass" + no + "/image"));
@@ -98,6 +99,7 @@ public class AdventureTests : GameTest
 		Engine.SetTouches(Finger(0, 300, TouchPhase.Moved));
 		Engine.Frame();
 		Assert.Equal(new Vector3(20, 0, 0), camera.transform.localPosition);
+		Assert.True(Engine.SceneObjects.SelectMany(g => g.GetComponents<InputDirectorAdventure>()).Single().boIsInput);
 		Engine.SetTouches(Finger(0, 200, TouchPhase.Began), Finger(1, 400, TouchPhase.Began));
 		Engine.Frame();
 		Engine.SetTouches(Finger(0, 290, TouchPhase.Moved), Finger(1, 310, TouchPhase.Moved));
@@ -205,6 +207,8 @@ public class AdventureTests : GameTest
 		Assert.Equal(new[] { "Mika", "Ren", "Sora", "Yuki", "Hana" }, Engine.SceneObjects.Where(g => g.activeInHierarchy && g.name == "friendName").Select(g => g.GetComponent<UILabel>().text));
 		Assert.NotNull(GameObject.Find("card5/noFriendFrame"));
 		Assert.Null(GameObject.Find("card3/noFriendFrame"));
+		Engine.Frame();
+		Assert.Empty(GameObject.Find("FriendListsScrollView").GetComponents<UIGrid>());
 		Assert.True(Engine.Tap("card2/Button"));
 		Assert.Equal("Ren", FriendSelectPage.GetFriendSelectPage().GetPlayerFriendData().friendName);
 		Assert.NotNull(GameObject.Find("organizeConfirmPanel"));
@@ -234,6 +238,7 @@ public class AdventureTests : GameTest
 	public void EachSortOrdersTheCreaturesTeamFirst()
 	{
 		server.Player["dinosaurDatas"][1]["no"] = "2025-12-09T10:00:00";
+		server.Player["dinosaurDatas"][1]["dinosaurBattleData"]["strength"] = 1000;
 		Assert.True(Scene.Load());
 		OpenMap();
 		Assert.True(Engine.Tap("Panel/manage"));

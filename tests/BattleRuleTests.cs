@@ -41,6 +41,7 @@ public class BattleRuleTests
 		Assert.Equal(new[] { 7 }, veryHard.MustIncludeDragonIds);
 		Assert.Equal(17, veryHard.AllowedDragonAttributes.Count);
 		Assert.Null(BattleStageConditionParser.ParseHard(null));
+		Assert.Equal(6, BattleStageConditionParser.ParseHard(new JSONObject("{\"conditionVeryHard\":{}}")).DragonCountLimit);
 	}
 
 	[Fact]

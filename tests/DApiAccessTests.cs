@@ -82,11 +82,25 @@ public class DApiAccessTests : GameTest
 	}
 
 	[Fact]
-	public void DemotionFailureIsReportedAsPromotionError()
+	public void PromotionAndDemotionFailuresAreReportedAsPromotionError()
 	{
 		Assert.Equal(EnumResult.RECEV_OK, Call(api => api.getGuildPromotionRequest(2003, 2001, 1, (int)EnumGuildPromotionOption.PROMOTE)).code);
 		Assert.Equal(1, (int)GuildState(1)["members"][2]["role"]);
 		Assert.Equal(EnumResult.URL_GET_GUILD_PROMOTION_ERROR, Call(api => api.getGuildPromotionRequest(2001, 2003, 1, (int)EnumGuildPromotionOption.DEMOTE)).code);
+		Assert.Equal(EnumResult.URL_GET_GUILD_PROMOTION_ERROR, Call(api => api.getGuildPromotionRequest(2003, 2001, 99, (int)EnumGuildPromotionOption.PROMOTE)).code);
+	}
+
+	[Fact]
+	public void MaskedValuesThePlayersRecordLacksReadAsZero()
+	{
+		JsonObject data = server.Player["playerData"].AsObject();
+		data.Remove("nowEnergy");
+		data.Remove("nowArenaOrb");
+		data.Remove("actionPoint");
+		data["statusInfo"].AsObject().Remove("coins");
+		Assert.Equal(EnumResult.RECEV_OK, Call(api => api.GetPlayerData()).code);
+		PlayerData player = DApiReceiverData.playerData;
+		Assert.Equal(new long[] { 0, 0, 0, 0, 50 }, new long[] { player.nowEnergy, player.nowArenaOrb, player.actionPoint, player.statusInfo.coins, player.statusInfo.jewels });
 	}
 
 	[Fact]

@@ -106,6 +106,18 @@ public class GuildSearchTests : GameTest
 	}
 
 	[Fact]
+	public void ACardWhoseGuildIsGoneEndsTheLoading()
+	{
+		OpenGuildPage();
+		server.Guilds.Remove(Guild(1));
+		Assert.True(Engine.Tap("0/CardBtn"));
+		Engine.Run(16f);
+		string screen = Engine.Dump();
+		Assert.DoesNotContain("loadingDragon", screen);
+		Assert.DoesNotContain("_nameLabel", screen);
+	}
+
+	[Fact]
 	public void AGuildThatAsksForApprovalKeepsTheRequestPending()
 	{
 		OpenGuildPage();

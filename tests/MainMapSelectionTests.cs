@@ -32,6 +32,13 @@ public class MainMapSelectionTests : GameTest
 	}
 
 	[Fact]
+	public void TheShopBadgeCountsAJewelMineOnSaleThatWasNeverPlaced()
+	{
+		Open();
+		Assert.Equal("4", GameObject.Find("_prefab/shop/_badgeLabel").GetComponent<UILabel>().text);
+	}
+
+	[Fact]
 	public void RemovingAnObstacleSpendsItsCoinsAndStartsItsTimer()
 	{
 		Open("Obstacle1", "eliminate");

@@ -57,6 +57,19 @@ public class MainScreenDialogsTests : GameTest
 	}
 
 	[Fact]
+	public void TheFirstBonusPageShowsThirtyDaysOfALongerCampaign()
+	{
+		JsonArray days = server.Master["masterDailyBonusInfo"]["infoDetails"].AsArray();
+		while (days.Count > 35)
+		{
+			days.RemoveAt(35);
+		}
+		Start();
+		Engine.Run(0.5f);
+		Assert.Equal(30, GameObject.Find("DailyBonusDialog(Clone)/_bonusGrid").transform.childCount);
+	}
+
+	[Fact]
 	public void ABonusTakenThisPeriodDoesNotOpenAtTheStartAndShowsAsTaken()
 	{
 		PlayerData["dailyBonusData"]["receiveDateTime"] = DinoDateTime.GetDinosaurPstTime().ToString("s");
@@ -83,9 +96,16 @@ public class MainScreenDialogsTests : GameTest
 		Assert.True(Engine.Tap("GiftButton"));
 		Assert.True(Engine.Tap("GiftReceiveDialog(Clone)/OKButton"));
 		Assert.True(Engine.RunUntil(() => Engine.Tap("List000/ReceiveButton"), 5f));
+		// With no video to show, the claim is sent; another card's tap waits for its answer.
+		Assert.True(Engine.RunUntil(() => Shows("NowLoading(Clone)/loadingDragon"), 1f));
+		Assert.True(Engine.RunUntil(() => !Shows("NowLoading(Clone)/loadingDragon"), 10f));
+		Assert.True(Engine.Tap("List001/ReceiveButton"));
 		Assert.True(Engine.RunUntil(() => !ServerHasGift(1) && Shows("MovieRewardDialog(Clone)"), 10f));
+		Assert.True(ServerHasGift(2));
 		Assert.Equal(55, DApiReceiverData.playerData.statusInfo.jewels);
-		Assert.DoesNotContain("List000", Engine.Dump());
+		string screen = Engine.Dump();
+		Assert.DoesNotContain("List000", screen);
+		Assert.Contains("List001", screen);
 	}
 
 	[Fact]

@@ -37,6 +37,16 @@ public class MainScreenTests : GameTest
 	}
 
 	[Fact]
+	public void WithoutLeagueInfoOrAnnouncementsTheStartStillOpensTheDailyBonus()
+	{
+		server.Player["leagueInfo"] = null;
+		server.Master["masterSystemAnnouncement"] = new System.Text.Json.Nodes.JsonArray();
+		Assert.True(Scene.Load());
+		Engine.Frame();
+		Assert.NotNull(GameObject.Find("DailyBonusDialog(Clone)"));
+	}
+
+	[Fact]
 	public void TheOptionSwitchesChangeThePlayersSettingsAndTheSavedOptions()
 	{
 		Assert.True(Scene.Load());

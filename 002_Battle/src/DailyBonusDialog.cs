@@ -535,9 +535,8 @@ public class DailyBonusDialog : Dialog
 				script.Initialize(infoDetails[i], i, todayCount, _isTodayDone);
 			}
 		}else{
-			// The first page shows Length - 30 entries, not a fixed 30. With 35 entries it shows
-			// 5.
-			for(int i = 0; i < infoDetails.Length - 30; i++){
+			// The first page shows the first 30 entries, or all of them when there are fewer.
+			for(int i = 0; i < Math.Min(30, infoDetails.Length); i++){
 				var cardObj = Instantiate(_cardObj) as GameObject;
 				cardObj.transform.parent = _bonusGrid.gameObject.transform;
 				cardObj.name = string.Format("card{0:d3}", i + 1);

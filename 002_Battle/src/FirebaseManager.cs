@@ -18,7 +18,8 @@ public class FirebaseManager : MonoBehaviour
 
     void OnDestroy()
     {
-        _firebaseManager = null;
+        if(_firebaseManager == this)
+            _firebaseManager = null;
     }
 
     /// <summary>

@@ -210,7 +210,7 @@ public class FriendSelectPage : MonoBehaviour {
 	
 	IEnumerator scrollReset(){
 		yield return null;
-		this._friendListsScrollView.GetComponent<UIGrid>().Reposition();
+		this._friendListsScrollGrid.Reposition();
 		this._friendListsScrollView.GetComponent<UIScrollView>().ResetPosition();
 	}
 }

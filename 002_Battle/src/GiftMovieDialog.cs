@@ -338,12 +338,10 @@ public class GiftMovieDialog : Dialog
 			// NowLoading
 			NowLoading.SetLoadingDragon(false);
 
-			// 動画がない場合
+			// 動画がない場合 (ムービー中フラグは受け取り結果で解除)
 			MovieFinish();
 			// BGM再生
 			SoundManager.PlayBGM(SoundManager.MUSIC_TYPE.SIM_MAP);
-			// ムービー中フラグ
-			movieBusy = false; 
 		}
 
 	}

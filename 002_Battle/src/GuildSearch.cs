@@ -199,6 +199,7 @@ public class GuildSearch : MonoBehaviour
 		_minPointValue.text = MIN_POINT_MIN_NUM.ToString();
 		SetArrowBtn(_minPointLeftBtn, true, false);
 		//canJoin
+		_selectCanJoin = false;
 		_canJoinValue.text = CAN_JOIN_VALUE_OFF;
 	}
 
@@ -498,11 +499,10 @@ public class GuildSearch : MonoBehaviour
 		string message = string.Format("GetGuildInfoForIdReceiver code:{0} p:{1}", p.code, p.msg);
 		DebugPlayMode.Log(message);
 		GuildBaseInfo resGuildBaseInfo = (GuildBaseInfo)p.apiObjData;
-		// On a null reply the loading indicator is never turned off here.
 		if(resGuildBaseInfo != null){
 			GuildRoom.GetGUI().SetGuildInfoDialog(GuildDialog.GetGuildDialog().gameObject, GuildInfoDialog.Parent_Kind.GUILD_SEARCH, GuildManager.isJoinGuild, resGuildBaseInfo, _treasureState);
-			NowLoading.SetLoadingDragon(false);
 		}
+		NowLoading.SetLoadingDragon(false);
 	}
 
 	/// <summary>

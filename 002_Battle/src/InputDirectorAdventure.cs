@@ -42,10 +42,9 @@ public class InputDirectorAdventure : MonoBehaviour{
 		//============================
 		// ２点タッチ拡大縮小
 		//============================
-		}
 		// Two-finger pinch: the distance change since the last frame scales the orthographic size,
 		// clamped between the min and max zoom sizes.
-		if (Input.touchCount == 2) {
+		}else if (Input.touchCount == 2) {
 			this.boIsInput = false;
 			// タッチ開始直後
 			if (Input.touches[0].phase == TouchPhase.Began || Input.touches[1].phase == TouchPhase.Began) {

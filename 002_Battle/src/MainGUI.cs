@@ -453,8 +453,8 @@ public partial class MainGUI : MonoBehaviour {
 
 
 	public void SetLeagueStartUpLogDialog() {
-		ArenaBattle.DinoArenaBattleLeagueLogBase[] dinoArenaDefenseLog = DApiReceiverData.leagueInfo.defenseLogs;
 		var info = DApiReceiverData.leagueInfo;
+		ArenaBattle.DinoArenaBattleLeagueLogBase[] dinoArenaDefenseLog = info != null ? info.defenseLogs : null;
 		if (info != null && info.infoBase != null) {
 			// Shown-log state is initialised whenever league info exists, even when there are no
 			// defense logs to show.
@@ -485,7 +485,7 @@ public partial class MainGUI : MonoBehaviour {
 
 		// A class change counts only when a previous class exists and the server update time is
 		// newer than the one stored locally.
-		if (info.infoBase.beforeLeagueClassId > 0) {
+		if (info != null && info.infoBase.beforeLeagueClassId > 0) {
 			double sec = (info.infoBase.leagueClassUpdate - data.leagueClassUpdateTime).TotalSeconds;
 			if ( sec > 0) {
 				// クラス変更ログ表示
@@ -776,7 +776,7 @@ public partial class MainGUI : MonoBehaviour {
 	// メンテナンス告知
 	private void CheckAnnouncement()
 	{
-		if (DApiReceiverData.masterSystemAnnouncements == null) {
+		if (DApiReceiverData.masterSystemAnnouncements == null || DApiReceiverData.masterSystemAnnouncements.Length == 0) {
 			return;
 		}
 		// Only the first announcement entry is examined.

@@ -201,6 +201,12 @@ public class MainPlayer : MonoBehaviour
 
         int exp = CalcPlayerLv.CalcNowExp(_friendPlayerLv, CurrentPlayer.playerData.totalExp);
 
+        if (_friendNextExp <= 0)
+        {
+            _progressBar.SetProgress(0.0f);
+            return;
+        }
+
         float progress = (float)exp / (float)_friendNextExp;
 
         _progressBar.SetProgress(progress);

@@ -92,12 +92,12 @@ public class ManageSummary : MonoBehaviour
 
 	void MakeCharaTeamEditThumbnail()
 	{
-		if( _charaTeamEditThumbnail != null ) return;
+		if( _charaTeamEditThumbnail != null && _charaTeamEditThumbnail.Length >= DApiReceiverData.dinosaurDatas.Count ) return;
 
-        // The pool is sized to the owned list once; creatures gained after the first OnEnable get
-        // no thumbnail, since this method returns early when the pool exists.
-        _charaTeamEditThumbnail = new CharaTeamEditThumbnail[DApiReceiverData.dinosaurDatas.Count];
-        for ( int i = 0; i < DApiReceiverData.dinosaurDatas.Count; i++ )
+        // The pool grows with the owned list; slots made before are kept.
+        int made = _charaTeamEditThumbnail == null ? 0 : _charaTeamEditThumbnail.Length;
+        Array.Resize( ref _charaTeamEditThumbnail, DApiReceiverData.dinosaurDatas.Count );
+        for ( int i = made; i < DApiReceiverData.dinosaurDatas.Count; i++ )
         {
             DinosaurData dinodata = DApiReceiverData.dinosaurDatas[i];
             
@@ -143,7 +143,7 @@ public class ManageSummary : MonoBehaviour
 			}
             
             // Slots fill in sorted order, skipping team members in CharaSelect mode, so
-            // active_count never exceeds the pool length as long as the owned list has not grown.
+            // active_count never exceeds the pool length.
             CharaTeamEditThumbnail item = _charaTeamEditThumbnail[active_count];
             item.gameObject.SetActive( true );
             item.ChangeThumbnail(data, _sortList.GetSortedCategory(), check_selectType );

@@ -152,9 +152,8 @@ public class ManageSummaryController
 			break;
         
 		case SortCategory.Recommend:
-			// Recommend ranks by attack plus strength, padded to three digits only; sums from 1000
-			// up compare as text, so "1500" sorts below "999".
-			var sortedList_Recommend = workBox.OrderByDescending(p => p.battleMember.ToString()).ThenByDescending(p => string.Format("{0:d3}", (p.dinodata.dinosaurBattleData.attack + p.dinodata.dinosaurBattleData.strength)));
+			// Recommend ranks by attack plus strength.
+			var sortedList_Recommend = workBox.OrderByDescending(p => p.battleMember.ToString()).ThenByDescending(p => p.dinodata.dinosaurBattleData.attack + p.dinodata.dinosaurBattleData.strength);
 			foreach( var d in sortedList_Recommend )
 			{
 				_dinoList.Add( d.dinodata );

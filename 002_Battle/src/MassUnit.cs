@@ -147,9 +147,9 @@ public class MassUnit : MonoBehaviour
 			// ダウンロードした情報から、ドラゴンコレクションの個体数を計算する
 			collectionCount = this.CountDragonCollection ();
 
-			// Returns true when the collection count is still below the required count, and false
+			// Returns true when the collection count has reached the required count, and false
 			// when no count is required.
-			if (dragonKindCount > collectionCount) {
+			if (dragonKindCount <= collectionCount) {
                 clear = true;
 			}
 		}

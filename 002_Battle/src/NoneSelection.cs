@@ -503,10 +503,8 @@ public class NoneSelection : MainSelection
 			{
 				continue;
 			}
-			// The state is worked out before the usual level and area checks. Only LV_LOCK or
-			// AREA_LOCK fall through to the counting below, and NEW or NORMAL continue. Because
-			// the level check below then skips LV_LOCK, a mine is counted only when boardId is
-			// negative.
+			// The state is worked out before the usual level and area checks. LV_LOCK and
+			// AREA_LOCK continue; NEW and NORMAL fall through to the counting below.
 			int _newBadge = (int)ShopItem.State.NORMAL;
 			if (addition < 1)
 			{
@@ -524,9 +522,9 @@ public class NoneSelection : MainSelection
 			{
 			case ((int)ShopItem.State.LV_LOCK):
 			case ((int)ShopItem.State.AREA_LOCK):
-				break;
-			default:
 				continue;
+			default:
+				break;
 			}
 			if (level < jewelMine.level)
 			{

@@ -296,6 +296,7 @@ public class OrganizeConfirmPage : MonoBehaviour
 		//! フレンドのリーダー設定/フレンドもいる場合.
         if (FriendSelectPage.GetFriendSelectPage() == null) return;
 		PlayerFriendData wPlayerFriendData = FriendSelectPage.GetFriendSelectPage().GetPlayerFriendData();
+        if (wPlayerFriendData == null) return;
         // The friend card is built from a new DinosaurData holding only the master id and exp,
         // since the friend's creature is not in the player's own data.
         DinosaurData wFriendDinosaurData = new DinosaurData();

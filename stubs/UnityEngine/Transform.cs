@@ -61,6 +61,12 @@ namespace UnityEngine
 
 		public Transform root => parentT == null ? this : parentT.root;
 
+		public void DetachChildren()
+		{
+			foreach (var c in children.ToArray())
+				c.parent = null;
+		}
+
 		public Transform Find(string n)
 		{
 			var t = this;

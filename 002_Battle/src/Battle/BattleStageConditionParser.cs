@@ -16,7 +16,6 @@ namespace Battle
         /// <returns>パースした進行条件。rawJsonがnullの場合はnull。</returns>
         public static BattleAreaConditions ParseHard(JSONObject rawJson)
         {
-            // GetField returns null when the key is absent, and Parse would then dereference it.
             return rawJson == null ? null : Parse(rawJson.GetField("conditionHard"));
         }
 
@@ -38,6 +37,10 @@ namespace Battle
         {
             // null参照しないように最低限デフォルトを設定しておく。
             var conditions = new BattleAreaConditions();
+            if (json == null)
+            {
+                return conditions;
+            }
 
             conditions.SetMinClearCount(
                 json.GetField("minClearCount") == null

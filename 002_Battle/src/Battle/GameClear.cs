@@ -25,9 +25,10 @@ namespace Battle
 		private const string EGG_SPACE_PATH = "center/eggSpace";
 		/// <summary>
 		/// Holds the egg-row parent object despite the name; EggAlignment shifts it left by half
-		/// the row width, so the offset piles up if the screen is shown again without resetting it.
+		/// the row width from _eggSpaceX, where the prefab put it.
 		/// </summary>
 		private GameObject _eggSpacePath;
+		private float _eggSpaceX;
 		
 		// ひよこを配置する個数(Max10)
 		private const int MAX_ITEM_COUNT = 10;
@@ -87,6 +88,7 @@ namespace Battle
 			instance = this;
 
 			_eggSpacePath = gameObject.transform.Find(EGG_SPACE_PATH).gameObject;
+			_eggSpaceX = _eggSpacePath.transform.localPosition.x;
 			_arrow.gameObject.SetActive(false);
 
 			GameObject obj = gameObject.transform.Find(GRID_PATH).gameObject;
@@ -133,11 +135,12 @@ namespace Battle
 		public static void Initalize()
 		{
 			instance.gameObject.SetActive(true);
+			instance._clearAreaDialogOpen = false;
 			
 			SetData();
 			
 			// Destroy is deferred to the end of the frame, so the old children still exist while
-			// the new icons are added.
+			// the new icons are added; DelItem takes the old items out of the grid first.
 			instance.DelItem();
 			instance.ItemAlignment();
 			instance.DelEgg();
@@ -438,7 +441,7 @@ namespace Battle
 				Vector3 _pos = _eggSpacePath.transform.localPosition;
 				// Moves the row left by half its width to centre it. This is integer division, so
 				// an odd total drops the half pixel.
-				_eggSpacePath.transform.localPosition = new Vector3(_pos.x - (cellWitdhSum / 2), _pos.y, _pos.z);
+				_eggSpacePath.transform.localPosition = new Vector3(_eggSpaceX - (cellWitdhSum / 2), _pos.y, _pos.z);
 			}
 		}
 
@@ -452,6 +455,7 @@ namespace Battle
 				GameObject obj = instance._listGrid.transform.GetChild(i).gameObject;
 				Destroy(obj);
 			}
+			instance._listGrid.transform.DetachChildren();
 		}
 		
 		private void DelEgg()

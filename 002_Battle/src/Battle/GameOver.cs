@@ -153,6 +153,7 @@ namespace Battle
 			instance.eggLabel.text = string.Format(VL_FORMAT, DropItem.eggs.Count);
 
 			int count = 0;
+			NGUITools.DestroyChildren(instance._listGrid.transform);
 
 			foreach(KeyValuePair<int, int> item in DropItem.items)
 			{

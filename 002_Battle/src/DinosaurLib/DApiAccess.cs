@@ -388,10 +388,8 @@ namespace DinosaurLib
 					DebugPlayMode.Log("not json data:" + ex);
 				}
 
-				// オプションが格下げの場合
-				if(option == (int)EnumGuildPromotionOption.DEMOTE){
-					msg.code = DApiAccessResult.EnumResult.URL_GET_GUILD_PROMOTION_ERROR;
-				}
+				// 格下げ・昇格ともに失敗時はエラー
+				msg.code = DApiAccessResult.EnumResult.URL_GET_GUILD_PROMOTION_ERROR;
 
 				msg.msg = errorMsg;
 

@@ -27,9 +27,9 @@ public class DinoConst
 [Serializable]
 public class PlayerStatusInfo
 {
-	long _jewels = 0L;
-	long _coins = 0L;
-	long _foods = 0L;
+	long _jewels = 0L ^ DinoConst.XOR_LONG_KEY;
+	long _coins = 0L ^ DinoConst.XOR_LONG_KEY;
+	long _foods = 0L ^ DinoConst.XOR_LONG_KEY;
 
 	/// <summary>
 	/// ジュエル
@@ -647,7 +647,7 @@ public class PlayerData
     /// <summary>
     /// 保持エナジー
     /// </summary>
-	private int _nowEnergy = 0;
+	private int _nowEnergy = 0 ^ DinoConst.XOR_INT_KEY;
     /// <summary>
     /// Masked like the status values: the field holds value XOR key, so always access it through
     /// this property. There is no clamping.
@@ -666,7 +666,7 @@ public class PlayerData
     /// <summary>
     /// 保持アリーナオーブ
     /// </summary>
-	private int _nowArenaOrb = 0;
+	private int _nowArenaOrb = 0 ^ DinoConst.XOR_INT_KEY;
     /// <summary>
     /// Same masking as nowEnergy: read and write only through the property.
     /// </summary>
@@ -757,7 +757,7 @@ public class PlayerData
 	/// <summary>
 	/// たまごぱかん状態
 	/// </summary>
-	private int _actionPoint = 0;
+	private int _actionPoint = 0 ^ DinoConst.XOR_INT_KEY;
 	/// <summary>
 	/// Masked in the same way as nowEnergy. The field is private, so the stored form never leaves
 	/// this class directly.
