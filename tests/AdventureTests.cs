@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.Json.Nodes;
 using Battle;
 using DinosaurLib;
 using StandIn;
@@ -281,6 +282,24 @@ public class AdventureTests : GameTest
 		Assert.True(Engine.Tap("Manage(Clone)/close"));
 		Engine.Frame();
 		Assert.NotNull(GameObject.Find("Adventure(Clone)"));
+	}
+
+	[Fact]
+	public void OnArea13AnEquippedItemNoLongerHeldLeavesTheItemHintOff()
+	{
+		for (int id = 7; id <= 13; id++)
+		{
+			JsonNode area = server.Areas[0].DeepClone();
+			area["id"] = id;
+			area["normal"]["id"] = id;
+			area["hard"]["id"] = 90 + id;
+			server.Areas.Add(area);
+		}
+		server.Player["playerData"]["clearAreaId"] = 12;
+		server.Player["playerData"]["itemData"]["having"].AsArray().RemoveAt(0);
+		Prepare(13);
+		Assert.Null(GameObject.Find("organizeConfirmPanel/secondTutorialArrow"));
+		Assert.Equal(4, GameObject.Find("organizeConfirmPanel/Manage/bg/CharaGrid").transform.childCount);
 	}
 
 	[Fact]

@@ -116,7 +116,7 @@ public class AdventureGUI : MonoBehaviour
 		GameObject dialogObj = (GameObject)Instantiate (Resources.Load ("Prefab/AlertDialog/AlertBt1Dialog"));
 		Dialog.SetDialogPostion (dialogObj, this.gameObject.transform);
 		AlertBt1Dialog alertDialog = dialogObj.GetComponent<AlertBt1Dialog>();
-		alertDialog.Initalize(Dialog.ICON_TYPE.Exclamation, title, ward, Dialog.Page_Kind.ADVENTER_TO_SHOP, action, true, "OK");
+		alertDialog.Initalize(type, title, ward, Dialog.Page_Kind.ADVENTER_TO_SHOP, action, true, "OK");
 	}
 
 

@@ -313,13 +313,13 @@ public class DailyBonusDialog : Dialog
 				_todayBonusEggName.gameObject.SetActive(true);
 				_todayBonusEggIcon.spriteName = Dinosaur.GetEggName(info.count);
 				var nameOfEgg = Dinosaur.GetMasterData(info.count).name;
-				// Puts "Dragon" or "Monster" on its own line. TrimEnd does not remove a leading
-				// newline if the name starts with one of these words.
+				// Puts "Dragon" or "Monster" on its own line; Trim drops the newline again when the
+				// name starts with one of these words.
 				nameOfEgg = nameOfEgg.Replace("Dragon", "\nDragon");
 				nameOfEgg = nameOfEgg.Replace("Monster", "\nMonster");
 				nameOfEgg = nameOfEgg.Replace("ドラゴン", "\nドラゴン");
 				nameOfEgg = nameOfEgg.Replace("モンスター", "\nモンスター");
-				nameOfEgg = nameOfEgg.TrimEnd();
+				nameOfEgg = nameOfEgg.Trim();
 				_todayBonusEggName.text = nameOfEgg;
 				
 				todayRaritySprite.gameObject.SetActive (true);

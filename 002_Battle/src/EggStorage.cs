@@ -147,7 +147,8 @@ public class EggStorage : MonoBehaviour
 	/// </summary>
 	public void Init(EggStorageCategoryTab.TAB catetab, GameObject rootObj)
 	{
-		// One-count semaphore, recreated every time the screen is initialised.
+		// One-count semaphore, recreated every time the screen is initialised; the old one is closed.
+		if (_pool != null) _pool.Close();
 		_pool = new Semaphore(1, 1);
 
 		_rootObject = rootObj;

@@ -420,8 +420,10 @@ public class GiftMovieDialog : Dialog
 		{
 			// ギフト受け取りカードnullで返却
 			if (_giftMovieCard == null) {
-				// When the card is already gone, nothing is granted, but the server callback below
-				// is still removed and movieBusy is still cleared.
+				// When the card is already gone, nothing is granted, but the server callback is
+				// still removed and movieBusy is still cleared.
+				GiftManager.GetGiftManager ().DeleteSendGiftListCallBack();
+				this.movieBusy = false;
 				return;
 			}
 			// ギフト受け取りデータ取得
@@ -499,6 +501,11 @@ public class GiftMovieDialog : Dialog
 
 			// スクロールリセット
 			StartCoroutine (ScrollReset ());
+		}
+		else if (_giftMovieCard != null)
+		{
+			// 受け取り失敗時はもう一度受け取れるようにする
+			_giftMovieCard.ResetIsReceiveButton();
 		}
 
 		///////////「受け取り状態の更新処理を終了」///////////////////

@@ -341,7 +341,7 @@ public partial class MainGUI : MonoBehaviour
 
     private void SetFriendInviteAccessDialog()
     {
-        FriendInviteAccessDialog existingDialog = _mainGUI.GetComponent<FriendInviteAccessDialog>();
+        FriendInviteAccessDialog existingDialog = _mainGUI.GetComponentInChildren<FriendInviteAccessDialog>();
 
         if (existingDialog != null) return;
 
@@ -464,8 +464,8 @@ public partial class MainGUI : MonoBehaviour
                         yield break;
                     }
 
-                    yield return new WaitForSeconds(1);
                     autoStarterShown = true;
+                    yield return new WaitForSeconds(1);
 
                     SetValuesDialog();
 

@@ -77,7 +77,7 @@ public class MainPlayer : MonoBehaviour
         // shifted down by one to line up with the level index.
         if (DinosaurLib.DApiReceiverData.playerData.levelUpTime[1].ToBinary() == 0 && _playerLv >= 2)
         {
-            for (int i = 1; i < DinosaurLib.DApiReceiverData.playerData.levelUpTime.Length - 2; i++)
+            for (int i = 1; i < DinosaurLib.DApiReceiverData.playerData.levelUpTime.Length - 1; i++)
             {
                 DinosaurLib.DApiReceiverData.playerData.levelUpTime[i] = DinosaurLib.DApiReceiverData.playerData.levelUpTime[i + 1];
             }
@@ -135,7 +135,7 @@ public class MainPlayer : MonoBehaviour
                 return;
             }
 
-            progress = (float)_nowExp / (float)_nextExp;
+            progress = (float)CalcPlayerLv.CalcNowExp(_playerLv) / (float)_nextExp;
         }
 
         _progressBar.SetProgress(progress);

@@ -112,7 +112,6 @@ public class ManageSummary : MonoBehaviour
             _charaTeamEditThumbnail[i] = prefab.gameObject.GetComponent<CharaTeamEditThumbnail>();
             prefab.gameObject.GetComponent<CharaTeamEditThumbnail>().Initalize(this.gameObject, dinodata, _sortList.GetSortedCategory());
 		}
-		ViewShow(true);
 	}
     
     void SetSummaryChara()

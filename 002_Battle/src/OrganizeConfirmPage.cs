@@ -194,6 +194,9 @@ public class OrganizeConfirmPage : MonoBehaviour
             NoSkillCap.gameObject.SetActive(true);
         }
         else {
+            friendLeaderSkillInfo.alpha = 1f;
+            friendLeaderSkillName.alpha = 1f;
+            friendSkillCap.alpha = 1f;
             //リーダースキルなしキャップ非表示
             NoSkillCap.gameObject.SetActive(false);
         }
@@ -431,7 +434,7 @@ public class OrganizeConfirmPage : MonoBehaviour
 			// An item counts as refillable when its equipped amount is below its fill-up count and
 			// the player holds a nonzero stock of it; for example, value 2, fillUpCnt 5 and 3 held
 			// gives 2 + 3 != 2, so the refill helper is chosen.
-			if (itemSetting.value < itemInfo.fillUpCnt && (itemSetting.value + havingItem.value) != itemSetting.value) {
+			if (itemSetting.value < itemInfo.fillUpCnt && havingItem != null && (itemSetting.value + havingItem.value) != itemSetting.value) {
 				this.tutorialItemHelper = ItemHelperType.RefillHelper;
 				return true;
 			}
@@ -513,6 +516,7 @@ public class OrganizeConfirmPage : MonoBehaviour
 			}
 		}else{
 			//! チュートリアル以外で行くボタン矢印は消してやる必要がアル.
+			_battleArrow.gameObject.SetActive(false);
 			if( AdventureGUI.GetAdventureGUI()._tutorial != null ){
 				AdventureGUI.GetAdventureGUI()._tutorial.gameObject.SetActive (false);
 			}

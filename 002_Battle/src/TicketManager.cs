@@ -174,7 +174,8 @@ public class TicketManager : MonoBehaviour
                     if (buildTime < comparisonSec) {
                         habitat.buildSpeedUpTime += master.aValue;
                         //Habitatを検索
-                        Habitat h = GameObjectList.habitats.Find(obj => obj.GetComponentInChildren<Habitat>().cData.no == habitat.no).GetComponentInChildren<Habitat>();
+                        GameObject habitatObj = GameObjectList.habitats.Find(obj => obj.GetComponentInChildren<Habitat>().cData.no == habitat.no);
+                        Habitat h = habitatObj != null ? habitatObj.GetComponentInChildren<Habitat>() : null;
 
                         if ( h != null) {
                             DebugPlayMode.Log ("[LocalNotification]habitat.no:" + habitat.no );
@@ -234,7 +235,8 @@ public class TicketManager : MonoBehaviour
                         temple.buildSpeedUpTime += master.aValue;
                         // Same lookup as for habitats; unlike habitats, no local notification is
                         // reset here.
-                        MagicTemple mt = GameObjectList.magicTemples.Find(obj => obj.GetComponentInChildren<MagicTemple>().cData.no == temple.no).GetComponentInChildren<MagicTemple>();
+                        GameObject templeObj = GameObjectList.magicTemples.Find(obj => obj.GetComponentInChildren<MagicTemple>().cData.no == temple.no);
+                        MagicTemple mt = templeObj != null ? templeObj.GetComponentInChildren<MagicTemple>() : null;
 
                         if ( mt != null) {
                             GameObjectList.ticketUseObjects.Add (mt);

@@ -16,6 +16,12 @@ public class UIWidget : MonoBehaviour
 	public int width = 100;
 	public int height = 100;
 
+	public float alpha
+	{
+		get { return color.a; }
+		set { color.a = value; }
+	}
+
 	public void MakePixelPerfect()
 	{
 	}

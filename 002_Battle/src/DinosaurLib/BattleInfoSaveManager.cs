@@ -110,10 +110,10 @@ public class BattleMemberData : System.Runtime.Serialization.ISerializable
 public class DinosaurBattleData : System.Runtime.Serialization.ISerializable
 {
 
-	int _strength = 0;	//体力
-	int _attack = 0;	//攻撃力
-	int _def = 0;		//防御力
-	int _heal = 0;		//回復力
+	int _strength = 0 ^ DinoConst.XOR_INT_KEY;	//体力
+	int _attack = 0 ^ DinoConst.XOR_INT_KEY;	//攻撃力
+	int _def = 0 ^ DinoConst.XOR_INT_KEY;		//防御力
+	int _heal = 0 ^ DinoConst.XOR_INT_KEY;		//回復力
 
 	public DinosaurBattleData(){}
 

@@ -12,13 +12,13 @@ namespace DinosaurLib
 	public class DinosaurData : ISerializable
 	{
         // 難読化対象
-        int _exp;
+        int _exp = 0 ^ 792469950;
         /// <summary>
         /// The backing fields hold the value XORed with a fixed mask; read and write only through
         /// exp and status so the mask is applied exactly once. Example: setting exp to 0 stores
         /// 792469950 in _exp, and reading it back gives 0.
         /// </summary>
-        int _status;
+        int _status = 0 ^ 792469950;
 
 		public DateTime no {get;set;}	// 恐竜No(恐竜ページ上のユーザ毎にユニークな値)
 		public int dinosaurMasId {get;set;}	// 恐竜マスタID
@@ -1242,7 +1242,7 @@ namespace DinosaurLib
         /// <summary>
         /// Masked with the same XOR constant as DinosaurData; use only the count property.
         /// </summary>
-        int _count;  // エンコードしてたまにとってくるよう
+        int _count = 0 ^ 792469950;  // エンコードしてたまにとってくるよう
 
         // 必要なちぇっくは都度手動で
 
