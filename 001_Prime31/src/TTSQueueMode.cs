@@ -1,7 +1,3 @@
-using UnityEngine;
-using Prime31;
-
-
 namespace Prime31
 {
 	/// <summary>
