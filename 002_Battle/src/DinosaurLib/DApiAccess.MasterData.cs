@@ -822,16 +822,16 @@ namespace DinosaurLib {
 				//------------------
 				yield return Ninja.JumpToUnity;
 	            
-				var www2 = new WWW(url);
+				var www = new WWW(url);
 	
 				//Return When download complete!!
-				yield return www2;
+				yield return www;
 				
 	
 				//------------------
 				// ---- マルチスレッド対応ここまで
 				//------------------        
-				string dinosaurApiData = setDinosaurApiData(www2);
+				string dinosaurApiData = setDinosaurApiData(www);
 	
 				// Moves back to a background thread, so the JSON parsing below runs off the main
 				// thread.
@@ -892,16 +892,16 @@ namespace DinosaurLib {
 				//------------------
 				yield return Ninja.JumpToUnity;
 	            
-				var www2 = new WWW(url);
+				var www = new WWW(url);
 	
 				//Return When download complete!!
-				yield return www2;
+				yield return www;
 				
 	
 				//------------------
 				// ---- マルチスレッド対応ここまで
 				//------------------        
-				string dinosaurApiData = setDinosaurApiData(www2);
+				string dinosaurApiData = setDinosaurApiData(www);
 	
 				yield return Ninja.JumpBack;
 	

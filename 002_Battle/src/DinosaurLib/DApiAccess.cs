@@ -47,9 +47,9 @@ namespace DinosaurLib
 			// seconds, so a full failure takes about 15 seconds plus request time before SendMsg.
 			for (int i = 0; i < 3; i++)
 			{
-				IEnumerator ie1 = UnityHttpRequestDownload(url);
-				yield return StartCoroutine(ie1);
-				string dinosaurApiData = (string)ie1.Current;
+				IEnumerator download = UnityHttpRequestDownload(url);
+				yield return StartCoroutine(download);
+				string dinosaurApiData = (string)download.Current;
 
 				// 再更新チェック(おまじない processqueue)
 				dinosaurApiData = WWW.UnEscapeURL(dinosaurApiData);
@@ -59,15 +59,15 @@ namespace DinosaurLib
 					// failed attempt and is retried.
 					if (dinosaurApiData.Length > 0)
 					{
-						JSONObject object1 = new JSONObject(dinosaurApiData);
-						int code = (int)object1.GetField("code").n;
+						JSONObject result = new JSONObject(dinosaurApiData);
+						int code = (int)result.GetField("code").n;
 						DebugPlayMode.Log("code:" + code);
 						// Only code 1 counts as success. Any other code is kept in errorMsg and
 						// the request is retried.
 						if (code == 1)
 						{
 							dlFlag = true;
-							JSONObject jsonData = object1.GetField("data");
+							JSONObject jsonData = result.GetField("data");
 							checkTryArenaLeagueResult = LitJson.JsonMapper.ToObject<CheckTryArenaLeagueResult>(jsonData.ToString());
 						}
 						else
@@ -122,9 +122,9 @@ namespace DinosaurLib
 			{
 				for (int i = 0; i < 3; i++)
 				{
-					IEnumerator ie1 = UnityHttpRequestDownload(url);
-					yield return StartCoroutine(ie1);
-					string dinosaurApiData = (string)ie1.Current;
+					IEnumerator download = UnityHttpRequestDownload(url);
+					yield return StartCoroutine(download);
+					string dinosaurApiData = (string)download.Current;
 
 					// 再更新チェック(おまじない processqueue)
 					dinosaurApiData = WWW.UnEscapeURL(dinosaurApiData);
@@ -132,15 +132,15 @@ namespace DinosaurLib
 					{
 						if (dinosaurApiData.Length > 0)
 						{
-							JSONObject object1 = new JSONObject(dinosaurApiData);
-							int code = (int)object1.GetField("code").n;
+							JSONObject result = new JSONObject(dinosaurApiData);
+							int code = (int)result.GetField("code").n;
 							DebugPlayMode.Log("code:" + code);
 							if (code == 1)
 							{
 								dlFlag = true;
 								// On success apiObjData holds the raw "datas" JSONObject, not a
 								// mapped type.
-								conditionJson = object1.GetField("datas");
+								conditionJson = result.GetField("datas");
 							}
 							else
 							{
@@ -200,9 +200,9 @@ namespace DinosaurLib
 
 			for (int i = 0; i < 3; i++)
 			{
-				IEnumerator ie1 = UnityHttpRequestDownload(url);
-				yield return StartCoroutine(ie1);
-				string dinosaurApiData = (string)ie1.Current;
+				IEnumerator download = UnityHttpRequestDownload(url);
+				yield return StartCoroutine(download);
+				string dinosaurApiData = (string)download.Current;
 
 				// 再更新チェック(おまじない processqueue)
 				dinosaurApiData = WWW.UnEscapeURL(dinosaurApiData);
@@ -211,12 +211,12 @@ namespace DinosaurLib
 				{
 					if (dinosaurApiData.Length > 0)
 					{
-						JSONObject object1 = new JSONObject(dinosaurApiData);
-						int code = (int)object1.GetField("code").n;
+						JSONObject result = new JSONObject(dinosaurApiData);
+						int code = (int)result.GetField("code").n;
 						DebugPlayMode.Log("code:" + code);
 						if (code == 1)
 						{
-							JSONObject jsonData = object1.GetField("datas");
+							JSONObject jsonData = result.GetField("datas");
 							// dlFlag is set only after mapping succeeds. A mapping exception
 							// therefore still counts as a failure and is retried.
 							guildTopRankInfo = LitJson.JsonMapper.ToObject<List<GuildTopRankInfo>>(jsonData.ToString());
@@ -278,9 +278,9 @@ namespace DinosaurLib
 
 			for (int i = 0; i < 3; i++)
 			{
-				IEnumerator ie1 = UnityHttpRequestDownload(url);
-				yield return StartCoroutine(ie1);
-				string dinosaurApiData = (string)ie1.Current;
+				IEnumerator download = UnityHttpRequestDownload(url);
+				yield return StartCoroutine(download);
+				string dinosaurApiData = (string)download.Current;
 
 				// 再更新チェック(おまじない processqueue)
 				dinosaurApiData = WWW.UnEscapeURL(dinosaurApiData);
@@ -289,12 +289,12 @@ namespace DinosaurLib
 				{
 					if (dinosaurApiData.Length > 0)
 					{
-						JSONObject object1 = new JSONObject(dinosaurApiData);
-						int code = (int)object1.GetField("code").n;
+						JSONObject result = new JSONObject(dinosaurApiData);
+						int code = (int)result.GetField("code").n;
 						DebugPlayMode.Log("code:" + code);
 						if (code == 1)
 						{
-							JSONObject jsonData = object1.GetField("datas");
+							JSONObject jsonData = result.GetField("datas");
 							// The mapped object replaces the empty default. If every attempt
 							// fails, apiObjData is never assigned.
 							guildKickRequest = LitJson.JsonMapper.ToObject<GuildKickRequest>(jsonData.ToString());
@@ -356,9 +356,9 @@ namespace DinosaurLib
 
 			for (int i = 0; i < 3; i++)
 			{
-				IEnumerator ie1 = UnityHttpRequestDownload(url);
-				yield return StartCoroutine(ie1);
-				string dinosaurApiData = (string)ie1.Current;
+				IEnumerator download = UnityHttpRequestDownload(url);
+				yield return StartCoroutine(download);
+				string dinosaurApiData = (string)download.Current;
 
 				// 再更新チェック(おまじない processqueue)
 				dinosaurApiData = WWW.UnEscapeURL(dinosaurApiData);
@@ -367,12 +367,12 @@ namespace DinosaurLib
 				{
 					if (dinosaurApiData.Length > 0)
 					{
-						JSONObject object1 = new JSONObject(dinosaurApiData);
-						int code = (int)object1.GetField("code").n;
+						JSONObject result = new JSONObject(dinosaurApiData);
+						int code = (int)result.GetField("code").n;
 						DebugPlayMode.Log("code:" + code);
 						if (code == 1)
 						{
-							JSONObject jsonData = object1.GetField("datas");
+							JSONObject jsonData = result.GetField("datas");
 							guildPromotionRequest = LitJson.JsonMapper.ToObject<GuildPromotionRequest>(jsonData.ToString());
 							dlFlag = true;
 						}
@@ -426,9 +426,9 @@ namespace DinosaurLib
 
 			for (int i = 0; i < 3; i++)
 			{
-				IEnumerator ie1 = UnityHttpRequestDownload(url);
-				yield return StartCoroutine(ie1);
-				string dinosaurApiData = (string)ie1.Current;
+				IEnumerator download = UnityHttpRequestDownload(url);
+				yield return StartCoroutine(download);
+				string dinosaurApiData = (string)download.Current;
 
 				// 再更新チェック(おまじない processqueue)
 				dinosaurApiData = WWW.UnEscapeURL(dinosaurApiData);
@@ -437,12 +437,12 @@ namespace DinosaurLib
 				{
 					if (dinosaurApiData.Length > 0)
 					{
-						JSONObject object1 = new JSONObject(dinosaurApiData);
-						int code = (int)object1.GetField("code").n;
+						JSONObject result = new JSONObject(dinosaurApiData);
+						int code = (int)result.GetField("code").n;
 						DebugPlayMode.Log("code:" + code);
 						if (code == 1)
 						{
-							JSONObject jsonData = object1.GetField("datas");
+							JSONObject jsonData = result.GetField("datas");
 							// "datas" must be a bare integer. Any other text makes int.Parse
 							// throw, which is caught and counts as a failed attempt.
 							guildLeaveRequest.datas = (int.Parse(jsonData.ToString()));
@@ -504,9 +504,9 @@ namespace DinosaurLib
 				// goes in a form field.
 				if (petitionMessage == null)
 				{
-					IEnumerator ie1 = UnityHttpRequestDownload(url);
-					yield return StartCoroutine(ie1);
-					dinosaurApiData = (string)ie1.Current;
+					IEnumerator download = UnityHttpRequestDownload(url);
+					yield return StartCoroutine(download);
+					dinosaurApiData = (string)download.Current;
 					// 再更新チェック(おまじない processqueue)
 					dinosaurApiData = WWW.UnEscapeURL(dinosaurApiData);
 				}
@@ -517,9 +517,9 @@ namespace DinosaurLib
 					// unescape it to get the original text.
 					string escapedPetitionMessage = WWW.EscapeURL(petitionMessage);
 					form.AddField("petitionMessage", escapedPetitionMessage);
-					IEnumerator ie1 = UnityHttpRequestDownload(url, form);
-					yield return StartCoroutine(ie1);
-					dinosaurApiData = (string)ie1.Current;
+					IEnumerator download = UnityHttpRequestDownload(url, form);
+					yield return StartCoroutine(download);
+					dinosaurApiData = (string)download.Current;
 					// 再更新チェック(おまじない processqueue)
 					dinosaurApiData = WWW.UnEscapeURL(dinosaurApiData);
 				}
@@ -528,12 +528,12 @@ namespace DinosaurLib
 				{
 					if (dinosaurApiData.Length > 0)
 					{
-						JSONObject object1 = new JSONObject(dinosaurApiData);
-						int code = (int)object1.GetField("code").n;
+						JSONObject result = new JSONObject(dinosaurApiData);
+						int code = (int)result.GetField("code").n;
 						DebugPlayMode.Log("code:" + code);
 						if (code == 1)
 						{
-							JSONObject jsonData = object1.GetField("datas");
+							JSONObject jsonData = result.GetField("datas");
 							// As with leaving, the result is a single integer in "datas", parsed
 							// into the result object.
 							guildJoinRequest.datas = (int.Parse(jsonData.ToString()));
@@ -588,9 +588,9 @@ namespace DinosaurLib
 
 			for (int i = 0; i < 3; i++)
 			{
-				IEnumerator ie1 = UnityHttpRequestDownload(url);
-				yield return StartCoroutine(ie1);
-				string dinosaurApiData = (string)ie1.Current;
+				IEnumerator download = UnityHttpRequestDownload(url);
+				yield return StartCoroutine(download);
+				string dinosaurApiData = (string)download.Current;
 
 				// 再更新チェック(おまじない processqueue)
 				dinosaurApiData = WWW.UnEscapeURL(dinosaurApiData);
@@ -599,13 +599,13 @@ namespace DinosaurLib
 				{
 					if (dinosaurApiData.Length > 0)
 					{
-						JSONObject object1 = new JSONObject(dinosaurApiData);
-						int code = (int)object1.GetField("code").n;
+						JSONObject result = new JSONObject(dinosaurApiData);
+						int code = (int)result.GetField("code").n;
 						DebugPlayMode.Log("code:" + code);
 						if (code == 1)
 						{
 
-							JSONObject jsonData = object1.GetField("datas");
+							JSONObject jsonData = result.GetField("datas");
 							guildJoinApproval = LitJson.JsonMapper.ToObject<GuildJoinApproval>(jsonData.ToString());
 							dlFlag = true;
 						}
@@ -657,9 +657,9 @@ namespace DinosaurLib
 
 			for (int i = 0; i < 3; i++)
 			{
-				IEnumerator ie1 = UnityHttpRequestDownload(url);
-				yield return StartCoroutine(ie1);
-				string dinosaurApiData = (string)ie1.Current;
+				IEnumerator download = UnityHttpRequestDownload(url);
+				yield return StartCoroutine(download);
+				string dinosaurApiData = (string)download.Current;
 
 				// 再更新チェック(おまじない processqueue)
 				dinosaurApiData = WWW.UnEscapeURL(dinosaurApiData);
@@ -670,12 +670,12 @@ namespace DinosaurLib
 					// JSONObject constructor, and any exception there is caught and retried.
 					if (dinosaurApiData != null)
 					{
-						JSONObject object1 = new JSONObject(dinosaurApiData);
-						int code = (int)object1.GetField("code").n;
+						JSONObject result = new JSONObject(dinosaurApiData);
+						int code = (int)result.GetField("code").n;
 						DebugPlayMode.Log("code:" + code);
 						if (code == 1)
 						{
-							JSONObject jsonData = object1.GetField("datas");
+							JSONObject jsonData = result.GetField("datas");
 							guildUserInfoDetail = LitJson.JsonMapper.ToObject<GuildUserDetailInfo>(jsonData.ToString());
 							dlFlag = true;
 						}
@@ -760,9 +760,9 @@ namespace DinosaurLib
 				}
 				if (url != null)
 				{
-					IEnumerator ie1 = UnityHttpRequestDownload(url, form);
-					yield return StartCoroutine(ie1);
-					dinosaurApiData = (string)ie1.Current;
+					IEnumerator download = UnityHttpRequestDownload(url, form);
+					yield return StartCoroutine(download);
+					dinosaurApiData = (string)download.Current;
 					dinosaurApiData = WWW.UnEscapeURL(dinosaurApiData);
 				}
 				else
@@ -776,8 +776,8 @@ namespace DinosaurLib
 				{
 					if (dinosaurApiData.Length > 0)
 					{
-						JSONObject object1 = new JSONObject(dinosaurApiData);
-						int code = (int)object1.GetField("code").n;
+						JSONObject result = new JSONObject(dinosaurApiData);
+						int code = (int)result.GetField("code").n;
 						// Only the result code is read. No data from the response is passed back,
 						// so on success apiObjData stays unset.
 						if (code == 1)
@@ -834,18 +834,18 @@ namespace DinosaurLib
 
 				try
 				{
-					string editGuildStr = string.Empty;
+					string searchGuildStr = string.Empty;
 					if (info != null)
 					{
-						editGuildStr = LitJson.JsonMapper.ToJson(info);
+						searchGuildStr = LitJson.JsonMapper.ToJson(info);
 					}
-					editGuildStr = WWW.EscapeURL(editGuildStr);
+					searchGuildStr = WWW.EscapeURL(searchGuildStr);
 
 					url = string.Format(URL_POST_SEARCH_GUILD, "https://prod.dinosaur-api.example/dinosaurPuzzleApi/HttpRequestsGuild/", uid);
 					DebugPlayMode.Log("searchGuild url:" + url);
 					DebugPlayMode.Log("searchGuild  length:" + url.Length);
 
-					form.AddField("searchGuild", editGuildStr);
+					form.AddField("searchGuild", searchGuildStr);
 
 
 				}
@@ -857,9 +857,9 @@ namespace DinosaurLib
 
 				if (url != null)
 				{
-					IEnumerator ie1 = UnityHttpRequestDownload(url, form);
-					yield return StartCoroutine(ie1);
-					dinosaurApiData = (string)ie1.Current;
+					IEnumerator download = UnityHttpRequestDownload(url, form);
+					yield return StartCoroutine(download);
+					dinosaurApiData = (string)download.Current;
 					dinosaurApiData = WWW.UnEscapeURL(dinosaurApiData);
 				}
 				else
@@ -871,12 +871,12 @@ namespace DinosaurLib
 				{
 					if (dinosaurApiData.Length > 0)
 					{
-						JSONObject object1 = new JSONObject(dinosaurApiData);
-						int code = (int)object1.GetField("code").n;
+						JSONObject result = new JSONObject(dinosaurApiData);
+						int code = (int)result.GetField("code").n;
 						if (code == 1)
 						{
 
-							JSONObject jsonData = object1.GetField("datas");
+							JSONObject jsonData = result.GetField("datas");
 							// A missing or JSON-null "datas" still counts as success, but then
 							// apiObjData is null instead of an empty list. Callers must handle
 							// null.
@@ -938,15 +938,15 @@ namespace DinosaurLib
 				string dinosaurApiData = string.Empty;
 
 				try {
-					string editGuildStr = string.Empty;
+					string searchGuildStr = string.Empty;
 					if (info != null) 
-						editGuildStr = LitJson.JsonMapper.ToJson(info);
+						searchGuildStr = LitJson.JsonMapper.ToJson(info);
 
-					editGuildStr = WWW.EscapeURL(editGuildStr);
+					searchGuildStr = WWW.EscapeURL(searchGuildStr);
 					url = string.Format(URL_POST_SEARCH_FEATURED_GUILDS, "https://prod.dinosaur-api.example/dinosaurPuzzleApi/HttpRequestsGuild/", uid);
 					DebugPlayMode.Log("searchGuild url:" + url);
 					DebugPlayMode.Log("searchGuild  length:" + url.Length);
-					form.AddField("searchGuild", editGuildStr);
+					form.AddField("searchGuild", searchGuildStr);
 				}
 				catch(System.Exception ex) {
 					DebugPlayMode.Log("searchGuild e:" + ex);
@@ -954,9 +954,9 @@ namespace DinosaurLib
 				}
 				if (url != null)
 				{
-					IEnumerator ie1 = UnityHttpRequestDownload(url, form);
-					yield return StartCoroutine(ie1);
-					dinosaurApiData = (string)ie1.Current;
+					IEnumerator download = UnityHttpRequestDownload(url, form);
+					yield return StartCoroutine(download);
+					dinosaurApiData = (string)download.Current;
 					dinosaurApiData = WWW.UnEscapeURL(dinosaurApiData);
 				}
 				else
@@ -967,12 +967,12 @@ namespace DinosaurLib
 				{
 					if (dinosaurApiData.Length > 0)
 					{
-						JSONObject object1 = new JSONObject(dinosaurApiData);
-						int code = (int)object1.GetField("code").n;
+						JSONObject result = new JSONObject(dinosaurApiData);
+						int code = (int)result.GetField("code").n;
 						if (code == 1)
 						{
 
-							JSONObject jsonData = object1.GetField("datas");
+							JSONObject jsonData = result.GetField("datas");
 							if (jsonData != null && jsonData.type != JSONObject.Type.NULL)
 							{
 								guildBaseInfoData = LitJson.JsonMapper.ToObject<List<GuildBaseInfo>>(jsonData.ToString());
@@ -1288,18 +1288,18 @@ namespace DinosaurLib
 			msg.msg = "DinosaurAPI down";
 			for (int i = 0; i < 3; i++)
 			{
-				IEnumerator ie1 = UnityHttpRequestDownload(url, form);
-				yield return StartCoroutine(ie1);
-				string dinosaurApiData = WWW.UnEscapeURL((string)ie1.Current);
+				IEnumerator download = UnityHttpRequestDownload(url, form);
+				yield return StartCoroutine(download);
+				string dinosaurApiData = WWW.UnEscapeURL((string)download.Current);
 				try
 				{
 					if (dinosaurApiData.Length > 0)
 					{
-						JSONObject object1 = new JSONObject(dinosaurApiData);
-						int code = (int)object1.GetField("code").n;
+						JSONObject result = new JSONObject(dinosaurApiData);
+						int code = (int)result.GetField("code").n;
 						if (code == 1)
 						{
-							msg.apiObjData = parse == null ? null : parse(object1.GetField("datas"));
+							msg.apiObjData = parse == null ? null : parse(result.GetField("datas"));
 							msg.code = DApiAccessResult.EnumResult.RECEV_OK;
 							msg.msg = null;
 							break;
