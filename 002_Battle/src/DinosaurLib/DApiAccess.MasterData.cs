@@ -47,15 +47,12 @@ namespace DinosaurLib {
 			    
                 String dinosaurApiData = (string)download.Current;
                 try {
-				    String urlEncodedDravaCore = "";
-				    String base64ZippedDravaCore = "";
+				    String base64ZippedDravaCore;
 				    byte[] gzippedDravaCore;
                     
                     // Decoding order is URL-unescape, Base64, gunzip, then text. If any step
                     // throws, the catch below counts it as a failed attempt and the loop retries.
-                    urlEncodedDravaCore = WWW.UnEscapeURL(dinosaurApiData);
-                    
-                    base64ZippedDravaCore = urlEncodedDravaCore;
+                    base64ZippedDravaCore = WWW.UnEscapeURL(dinosaurApiData);
                     
                     gzippedDravaCore = Convert.FromBase64String(base64ZippedDravaCore);
                     
@@ -82,8 +79,7 @@ namespace DinosaurLib {
 							// Keys read directly with GetField(...).ToString() are required. A
 							// missing one gives null, throws here, and the whole attempt is
 							// retried.
-							MasterDinosaur[] dinosaurMasters = JsonMapper.ToObject<MasterDinosaur[]>(datas.GetField("masterDinosaurInfo").ToString());
-							DApiReceiverData.dinosaurMasters = dinosaurMasters;
+							DApiReceiverData.dinosaurMasters = JsonMapper.ToObject<MasterDinosaur[]>(datas.GetField("masterDinosaurInfo").ToString());
 							
 							// Both calls read DApiReceiverData.dinosaurMasters, so they must stay
 							// after the assignment above.
@@ -91,20 +87,13 @@ namespace DinosaurLib {
 							DinoStorageDataAccess.SetAttackNormalFrameDinoData(DApiReceiverData.dinosaurMasters);
 							
 							
-							MasterPlayerLevelLimit[] masterPlayerLevelLimitLists = JsonMapper.ToObject<MasterPlayerLevelLimit[]>(datas.GetField("masterPlayerLevelLimit").ToString());
-							DApiReceiverData.masterPlayerLevelLimitLists = masterPlayerLevelLimitLists;
-							MasterHabitat[] masterHabitatLists = JsonMapper.ToObject<MasterHabitat[]>(datas.GetField("masterHabitatInfo").ToString());
-							DApiReceiverData.masterHabitatLists = masterHabitatLists;
-							MasterDecoration[] masterDecorationLists = JsonMapper.ToObject<MasterDecoration[]>(datas.GetField("masterDecoration").ToString());
-							DApiReceiverData.masterDecorationLists = masterDecorationLists;
-							MasterFoodHouse[] masterFoodHouseLists = JsonMapper.ToObject<MasterFoodHouse[]>(datas.GetField("masterFoodHouse").ToString());
-							DApiReceiverData.masterFoodHouseLists = masterFoodHouseLists;
-							MasterFood[] masterFoods = JsonMapper.ToObject<MasterFood[]>(datas.GetField("masterFood").ToString());
-							DApiReceiverData.masterFoods = masterFoods;
-							MasterNameList[] masterNameLists = JsonMapper.ToObject<MasterNameList[]>(datas.GetField("masterNameList").ToString());
-							DApiReceiverData.masterDinosaurNameLists = masterNameLists;
-							MasterDinosaurAttribute[] masterDinosaurAttributes = JsonMapper.ToObject<MasterDinosaurAttribute[]>(datas.GetField("masterDinosaurAttribute").ToString());
-							DApiReceiverData.masterDinosaurAttributes = masterDinosaurAttributes;
+							DApiReceiverData.masterPlayerLevelLimitLists = JsonMapper.ToObject<MasterPlayerLevelLimit[]>(datas.GetField("masterPlayerLevelLimit").ToString());
+							DApiReceiverData.masterHabitatLists = JsonMapper.ToObject<MasterHabitat[]>(datas.GetField("masterHabitatInfo").ToString());
+							DApiReceiverData.masterDecorationLists = JsonMapper.ToObject<MasterDecoration[]>(datas.GetField("masterDecoration").ToString());
+							DApiReceiverData.masterFoodHouseLists = JsonMapper.ToObject<MasterFoodHouse[]>(datas.GetField("masterFoodHouse").ToString());
+							DApiReceiverData.masterFoods = JsonMapper.ToObject<MasterFood[]>(datas.GetField("masterFood").ToString());
+							DApiReceiverData.masterDinosaurNameLists = JsonMapper.ToObject<MasterNameList[]>(datas.GetField("masterNameList").ToString());
+							DApiReceiverData.masterDinosaurAttributes = JsonMapper.ToObject<MasterDinosaurAttribute[]>(datas.GetField("masterDinosaurAttribute").ToString());
 							DApiReceiverData.masterNestLists = JsonMapper.ToObject<MasterNest[]>(datas.GetField("masterNest").ToString());
 							DApiReceiverData.masterBreedingCaves = JsonMapper.ToObject<MasterBreedingCave[]>(datas.GetField("masterLab").ToString());
 							// This parses "masterLab" a second time into a separate array from
@@ -113,8 +102,7 @@ namespace DinosaurLib {
 							DApiReceiverData.masterLabLists = JsonMapper.ToObject<MasterBreedingCave[]>(datas.GetField("masterLab").ToString());
                             DApiReceiverData.masterEvolutionTemples = JsonMapper.ToObject<MasterEvolutionTemple[]>(datas.GetField("masterEvolutionTemple").ToString());
 
-                            JSONObject jsonobj = null;
-                            jsonobj = datas.GetField("masterMagicTemple");
+                            JSONObject jsonobj = datas.GetField("masterMagicTemple");
                             // Optional list: if it is missing or not an array, it becomes an empty
                             // array. MasterLineReplace loops over this field, so it must not be
                             // null.
@@ -139,17 +127,13 @@ namespace DinosaurLib {
                             }
 
 
-							MasterPurchase masterPurchaseLists = JsonMapper.ToObject<MasterPurchase>(datas.GetField("masterPurchase").ToString());
-							DApiReceiverData.masterPurchaseLists = masterPurchaseLists;
-							MasterExpand masterExpands = JsonMapper.ToObject<MasterExpand>(datas.GetField("masterExpand").ToString());
-							DApiReceiverData.masterExpands = masterExpands;
-							MasterExpandSpecial masterExpandSpecials = JsonMapper.ToObject<MasterExpandSpecial>(datas.GetField("masterExpandSpecial").ToString());
-							DApiReceiverData.masterExpandSpecials = masterExpandSpecials;
+							DApiReceiverData.masterPurchaseLists = JsonMapper.ToObject<MasterPurchase>(datas.GetField("masterPurchase").ToString());
+							DApiReceiverData.masterExpands = JsonMapper.ToObject<MasterExpand>(datas.GetField("masterExpand").ToString());
+							DApiReceiverData.masterExpandSpecials = JsonMapper.ToObject<MasterExpandSpecial>(datas.GetField("masterExpandSpecial").ToString());
 							DApiReceiverData.masterObstacleLists = JsonMapper.ToObject<MasterObstacle[]>(datas.GetField("masterObstacle").ToString());
 							DApiReceiverData.masterCoinPotLists = JsonMapper.ToObject<MasterCoinPot[]>(datas.GetField("masterCoinPot").ToString());
 							DApiReceiverData.masterJewelMineLists = JsonMapper.ToObject<MasterJewelMine[]>(datas.GetField("masterJewelMine").ToString());
-							MasterPlayerLvUpTotalExp[] masterPlayerLvUpTotalExpeLists = JsonMapper.ToObject<MasterPlayerLvUpTotalExp[]>(datas.GetField("masterPlayerLvUpTotalExp").ToString());
-							DApiReceiverData.masterPlayerLvUpTotalExpeLists = masterPlayerLvUpTotalExpeLists;
+							DApiReceiverData.masterPlayerLvUpTotalExpeLists = JsonMapper.ToObject<MasterPlayerLvUpTotalExp[]>(datas.GetField("masterPlayerLvUpTotalExp").ToString());
 							DApiReceiverData.masterJackPots = JsonMapper.ToObject<MasterJackPot>(datas.GetField("masterJackPot").ToString());
 							DApiReceiverData.masterStorages = JsonMapper.ToObject<MasterStorage[]>(datas.GetField("masterStorage").ToString());
 							DApiReceiverData.masterAnnouncements = JsonMapper.ToObject<MasterAnnouncement[]>(datas.GetField("masterAnnouncement").ToString());
@@ -845,8 +829,7 @@ namespace DinosaurLib {
 						DebugPlayMode.Log("code:" + code);
 						if (code == 1) {
 							// ドラゴンインフォをパースして取り出す
-							MasterDinosaur[] dinosaurMasters = JsonMapper.ToObject<MasterDinosaur[]>(result.GetField("datas").ToString());
-							DApiReceiverData.dinosaurMasters = dinosaurMasters;
+							DApiReceiverData.dinosaurMasters = JsonMapper.ToObject<MasterDinosaur[]>(result.GetField("datas").ToString());
 							
 							dlFlag = true;
 						}
@@ -917,8 +900,7 @@ namespace DinosaurLib {
 							// response uses "masterHabitatInfo" instead.
 							JSONObject habitatInfo = datas.GetField("MasterMapObject");
 							
-							MasterHabitat[] masterHabitatLists = JsonMapper.ToObject<MasterHabitat[]>(habitatInfo.ToString());
-							DApiReceiverData.masterHabitatLists = masterHabitatLists;
+							DApiReceiverData.masterHabitatLists = JsonMapper.ToObject<MasterHabitat[]>(habitatInfo.ToString());
 							
 							dlFlag = true;
 						}
