@@ -293,7 +293,7 @@ namespace DinosaurLib {
 							else
 							{
 								// Default of 600 seconds, in line with the comment above.
-								DApiReceiverData.masterEnergyUpdateTime = 600;
+								DApiReceiverData.masterEnergyUpdateTime = BattleSettingParam.ENERGY_UPDATE_TIME;
 							}
 
 							// 下取率
