@@ -324,13 +324,12 @@ namespace DinosaurLib
         // デシリアライズコンストラクタ
 		public NestData(SerializationInfo info, StreamingContext ctxt) : base(info, ctxt)
 		{
-		    // The array is held as object[] and cast back to NestItem[]; a null value passes both
-		    // casts and leaves the list null.
-		    object[] tmpList = (NestItem[]) info.GetValue("dinosaurDatas", typeof(NestItem[]));
+		    // A null stored array leaves the list null.
+		    NestItem[] tmpList = (NestItem[]) info.GetValue("dinosaurDatas", typeof(NestItem[]));
 		    dinosaurDatas = null;
 		    if(tmpList != null)
             {
-                dinosaurDatas = new List<NestItem>((NestItem[])tmpList);
+                dinosaurDatas = new List<NestItem>(tmpList);
             }
 		}
 		public NestData() : base(){}
@@ -687,11 +686,11 @@ namespace DinosaurLib
 		{
 		    // Same null handling as NestData: a null stored array gives a null list, not an empty
 		    // one.
-		    object[] tmpList = (SeineItem[]) info.GetValue("seineDatas", typeof(SeineItem[]));
+		    SeineItem[] tmpList = (SeineItem[]) info.GetValue("seineDatas", typeof(SeineItem[]));
 		    seineDatas = null;
 		    if(tmpList != null)
             {
-                seineDatas = new List<SeineItem>((SeineItem[])tmpList);
+                seineDatas = new List<SeineItem>(tmpList);
             }
 		}
 		public SeineGeneratingData() : base(){}
