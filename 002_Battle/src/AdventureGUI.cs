@@ -473,8 +473,7 @@ public class AdventureGUI : MonoBehaviour
 	/// </summary>
 	private bool CheckNecessityDragonKindCount(){
 		bool ret = false;
-		int cnt = 0;
-		cnt = CountDragonCollection ();
+		int cnt = CountDragonCollection ();
 		// Passes when the collection count is at least the requirement. A requirement of 0 always
 		// passes.
 		if (_massItem.masterBattleAreaInfo.necessityDragonKindCount <= cnt ) {

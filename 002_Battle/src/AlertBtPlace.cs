@@ -130,8 +130,6 @@ public class AlertBtPlace : Dialog
 	// チュートリアルの矢印表示
 	bool CheckTutorial()
 	{
-		bool ret = true;
-		
 		if(TutorialController.InTutorialNow())
 		{
 			switch(TutorialController.GetCurrentTutorialEvent())
@@ -146,7 +144,7 @@ public class AlertBtPlace : Dialog
 				break;
 			}
 		}
-		return ret;
+		return true;
 	}
 	
 	// チュートリアルのアクション

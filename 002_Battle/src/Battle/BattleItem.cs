@@ -56,9 +56,7 @@ namespace Battle{
 			if( item > 0)
 				return item;
 
-			item = areaJudgment();
-
-			return item;
+			return areaJudgment();
 		}
 
 		static int enemyJudgment(Character chara){
@@ -74,9 +72,7 @@ namespace Battle{
 			if(!DinosaurLib.Util.JudgmentProbability(info.masterBattleAreaInfo.itemDropRate))
 				return 0;
 
-			int item = DinosaurLib.Util.MultipleJudgmentProbability(info.masterBattleAreaInfo.itemDropIDs, info.masterBattleAreaInfo.itemDropRates);
-
-			return item;
+			return DinosaurLib.Util.MultipleJudgmentProbability(info.masterBattleAreaInfo.itemDropIDs, info.masterBattleAreaInfo.itemDropRates);
 		}
 
 		public new IEnumerator ReMoveItem(){
