@@ -160,7 +160,7 @@ public class AdventerMenuGUI : MonoBehaviour {
 		// アイテムセットのチュートリアル中にバトル始めるボタン押したら強制終了
 		if (TutorialController.InTutorialBattleItemSetPhaseNow()) {
 			// Pressing start during the item-set tutorial marks that tutorial as ended.
-			DApiReceiverData.playerData.battleItemtutorialEnd = 3;
+			DApiReceiverData.playerData.battleItemtutorialEnd = (int)TutorialController.TutorialBattleItemEvent.ITEM_SET_END;
 		}
 
 		// 図鑑上限確認
@@ -278,7 +278,7 @@ public class AdventerMenuGUI : MonoBehaviour {
 			info.masterBattleAreaInfo = _massItem.masterBattleAreaInfoHard;
 			// Hard areas use the area number plus 90 as the battle id, unlike GoBattlePage, which
 			// logs the plain number.
-			info.no = _massItem.no + 90;
+			info.no = _massItem.no + PlayerDataConst.HardModeOffset;
 			break;
 		}
 
@@ -382,7 +382,7 @@ public class AdventerMenuGUI : MonoBehaviour {
 				// Tutorial step 3 grants 10 of the first held item so there is something to set;
 				// it assumes at least one item is held.
 				HavingItem info = DApiReceiverData.playerData.itemData.having[0];
-				info.value += 10;
+				info.value += TutorialController.BATTLE_ITEM_TUTORIAL_ADD_VALUE;
 				// Advancing the phase here makes this grant happen only once per tutorial run.
 				TutorialController.SetTutorialBattleItemSetPhase(TutorialController.TutorialBattleItemSetPhase.PHASE_2_ITEM_PAGE_OPEN);
 			}
@@ -442,7 +442,7 @@ public class AdventerMenuGUI : MonoBehaviour {
 			switch (kind) {
 			case AdventureGUI.Button_Kind.Close:
 				// In tutorial event 15 only the friend-select and battle buttons work.
-				if ( currentEvent != 15 ) {
+				if ( currentEvent != (int)TutorialController.TutorialEvent.EVENT_BATTLE_ATTACK_AREA_1 ) {
 					// テュートリアルでなければ何もしない
 				}else{
 					// 編成でのボタン操作を禁止
@@ -450,7 +450,7 @@ public class AdventerMenuGUI : MonoBehaviour {
 				}
 				break;
 			case AdventureGUI.Button_Kind.FriendSelect:
-				if ( currentEvent != 15 ) {
+				if ( currentEvent != (int)TutorialController.TutorialEvent.EVENT_BATTLE_ATTACK_AREA_1 ) {
 					// テュートリアルでなければ何もしない
 				}else{
 					// 友達選択ボタン操作を許可
@@ -458,7 +458,7 @@ public class AdventerMenuGUI : MonoBehaviour {
 				}
 				break;
 			case AdventureGUI.Button_Kind.ManageBtn:
-				if ( currentEvent != 15 ) {
+				if ( currentEvent != (int)TutorialController.TutorialEvent.EVENT_BATTLE_ATTACK_AREA_1 ) {
 					// テュートリアルでなければ何もしない
 				}else{
 					// 編成でのボタン操作を禁止
@@ -466,7 +466,7 @@ public class AdventerMenuGUI : MonoBehaviour {
 				}
 				break;
 			case AdventureGUI.Button_Kind.BattleBtn:
-				if ( currentEvent != 15 ) {
+				if ( currentEvent != (int)TutorialController.TutorialEvent.EVENT_BATTLE_ATTACK_AREA_1 ) {
 					// テュートリアルでなければ何もしない
 				}else{
 					// Counts the battle press during tutorial event 15 even if a later check in
@@ -477,7 +477,7 @@ public class AdventerMenuGUI : MonoBehaviour {
 				}
 				break;
 			case AdventureGUI.Button_Kind.OrganizeBtn:
-				if ( currentEvent != 15 ) {
+				if ( currentEvent != (int)TutorialController.TutorialEvent.EVENT_BATTLE_ATTACK_AREA_1 ) {
 					// テュートリアルでなければ何もしない
 				}else{
 					// 編成でのボタン操作を禁止

@@ -606,23 +606,23 @@ public class AdventureGUI : MonoBehaviour
 					break;
 				case Button_Kind.Close:
 					switch (tutorialNo) {
-						case 15: //・１エリア挑戦チュートリアル
+						case (int)TutorialController.TutorialEvent.EVENT_BATTLE_ATTACK_AREA_1: //・１エリア挑戦チュートリアル
 							ret = false;
 							break;
-						case 16: //バトルチュートリアル終了
+						case (int)TutorialController.TutorialEvent.EVENT_BATTLE_ATTACK_AREA_1_FINISH: //バトルチュートリアル終了
 							ret = true;
 							break;
 					}
 					break;
 				case Button_Kind.FriendSelect:
 					switch (tutorialNo) {
-						case 15: //・１エリア挑戦チュートリアル
+						case (int)TutorialController.TutorialEvent.EVENT_BATTLE_ATTACK_AREA_1: //・１エリア挑戦チュートリアル
 							// During tutorial event 15, only area 1 can be entered.
 							if (_massItem.no != 1) {
 								ret = false;
 							}
 							break;
-						case 16: //バトルチュートリアル終了
+						case (int)TutorialController.TutorialEvent.EVENT_BATTLE_ATTACK_AREA_1_FINISH: //バトルチュートリアル終了
 							ret = false;
 							break;
 					}
@@ -657,14 +657,14 @@ public class AdventureGUI : MonoBehaviour
 			
 			int tutorialNo = TutorialController.GetCurrentTutorialEvent ();
 			switch (tutorialNo) {
-				case 15: //・１エリア挑戦チュートリアル
+				case (int)TutorialController.TutorialEvent.EVENT_BATTLE_ATTACK_AREA_1: //・１エリア挑戦チュートリアル
 					if (TutorialController.tutorialCount == 1) {
 						_friendBtnArrow.gameObject.SetActive(true);
 					}
 					_tutorial.gameObject.SetActive (true);
 					_tutorial.SetInfo (Localization.Get ("TutorialBattleArea1_ADV_MAP"));
 					break;
-				case 16: //バトルチュートリアル終了
+				case (int)TutorialController.TutorialEvent.EVENT_BATTLE_ATTACK_AREA_1_FINISH: //バトルチュートリアル終了
 					_closeBtnArrow.gameObject.SetActive(true);
 					_tutorial.gameObject.SetActive (true);
 					_tutorial.SetInfo (Localization.Get ("TutorialBattleAreaFinish"));

@@ -164,7 +164,7 @@ namespace Battle
 			{
 				// In Hard mode the area id is shown minus 90, so area 93 appears as stage 3; this
 				// assumes Hard area ids run from 91.
-				instance.stage.text = string.Format(Localization.Get("BattleBossEndStage"), (_info.battleAreaInfoData.areaId - 90));
+				instance.stage.text = string.Format(Localization.Get("BattleBossEndStage"), (_info.battleAreaInfoData.areaId - PlayerDataConst.HardModeOffset));
 			}
 			else
 			{
@@ -294,10 +294,10 @@ namespace Battle
 			{
 				// The Hard record stores the offset stage number, for example 93 becomes 3, and it
 				// only ever goes up.
-				if(DApiReceiverData.playerData.clearAreaIdHard < _info.battleAreaInfoData.areaId - 90)
+				if(DApiReceiverData.playerData.clearAreaIdHard < _info.battleAreaInfoData.areaId - PlayerDataConst.HardModeOffset)
 				{
 					areaClearFlag = true;
-					DApiReceiverData.playerData.clearAreaIdHard = _info.battleAreaInfoData.areaId - 90;
+					DApiReceiverData.playerData.clearAreaIdHard = _info.battleAreaInfoData.areaId - PlayerDataConst.HardModeOffset;
 					_clearAreaDialogOpen = true;
 				}
 			}
