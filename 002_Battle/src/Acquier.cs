@@ -54,10 +54,10 @@ public class Acquier : MonoBehaviour {
 		tween.PlayForward();
 		// Set replaces any earlier onFinished callbacks, so the object is destroyed exactly when
 		// this tween ends.
-		EventDelegate.Set(tween.onFinished, new EventDelegate.Callback(onFinishDragonMove));
+		EventDelegate.Set(tween.onFinished, new EventDelegate.Callback(onFinishTween));
 	}
 
-	void onFinishDragonMove(){
+	void onFinishTween(){
 		Destroy(gameObject);
 	}
 }

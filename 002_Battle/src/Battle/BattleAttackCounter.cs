@@ -9,10 +9,10 @@ namespace Battle
         private void Start()
         {
             var tween = GetComponent<UITweener> ();
-            EventDelegate.Set (tween.onFinished, new EventDelegate.Callback (onFinishDragonMove));
+            EventDelegate.Set (tween.onFinished, new EventDelegate.Callback (onFinishTween));
         }
 
-        private void onFinishDragonMove()
+        private void onFinishTween()
         {
             Destroy (this.gameObject);
         }

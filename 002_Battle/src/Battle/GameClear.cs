@@ -24,10 +24,10 @@ namespace Battle
 
 		private const string EGG_SPACE_PATH = "center/eggSpace";
 		/// <summary>
-		/// Holds the egg-row parent object despite the name; EggAlignment shifts it left by half
-		/// the row width from _eggSpaceX, where the prefab put it.
+		/// Holds the egg-row parent object; EggAlignment shifts it left by half the row width from
+		/// _eggSpaceX, where the prefab put it.
 		/// </summary>
-		private GameObject _eggSpacePath;
+		private GameObject _eggSpace;
 		private float _eggSpaceX;
 		
 		// ひよこを配置する個数(Max10)
@@ -87,8 +87,8 @@ namespace Battle
 		{
 			instance = this;
 
-			_eggSpacePath = gameObject.transform.Find(EGG_SPACE_PATH).gameObject;
-			_eggSpaceX = _eggSpacePath.transform.localPosition.x;
+			_eggSpace = gameObject.transform.Find(EGG_SPACE_PATH).gameObject;
+			_eggSpaceX = _eggSpace.transform.localPosition.x;
 			_arrow.gameObject.SetActive(false);
 
 			GameObject obj = gameObject.transform.Find(GRID_PATH).gameObject;
@@ -399,7 +399,7 @@ namespace Battle
 				RewardEggIcon scpt = prefab.GetComponent<RewardEggIcon>();
 				
 				prefab.name = string.Format("{0}", (count + 1));
-				prefab.transform.parent = _eggSpacePath.transform;
+				prefab.transform.parent = _eggSpace.transform;
 				prefab.transform.localRotation = Quaternion.identity;
 				prefab.transform.localScale = new Vector3(EGG_SCALE, EGG_SCALE, EGG_SCALE);
 
@@ -438,10 +438,10 @@ namespace Battle
 			cellWitdhSum += (maxCount * SPACE);
 			
 			{
-				Vector3 _pos = _eggSpacePath.transform.localPosition;
+				Vector3 _pos = _eggSpace.transform.localPosition;
 				// Moves the row left by half its width to centre it. This is integer division, so
 				// an odd total drops the half pixel.
-				_eggSpacePath.transform.localPosition = new Vector3(_eggSpaceX - (cellWitdhSum / 2), _pos.y, _pos.z);
+				_eggSpace.transform.localPosition = new Vector3(_eggSpaceX - (cellWitdhSum / 2), _pos.y, _pos.z);
 			}
 		}
 
@@ -460,9 +460,9 @@ namespace Battle
 		
 		private void DelEgg()
 		{
-			for(int i = 0; i < _eggSpacePath.transform.childCount; i++)
+			for(int i = 0; i < _eggSpace.transform.childCount; i++)
 			{
-				GameObject obj = _eggSpacePath.transform.GetChild(i).gameObject;
+				GameObject obj = _eggSpace.transform.GetChild(i).gameObject;
 				Destroy(obj);
 			}
 		}

@@ -29,8 +29,8 @@ namespace Battle
 		{
 			instance = this;
 
-			GameObject BottomRight = gameObject.transform.Find(GRID_PATH).gameObject;
-			_listGrid = BottomRight.GetComponent<UIGrid>();
+			GameObject gridObject = gameObject.transform.Find(GRID_PATH).gameObject;
+			_listGrid = gridObject.GetComponent<UIGrid>();
 
 			// The parent is kept so a new grid can be attached after the old one is destroyed.
 			_listGridParent = _listGrid.transform.parent.gameObject;
