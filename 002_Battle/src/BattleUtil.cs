@@ -28,10 +28,7 @@ public class BattleUtil
     /// </summary>
     public static int GetLeaderSkillCValue(CharaStatus status)
     {
-        int skillCVal = 0;
-        skillCVal = (DApiReceiverData.dinosaurMasters[status.charaNo - 1]).battleLeaderSkill.mLeaderSkillDetail[0].cValue;
-
-        return skillCVal;
+        return (DApiReceiverData.dinosaurMasters[status.charaNo - 1]).battleLeaderSkill.mLeaderSkillDetail[0].cValue;
     }
 
     /// <summary>
@@ -74,7 +71,7 @@ public class BattleUtil
     public static bool CheckFrLeaderSkill(CharaStatus status, PlayerFriendData friendData)
     {
         bool flag = false;
-        if (status.memberKind == BattleSettingParam.MemberKind.Friend && friendData.status == 2)
+        if (status.memberKind == BattleSettingParam.MemberKind.Friend && friendData.status == PlayerFriendData.Status.FRIEND)
         {
             flag = Dinosaur.leaderSkillAllow(status.charaNo, Dinosaur.CalcDinosaurLv(status.exp));
         }
