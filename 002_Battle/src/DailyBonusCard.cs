@@ -35,7 +35,7 @@ public class DailyBonusCard : MonoBehaviour
 		}
 		else
 		{
-			_icon.spriteName = string.Format(BONUS_ICON_SPRITE_NAME, detail.attribute <= 3 ? detail.attribute : detail.attribute - 7);
+			_icon.spriteName = string.Format(BONUS_ICON_SPRITE_NAME, detail.attribute <= (int)Const.AttributeOfLogInBonus.Foods ? detail.attribute : detail.attribute - 7);
 			_value.text = string.Format("{0:#,0}", detail.count);
 		}
 		_done.SetActive(index < todayCount);

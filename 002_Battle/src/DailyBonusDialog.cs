@@ -299,7 +299,7 @@ public class DailyBonusDialog : Dialog
 				int spriteIndex;
 
 				//アトリビュートがコイン、ジュエル、フードの場合とそれ以外の場合でスプライトを区別
-				if( 1 <= info.attribute && info.attribute <= 3 )
+				if( (int)Const.AttributeOfLogInBonus.Coins <= info.attribute && info.attribute <= (int)Const.AttributeOfLogInBonus.Foods )
 					spriteIndex = info.attribute;
 				else
 					spriteIndex = info.attribute - 7; // not EggOneTime

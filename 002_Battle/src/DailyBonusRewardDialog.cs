@@ -57,7 +57,7 @@ public class DailyBonusRewardDialog : Dialog
 		int spriteIndex;
 		
 		//アトリビュートがコイン、ジュエル、フードの場合とそれ以外の場合でスプライトを区別
-		if( 1 <= _attribute && _attribute <= 3 )
+		if( (int)Const.AttributeOfLogInBonus.Coins <= _attribute && _attribute <= (int)Const.AttributeOfLogInBonus.Foods )
 			spriteIndex = _attribute;
 		else
 			spriteIndex = _attribute - 5; // not EggOneTime
