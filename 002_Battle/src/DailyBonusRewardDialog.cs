@@ -123,7 +123,7 @@ public class DailyBonusRewardDialog : Dialog
 		{
 			if(_close) yield break;
 			
-			var tmpObj = GameObject.Instantiate(effect) as GameObject; 
+			var tmpObj = GameObject.Instantiate(effect); 
 			tmpObj.transform.parent = this.transform.gameObject.transform;
 			tmpObj.layer = this.gameObject.layer;
 			tmpObj.transform.localScale = Vector3.one;
