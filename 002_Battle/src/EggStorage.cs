@@ -1623,10 +1623,10 @@ public class EggStorage : MonoBehaviour
 		yield return null;
 	}
 
-	private void CallBackSetOrbRecovery(DinosaurLib.DApiAccessResult p)
+	private void CallBackSetOrbRecovery(DinosaurLib.DApiAccessResult result)
 	{
-		DebugPlayMode.Log("[Debug]CallBackSetOrbRecovery:" + p.code);
-		if (p.code == DinosaurLib.DApiAccessResult.EnumResult.RECEV_OK)
+		DebugPlayMode.Log("[Debug]CallBackSetOrbRecovery:" + result.code);
+		if (result.code == DinosaurLib.DApiAccessResult.EnumResult.RECEV_OK)
 		{
 			NowLoading.SetLoadingDragon(false, true);
 
