@@ -140,8 +140,7 @@ public class EggStorageItem : MonoBehaviour
 			_receiveTime.text = Localization.Get ("StorageEventRemainingIndefinite");
 			return;
 		}
-		System.DateTime expDate = new System.DateTime ();
-		expDate = _itemDetailData.receiveTime.AddDays (_itemDetailData.validityDays);
+		System.DateTime expDate = _itemDetailData.receiveTime.AddDays (_itemDetailData.validityDays);
         // Remaining time is measured against the game's PST clock; the value goes negative once
         // past expiry.
         int leftSec = (int)(expDate - DinoDateTime.GetDinosaurPstTime()).TotalSeconds;
@@ -226,7 +225,7 @@ public class EggStorageItem : MonoBehaviour
             {
                 // Tutorial step 17 guides the player to hatch; it bumps the shared tutorial
                 // counter and shows the arrow.
-                case 17:
+                case (int)TutorialController.TutorialEvent.EVENT_EGG_STORAGE:
                     {
                     	TutorialController.tutorialCount++;
                        	//孵化誘導
@@ -249,7 +248,7 @@ public class EggStorageItem : MonoBehaviour
 			switch(kind)
 			{
 				case Button_Kind.Use:
-					TutorialController.SetNextTutorialEvent(18);
+					TutorialController.SetNextTutorialEvent((int)TutorialController.TutorialEvent.EVENT_PLACE_EGG_2);
 					ret = true;
 					break;
 				default:
