@@ -39,7 +39,7 @@ public class FriendUtil
 		if( DApiReceiverData.playerFriendDatas != null ) {
 			foreach (PlayerFriendData playerFriendData in DApiReceiverData.playerFriendDatas)
 			{
-				if (playerFriendData.status == 2)
+				if (playerFriendData.status == PlayerFriendData.Status.FRIEND)
 				{
 					friendCount++;
 				}
@@ -149,11 +149,9 @@ public class FriendUtil
 		// Returns null rather than an empty list when the player has no viewed list.
 		List<int> list = null;
 		if ( DApiReceiverData.playerData.friendRequestViewList != null ) { //ユーザーデータにフレンド申請メッセージ表示済みリストの存在判定
-			int id = 0;
 			list = new List<int>();
 			for( int i = 0; i < DApiReceiverData.playerData.friendRequestViewList.Count; i++ ) {
-				id = DApiReceiverData.playerData.friendRequestViewList[i];
-				list.Add( id );
+				list.Add( DApiReceiverData.playerData.friendRequestViewList[i] );
 			}
 		}
 		return list;
