@@ -59,18 +59,18 @@ public class ItemSelect : MonoBehaviour {
 			int id = DApiReceiverData.playerData.itemData.having[cnt].id;
 			// The master name is looked up before the zero check, so every held id, even with
 			// quantity 0, must exist in the master data.
-			string message = Item.GetMasterBattleItem(id).name;
+			string itemName = Item.GetMasterBattleItem(id).name;
 			if (DApiReceiverData.playerData.itemData.having[cnt].value == 0) {
 				//	表示するアイテムが0の場合は処理を通さない
 				continue;
 			}
 
-			GameObject chara = Instantiate(Resources.Load("Prefab/Item/ItemButton")) as GameObject;
-			chara.name = string.Format("item{0}", id);
-			chara.transform.parent = _itemGrid.transform;
-			chara.transform.localPosition = new Vector3(0f, 0f, 0f);
-			chara.transform.localRotation = Quaternion.identity;
-			chara.transform.localScale = new Vector3(1f, 1f, 1f);
+			GameObject button = Instantiate(Resources.Load("Prefab/Item/ItemButton")) as GameObject;
+			button.name = string.Format("item{0}", id);
+			button.transform.parent = _itemGrid.transform;
+			button.transform.localPosition = new Vector3(0f, 0f, 0f);
+			button.transform.localRotation = Quaternion.identity;
+			button.transform.localScale = new Vector3(1f, 1f, 1f);
 			sysCnt++;
 
 			// 装備有無確認
@@ -80,32 +80,32 @@ public class ItemSelect : MonoBehaviour {
 			//チュートリアルかどうか
 			if(!TutorialController.InTutorialBattleItemSetPhaseNow()) {
 				if (dble >= 0) {
-					chara.gameObject.GetComponent<ItemButton>().Initalize(cnt, this.gameObject, id, message, DApiReceiverData.playerData.itemData.having[cnt].value, iconName, false, true, false);
+					button.gameObject.GetComponent<ItemButton>().Initalize(cnt, this.gameObject, id, itemName, DApiReceiverData.playerData.itemData.having[cnt].value, iconName, false, true, false);
 				} else if(id == itemId) {					
-					chara.gameObject.GetComponent<ItemButton>().Initalize(cnt, this.gameObject, id, message, DApiReceiverData.playerData.itemData.having[cnt].value, iconName, false, true, true, false, false);
+					button.gameObject.GetComponent<ItemButton>().Initalize(cnt, this.gameObject, id, itemName, DApiReceiverData.playerData.itemData.having[cnt].value, iconName, false, true, true, false, false);
 				} else {
 					// With the equip helper, only the first entry in the having array gets the
 					// extra flag, and only if it is not skipped or equipped elsewhere.
 					if(itemHelperType == ItemHelperType.EquipHelper && cnt == 0){
-						chara.gameObject.GetComponent<ItemButton>().Initalize(cnt, this.gameObject, id, message, DApiReceiverData.playerData.itemData.having[cnt].value, iconName, false, false, true, true, false);
+						button.gameObject.GetComponent<ItemButton>().Initalize(cnt, this.gameObject, id, itemName, DApiReceiverData.playerData.itemData.having[cnt].value, iconName, false, false, true, true, false);
 					}
 					else{
-						chara.gameObject.GetComponent<ItemButton>().Initalize(cnt, this.gameObject, id, message, DApiReceiverData.playerData.itemData.having[cnt].value, iconName, false, false, true, false, false);
+						button.gameObject.GetComponent<ItemButton>().Initalize(cnt, this.gameObject, id, itemName, DApiReceiverData.playerData.itemData.having[cnt].value, iconName, false, false, true, false, false);
 					}
 				}
 
 			} else {
 				//チュートリアルの場合今１つもアイテムを装備していなのでIf文を入れる
 				if (dble >= 0) {
-					chara.gameObject.GetComponent<ItemButton>().Initalize(cnt, this.gameObject, id, message, DApiReceiverData.playerData.itemData.having[cnt].value, iconName, false, true, false);
+					button.gameObject.GetComponent<ItemButton>().Initalize(cnt, this.gameObject, id, itemName, DApiReceiverData.playerData.itemData.having[cnt].value, iconName, false, true, false);
 				} else {
 					// In the tutorial only item id 1 is made selectable; every other id gets false
 					// for both flags.
-					bool nextClear = (id == 1) ? true : false;
+					bool nextClear = (id == TutorialController.BATTLE_ITEM_TUTORIAL_ITEM_ID) ? true : false;
 					if (id == itemId) {
-						chara.gameObject.GetComponent<ItemButton>().Initalize(cnt, this.gameObject, id, message, DApiReceiverData.playerData.itemData.having[cnt].value, iconName, false, true, nextClear, nextClear, false);
+						button.gameObject.GetComponent<ItemButton>().Initalize(cnt, this.gameObject, id, itemName, DApiReceiverData.playerData.itemData.having[cnt].value, iconName, false, true, nextClear, nextClear, false);
 					} else {
-						chara.gameObject.GetComponent<ItemButton>().Initalize(cnt, this.gameObject, id, message, DApiReceiverData.playerData.itemData.having[cnt].value, iconName, false, false, nextClear, nextClear, false);
+						button.gameObject.GetComponent<ItemButton>().Initalize(cnt, this.gameObject, id, itemName, DApiReceiverData.playerData.itemData.having[cnt].value, iconName, false, false, nextClear, nextClear, false);
 					}
 				}
 			}		
@@ -126,8 +126,8 @@ public class ItemSelect : MonoBehaviour {
 
 		_itemGrid.Reposition();
 
-		UIScrollView bar = _itemGrid.transform.parent.gameObject.GetComponent<UIScrollView>();
-		bar.ResetPosition();
+		UIScrollView scrollView = _itemGrid.transform.parent.gameObject.GetComponent<UIScrollView>();
+		scrollView.ResetPosition();
 	}
 
 	/// <summary>
