@@ -36,9 +36,9 @@ public class InputDirectorAdventure : MonoBehaviour{
 			return;
 		}
 
-		Touch[] tt = Input.touches;
-		if(tt.Length == 1){
-			this.OneTouchAction(tt[0].position, tt[0].phase);
+		Touch[] touches = Input.touches;
+		if(touches.Length == 1){
+			this.OneTouchAction(touches[0].position, touches[0].phase);
 		//============================
 		// ２点タッチ拡大縮小
 		//============================
