@@ -73,7 +73,7 @@ public class ErrorLogSend : MonoBehaviour
 				SendData.logType = (int)type;
 				SendData.logInfo = new List<ErrorLogInfo>();
 
-				ErrorLogInfo infoData = new ErrorLogInfo();
+				ErrorLogInfo infoData;
 
 				while (logQueue.Count > 0)
 				{
