@@ -162,7 +162,7 @@ public class MovieRewardDialog : Dialog
 				yield break;
 			}
 			
-			GameObject tmpObj = GameObject.Instantiate(effect) as GameObject;
+			GameObject tmpObj = GameObject.Instantiate(effect);
 			tmpObj.transform.parent = this.transform.gameObject.transform;
 			tmpObj.layer = this.gameObject.layer;
 			tmpObj.transform.localScale = Vector3.one;

@@ -33,7 +33,7 @@ public class NoneSelection : MainSelection
 
 		if (CurrentPlayer.IsPlayer())
 		{
-			goButton = Instantiate(goButtonPrefab) as GameObject;
+			goButton = Instantiate(goButtonPrefab);
 			MainSelectButton button = goButton.GetComponent<MainSelectButton>();
 			SetButtonImage(
 				goButton, 
@@ -56,7 +56,7 @@ public class NoneSelection : MainSelection
 		}
 		else if (CurrentPlayer.IsFriend())
 		{
-			goButton = Instantiate(goButtonPrefab) as GameObject;
+			goButton = Instantiate(goButtonPrefab);
 			MainSelectButton button = goButton.GetComponent<MainSelectButton>();
 			SetButtonImage(
 				goButton, 
@@ -71,7 +71,7 @@ public class NoneSelection : MainSelection
 		}
 		else
 		{
-			goButton = Instantiate(goButtonPrefab) as GameObject;
+			goButton = Instantiate(goButtonPrefab);
 			MainSelectButton button1 = goButton.GetComponent<MainSelectButton>();
 			SetButtonImage(
 				goButton, 
@@ -84,7 +84,7 @@ public class NoneSelection : MainSelection
 			SetButtonPostion(goButton, _buttonNo);
 			SetButtonName(goButton, Localization.Get("MainPageGoHomeButton"));
 
-			goButton = Instantiate(goButtonPrefab) as GameObject;
+			goButton = Instantiate(goButtonPrefab);
 			MainSelectButton button2 = goButton.GetComponent<MainSelectButton>();
 			SetButtonImage(
 				goButton, 
