@@ -160,12 +160,7 @@ public class MainPlayer : MonoBehaviour
     /// </summary>
     public static bool DecisionLvUp(int beforeExp, int addExp)
     {
-        bool levelUpFlg = false;
-
-        if (CalcPlayerLv.CalcLv(beforeExp) < CalcPlayerLv.CalcLv(addExp))
-            levelUpFlg = true;
-
-        return levelUpFlg;
+        return CalcPlayerLv.CalcLv(beforeExp) < CalcPlayerLv.CalcLv(addExp);
     }
 
     public static void SetLvUp(bool b)

@@ -207,13 +207,8 @@ public class ManageSummary : MonoBehaviour
 
     bool CheckBreedDragon( DinosaurData dinoData )
 	{
-		var breedFlg = false;
 		// Status 2 marks a creature as breeding.
-		if( dinoData.status == 2 )
-		{
-			breedFlg = true;
-		}
-		return breedFlg;
+		return dinoData.status == 2;
 	}
     
     void DelItemObject()

@@ -59,7 +59,6 @@ public class ManageSummaryController
         _category = category;
         // Each call builds a fresh list, so a list returned earlier by GetSortedList keeps the old
         // order.
-        _dinoList = null;
         _dinoList = new List<DinosaurLib.DinosaurData>();
         InitList();
     }

@@ -142,10 +142,8 @@ public class MassUnit : MonoBehaviour
 		int dragonKindCount = DApiAccess.GetAreaNecessityDragonKindCount(this.massItem.battleAreaInfoData.areaId);
 		if (dragonKindCount > 0) {
 
-			int collectionCount = 0;
-			
 			// ダウンロードした情報から、ドラゴンコレクションの個体数を計算する
-			collectionCount = this.CountDragonCollection ();
+			int collectionCount = this.CountDragonCollection ();
 
 			// Returns true when the collection count has reached the required count, and false
 			// when no count is required.

@@ -138,7 +138,7 @@ public class MovieRewardDialog : Dialog
 	{
 		// A fresh list per run, so Close only destroys effects from the latest emission.
 		effectList = new System.Collections.Generic.List<GameObject>();
-		GameObject effect = null;
+		GameObject effect;
 		if(kind == Dialog.Page_Kind.MAIN)
 		{
 			effect = Resources.Load("Prefab/Particle/LevelUpEffect") as GameObject;
