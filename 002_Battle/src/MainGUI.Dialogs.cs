@@ -327,7 +327,7 @@ public partial class MainGUI : MonoBehaviour
         DApiReceiverData.playerData.statusInfo.jewels += _inviteGift.acqJewel;
 
         // side 1 maps to FREIND_STATE_INVITED; any other value maps to FREIND_STATE_INVITED_2.
-        EnumFriend player = side == 1 ? EnumFriend.FREIND_STATE_INVITED : EnumFriend.FREIND_STATE_INVITED_2;
+        EnumFriend player = side == (int)EnumFriend.FREIND_STATE_INVITED ? EnumFriend.FREIND_STATE_INVITED : EnumFriend.FREIND_STATE_INVITED_2;
         EffectMeasureManager.AddJewelAddData((int)player, EffectMeasureManager.JewelAddKind.FriendInvite, _inviteGift.acqJewel );
         dialog.GetComponent<InviteFriendRewardDialog>().SetParticleCamera(particleCamera);
         dialog.GetComponent<InviteFriendRewardDialog>().Initalize(_inviteGift, CallbackInviteFriendRewardDialog, side);

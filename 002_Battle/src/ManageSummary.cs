@@ -169,7 +169,7 @@ public class ManageSummary : MonoBehaviour
 		bool sameflg = false;
 		// Compares against the five battle member slots, excluding the slot being replaced
 		// (index), so swapping a creature for another of the same master is allowed.
-		for( int i=0; i < 5; i++ )
+		for( int i=0; i < BattleSettingParam.BATTLE_MEMBER_LIMIT; i++ )
 		{
 			if( i == index ) continue;
 			// A member slot whose dragonId year is 2000 is skipped, so it never counts as a match.
