@@ -182,8 +182,8 @@ public partial class MainGUI : MonoBehaviour
     {
         // The arena-end reminder is rebuilt from the season end time. Outside a season any pending
         // reminder is cancelled.
-        bool isArenaSession = ArenaBattle.ArenaManager.IsArenaSeason();
-        if (isArenaSession)
+        bool isArenaSeason = ArenaBattle.ArenaManager.IsArenaSeason();
+        if (isArenaSeason)
         {
             TimeSpan endTime = DApiReceiverData.leagueInfo.infoBase.endDatetime - DinoDateTime.GetDinosaurPstTime(false);
 

@@ -76,9 +76,9 @@ public partial class MainGUI : MonoBehaviour {
 		GameObject go = Instantiate( Resources.Load( "Prefab/Dialog/DragonNestPassDialog" ) ) as GameObject ;
 		SetDialogPostion( go ) ;
 
-		DragonNestPassDialog rareDialog = go.GetComponent< DragonNestPassDialog >() ;
-		rareDialog.SetParticleCamera( particleCamera );
-		rareDialog.Initalize( dragonId, CallbackDragonNestPassDialog );
+		DragonNestPassDialog nestPassDialog = go.GetComponent< DragonNestPassDialog >() ;
+		nestPassDialog.SetParticleCamera( particleCamera );
+		nestPassDialog.Initalize( dragonId, CallbackDragonNestPassDialog );
 	}
 
 	private void CallbackDragonNestPassDialog( int dragonId ) {

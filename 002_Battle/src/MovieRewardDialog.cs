@@ -162,21 +162,21 @@ public class MovieRewardDialog : Dialog
 				yield break;
 			}
 			
-			GameObject tmpObj = GameObject.Instantiate(effect);
-			tmpObj.transform.parent = this.transform.gameObject.transform;
-			tmpObj.layer = this.gameObject.layer;
-			tmpObj.transform.localScale = Vector3.one;
-			tmpObj.transform.localPosition = pos;
-			tmpObj.name = string.Format ("LevelUpEffect_{0}", count);
+			GameObject effectObj = GameObject.Instantiate(effect);
+			effectObj.transform.parent = this.transform.gameObject.transform;
+			effectObj.layer = this.gameObject.layer;
+			effectObj.transform.localScale = Vector3.one;
+			effectObj.transform.localPosition = pos;
+			effectObj.name = string.Format ("LevelUpEffect_{0}", count);
 			// Reparenting keeps the world position, so the local position is applied again under
 			// the particle camera.
 			if (particleCamera != null)
 			{
-				tmpObj.transform.parent = particleCamera.transform; 
-				tmpObj.transform.localPosition = pos;
+				effectObj.transform.parent = particleCamera.transform; 
+				effectObj.transform.localPosition = pos;
 			}
 
-			effectList.Add(tmpObj);
+			effectList.Add(effectObj);
 			count++;
 		}
 		
