@@ -21,7 +21,7 @@ public class ObstacleSelection : MainSelection
 		// speed-up button is shown.
 		if (_obstacle.cData.canceling == 1)
 		{
-			goButton = Instantiate(goButtonPrefab) as GameObject;
+			goButton = Instantiate(goButtonPrefab);
 			SetButtonImage(
 				goButton, 
 				_prefab, 
@@ -38,7 +38,7 @@ public class ObstacleSelection : MainSelection
 		}
 		else
 		{
-			goButton = Instantiate(goButtonPrefab) as GameObject;
+			goButton = Instantiate(goButtonPrefab);
 			SetButtonImage(
 				goButton, 
 				_prefab, 
