@@ -73,11 +73,9 @@ public class OrganizeConfirmPage : MonoBehaviour
 		// clears it so callers get null after this page is gone.
 		_mySelf = this;
 
-		var ragon_grid = ((Transform)gameObject.transform.Find(DRAGON_GRID_PATH)).gameObject;
-		_dradonGrid = ragon_grid;
+		_dradonGrid = gameObject.transform.Find(DRAGON_GRID_PATH).gameObject;
 
-		var item_grid = ((Transform)gameObject.transform.Find(ITEM_GRID_PATH)).gameObject;
-		_itemGrid = item_grid.GetComponent<UIGrid>();
+		_itemGrid = gameObject.transform.Find(ITEM_GRID_PATH).gameObject.GetComponent<UIGrid>();
 
 		//!チュートリアル指示矢印
 		_battleArrow.gameObject.SetActive(false);
@@ -328,9 +326,6 @@ public class OrganizeConfirmPage : MonoBehaviour
 	//! アイテム一切合切クリア.
 	void	ClearDragonCards()
 	{
-		Vector3	p = _dradonGrid.transform.localPosition;
-		GameObject	headObject = _dradonGrid.transform.parent.gameObject;
-
 		int	childCnt = _dradonGrid.transform.childCount;
 		// The child count is read once before the loop; Destroy is deferred to the end of the
 		// frame, so indices stay valid while iterating.
