@@ -123,7 +123,7 @@ public class OrganizeConfirmPage : MonoBehaviour
             case MassItem.Difficulty.Hard:
                 // Hard areas show their id minus 90 as the area number; for example, a hard id of
                 // 95 is shown as 5.
-                this.stageInfo.text = string.Format(Localization.Get("BattleMapStartAdventureArea"), battleinfo.masterBattleAreaInfoHard.id - 90);
+                this.stageInfo.text = string.Format(Localization.Get("BattleMapStartAdventureArea"), battleinfo.masterBattleAreaInfoHard.id - PlayerDataConst.HardModeOffset);
                 this.battleCount.text = battleinfo.masterBattleAreaInfoHard.battleCount.ToString();
                 this.energyCount.text = battleinfo.masterBattleAreaInfoHard.consumptionEnergy.ToString();
                 break;
@@ -203,7 +203,7 @@ public class OrganizeConfirmPage : MonoBehaviour
         BattleMemberData leaderBattleData = null;//自分のリーダー
         // Only the first five battle members are searched, and the first one flagged as leader
         // wins.
-        for (int i = 0; i < 5; i++) {
+        for (int i = 0; i < BattleSettingParam.BATTLE_MEMBER_LIMIT; i++) {
             BattleMemberData wBattleMemberData = DApiReceiverData.playerData.battleMemberData[i];
             if (wBattleMemberData.leader) {
                 leaderBattleData = wBattleMemberData;
@@ -238,7 +238,7 @@ public class OrganizeConfirmPage : MonoBehaviour
 		ClearDragonCards();
 		int	n = 0;
 		//! 自分のリーダー設定.
-		for(int i=0;i<5;i++){
+		for(int i=0;i<BattleSettingParam.BATTLE_MEMBER_LIMIT;i++){
 			BattleMemberData wBattleMemberData = DApiReceiverData.playerData.battleMemberData[i];
 			if(wBattleMemberData.leader==false)
 				continue;//リーダーじゃないので次ぎに進む
@@ -260,7 +260,7 @@ public class OrganizeConfirmPage : MonoBehaviour
 		}
 		
 		//! 未設定はリーダー除いて５つ
-		for(int i=0;i<5;i++){
+		for(int i=0;i<BattleSettingParam.BATTLE_MEMBER_LIMIT;i++){
 			BattleMemberData wBattleMemberData = DApiReceiverData.playerData.battleMemberData[i];
 			if(wBattleMemberData.leader)
 				continue;//リーダー
@@ -310,7 +310,7 @@ public class OrganizeConfirmPage : MonoBehaviour
         friendDcard.transform.parent = _dradonGrid.transform;
         // The friend always takes the sixth slot, whatever number of own cards came before, while
         // its name still uses n.
-        friendDcard.transform.localPosition = PlayerCharaPos[5];
+        friendDcard.transform.localPosition = PlayerCharaPos[BattleSettingParam.BATTLE_MEMBER_HELPER_INDEX];
         friendDcard.transform.localRotation = Quaternion.identity;
         friendDcard.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
         friendDcard.gameObject.GetComponent<CharaIcon>().Initalize(wFriendDinosaurData, new Vector3(0.9f,0.9f, 0.9f));
@@ -495,7 +495,7 @@ public class OrganizeConfirmPage : MonoBehaviour
 			
 			//! 行くボタンの矢印.
 			int tutorialEvent = TutorialController.GetCurrentTutorialEvent();
-			if (tutorialEvent == 15) {
+			if (tutorialEvent == (int)TutorialController.TutorialEvent.EVENT_BATTLE_ATTACK_AREA_1) {
 					// The go arrow shows only on the first pass of event 15; on any other count it
 					// is hidden.
 					if(TutorialController.tutorialCount == 1){
