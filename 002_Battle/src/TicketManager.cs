@@ -318,7 +318,6 @@ public class TicketManager : MonoBehaviour
         // aValue holds the rare level the ticket boosts.
         int rareLevel = master.aValue;
 
-        MasterDinosaur[] dinosaurMasters = DApiReceiverData.dinosaurMasters;
         int[] existDinosaurIds = DApiReceiverData.playerData.dinosaurCollections;
 
         // Not usable while a ticket boost is already active for this rare level.
@@ -330,9 +329,9 @@ public class TicketManager : MonoBehaviour
         {
             // Collection entries are taken as dinosaur ids 1..n, in order.
             int dinosaurId = index + 1;
-            MasterDinosaur master2 = DApiAccess.getMasterDinosaurFromId(dinosaurId, DApiReceiverData.dinosaurMasters);
+            MasterDinosaur masterDinosaur = DApiAccess.getMasterDinosaurFromId(dinosaurId, DApiReceiverData.dinosaurMasters);
             // Also blocked when any dinosaur of that rare level already has a hint boost.
-            if (master2.rareLevel == rareLevel && Dinosaur.IsBreedHintBoost(dinosaurId))
+            if (masterDinosaur.rareLevel == rareLevel && Dinosaur.IsBreedHintBoost(dinosaurId))
             {
                 return false;
             }
