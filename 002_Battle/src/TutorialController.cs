@@ -146,9 +146,9 @@ public class TutorialController
 	//=============================================================================================
 	//------------------------------			矢印			-------------------------------
 	
-	public static void SetTutorialArrow(Vector3 pos, Tutorial.ArrowRotation tangle, GameObject tutorialArrow)
+	public static void SetTutorialArrow(Vector3 pos, Tutorial.ArrowRotation rotation, GameObject tutorialArrow)
 	{
-		int angle = (int)tangle;
+		int angle = (int)rotation;
 		tutorialArrow.gameObject.SetActive(true);
 
 		Vector2 screenSize = CameraRevise.GetGameScreenSize();
