@@ -15,10 +15,10 @@ public class NumberCounter : MonoBehaviour {
 		UITweener uiTween = GetComponent<UITweener>();
 		// Set replaces any existing handlers, so the object is destroyed exactly when the tween
 		// ends.
-		EventDelegate.Set(uiTween.onFinished, onFinishDragonMove);
+		EventDelegate.Set(uiTween.onFinished, onFinishTween);
 	}
 
-	private void onFinishDragonMove()
+	private void onFinishTween()
 	{
 		Destroy(this.gameObject);
 	}
