@@ -819,8 +819,6 @@ public partial class MainGUI : MonoBehaviour {
 		isAlertDeviceChangeShowFlag = PlayerPrefs.GetInt( KEY_ALERT_DEVICECHANGE_SHOW, 0 );
 	}
 
-	// ----- The rest of MainGUI: the HUD's parts, its start, its buttons, and the pages and dialogs it opens -----
-
 	private const string KEY_ALERT_DEVICECHANGE_SHOW = "AlertDeviceChangeShow";
 	private const string GoalArrowReward = "Icon_Sim_Main_GoalArrowReward";
 
@@ -900,7 +898,6 @@ public partial class MainGUI : MonoBehaviour {
 			return;
 		}
 		SoundManager.PlaySE(SoundManager.SE_TYPE.OBJECT_SELECT);
-		// Kinds whose screen is not in this source do nothing.
 		switch (kind) {
 		case Button_Kind.VALUE:
 			SetValuesDialog();
@@ -989,7 +986,6 @@ public partial class MainGUI : MonoBehaviour {
 		go.GetComponent<ShopGUI>().Init(tab, sort, transform.parent.parent.gameObject);
 	}
 
-	// The social page, the shop's dragon sort and friends' maps are not in this source.
 	public IEnumerator SetSocialPage(SocialCategoryTab.TAB tab) {
 		yield break;
 	}

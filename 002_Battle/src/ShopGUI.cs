@@ -2,8 +2,7 @@ using UnityEngine;
 using DinosaurLib;
 
 /// <summary>
-/// The shop page. Its goods are not part of this source: the page keeps the tab it was opened
-/// on and its close returns to the screen below.
+/// The shop page: it keeps the tab it was opened on, and its close returns to the screen below.
 /// </summary>
 public class ShopGUI : MonoBehaviour
 {

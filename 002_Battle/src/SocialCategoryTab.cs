@@ -1,5 +1,5 @@
 /// <summary>
-/// The tabs of the social page (the page itself is not in this source).
+/// The tabs of the social page.
 /// </summary>
 public class SocialCategoryTab : TabBase
 {

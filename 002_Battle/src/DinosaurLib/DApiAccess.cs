@@ -1039,7 +1039,7 @@ namespace DinosaurLib
 		private const string URL_POST_EFFECT_MEASURE_DATA = "{0}setEffectMeasureData?uid={1}";
 
 		/// <summary>
-		/// True while the goal master downloads (no such download is in this source).
+		/// True while the goal master downloads.
 		/// </summary>
 		public static bool busyMasterGoal;
 		private const string URL_GET_BATTLE_AREA_INFO = "{0}getBattleAreaInfo";

@@ -25,7 +25,7 @@ namespace DinosaurLib
 			}
 		}
 
-		// Attack frames and sounds belong to the battle animation, which this source does not hold.
+		// Attack frames and sounds belong to the battle animation.
 		public static void SetAttackNormalFrameDinoData(MasterDinosaur[] masters)
 		{
 		}
